@@ -1,0 +1,51 @@
+using UnityEngine;
+using System;
+using KOFSDK;
+/// <summary>
+/// 点击后按钮Effect管理类
+/// </summary>
+public class ButtonEffectMng : MonoBehaviour
+{
+    //模块类型标记
+    public string moduleType;
+
+    private string receviType;
+    void Awake()
+    {
+        // The handler is never removed, so the notification center keeps a reference to this
+        // component after it is destroyed.
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveButtonIsShow, ReceviceIsSelectGoByType);
+    }
+
+    private void ReceviceIsSelectGoByType(object sender,EventArgs e)
+    {
+        // Assumes the event args is an AppType; any other argument type throws an invalid cast.
+        AppType obj = (AppType)(object)e;
+        receviType = obj.type;
+    }
+    /// <summary>
+    /// 按钮状态判定
+    /// </summary>
+    public void onTarget()
+    {
+        // The Enter marker is hidden for the module that was last announced and shown for all
+        // others.
+        if (moduleType== receviType)
+        {
+            this.transform.FindChild("Background/Enter").gameObject.SetActive(false);
+        }
+        else
+        {
+            this.transform.FindChild("Background/Enter").gameObject.SetActive(true);
+        }
+
+    }
+    /// <summary>
+    /// 离开
+    /// </summary>
+    public void outTarget()
+    {
+        this.transform.FindChild("Background/Enter").gameObject.SetActive(false);
+    }
+
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using KOFSDK;
+
+
+public class MessageBox : MonoBehaviour {
+
+	private CanvasGroup mCanvasGroup = null;
+	private float StarAlpha = 0;
+	private float EndAlpha = 1;
+
+	void Start () {
+		mCanvasGroup = GetComponent<CanvasGroup>();
+		mCanvasGroup.alpha = StarAlpha;
+	}
+
+	void Update()
+	{
+		if (mCanvasGroup == null) {
+						return;
+				}
+        //渐变出现警告，而非突然出现，较明显
+		mCanvasGroup.alpha = Mathf.Lerp (mCanvasGroup.alpha, EndAlpha, mCanvasGroup.alpha + Time.smoothDeltaTime);
+	}
+
+	
+    // Auto Close.
+    public void AutoClose()
+    {
+        KOFWindowManage.Instance.CloseWindow(UIPathEnum.MessageBox);
+    }
+}

@@ -1,0 +1,125 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+
+public class MoiveOnScreenManager : MonoBehaviour {
+	
+	private TransContainer mContainer;
+	private string mCureentModel;
+	private MediaPlayerCtrl mMediaPlayer;
+	private Slider mSlider;
+
+	private bool isChanged = true;
+	
+	private long curTime = -1;
+	private long TotalTime = -1;
+
+	private bool mWatchModel = true;
+
+	private int times = 3;
+
+	// Use this for initialization
+	void Awake () {
+		mContainer = new TransContainer (this.transform);
+		mCureentModel = "PlayModel_1";
+		mMediaPlayer = mContainer[mCureentModel]["Screen"].gameObject.GetComponent<MediaPlayerCtrl>();
+		mSlider = mContainer[mCureentModel]["Bottom/Panel/Slider"].gameObject.GetComponent<Slider>();
+	}
+	
+	
+	// Use this for initialization
+	void Start () {
+		mContainer[mCureentModel].SetTab();
+		mMediaPlayer.enabled = true; 
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (!isChanged) {
+			return;
+		}
+
+		isChanged = false;
+	} 
+	
+	/// <summary>
+	/// 显示各类消息内容
+	/// </summary>
+	void FixedUpdate(){
+
+		// Skips clock and progress updates while the top bar object is inactive.
+		if (!mContainer [mCureentModel] ["Head"].active) {
+			return;
+		}
+
+		///显示当前时间
+		DateTime date = DateTime.Now;
+		mContainer [mCureentModel] ["Head/Panel/Time"].text = String.Format ("{0}:{1}", date.Hour.ToString ("00"), date.Minute.ToString ("00"));
+		///刷新进度条
+		curTime = mMediaPlayer.GetSeekPosition (); 
+		// Duration is read once and cached, and it stays cached even if it is not yet known.
+		if (TotalTime == -1) {
+			TotalTime = mMediaPlayer.GetDuration();
+		}
+
+
+
+
+		mContainer [mCureentModel] ["Bottom/Panel/CurrentTime"].text = KOFHelperFunction.FormatTime (curTime);
+		mContainer [mCureentModel] ["Bottom/Panel/TotalTime"].text = KOFHelperFunction.FormatTime (TotalTime);
+		// If TotalTime is zero the ratio is infinite or NaN, and if it is still -1 the value is
+		// negative.
+		mSlider.value = (float)((float)curTime/(float)TotalTime);
+	}
+
+	/// <summary>
+	/// 沉浸-阅读切换
+	/// </summary>
+	public void OnWatchModelClick(){
+		if (mWatchModel) {
+			mContainer[mCureentModel]["Screen"]["ScreenModel_1"].SetTab();
+		}else {
+			mContainer[mCureentModel]["Screen"]["ScreenModel_2"].SetTab();
+		}
+
+		// Toggled after applying the tab, so the first click selects ScreenModel_1.
+		mWatchModel = !mWatchModel;
+	}
+
+	public void OnVideoModelClick(){
+	}
+
+	/// <summary>
+	/// 播放/暂停
+	/// </summary>
+	public void OnPlayClick(){
+		// Only the PLAYING and PAUSED states change anything, so clicks in any other state are
+		// ignored.
+		if (mMediaPlayer.GetCurrentState () == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING) {
+			isChanged = true;
+			mMediaPlayer.Pause();
+			mContainer[mCureentModel]["Bottom/Panel/PlayBtn"].buttonState = UITransform.ButtonImageState.BTN_DISABLE;
+		}else if (mMediaPlayer.GetCurrentState () == MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED){
+			isChanged = true;
+			mMediaPlayer.Play();
+			mContainer[mCureentModel]["Bottom/Panel/PlayBtn"].buttonState = UITransform.ButtonImageState.BTN_PRESS;
+		}
+	}
+
+	public void OnScreenClick(){
+
+		// Each bar toggles on its own, so the two bars can end up in different states.
+		mContainer [mCureentModel] ["Bottom/Panel"].active = !mContainer [mCureentModel] ["Bottom/Panel"].active;
+		mContainer [mCureentModel] ["Head/Panel"].active = !mContainer [mCureentModel] ["Head/Panel"].active;
+	}
+
+	private void WaitToHide(){
+		if (this.times > 0) {
+			this.times--;
+		} else {
+			mContainer [mCureentModel] ["Bottom/Panel"].active = false;
+			mContainer [mCureentModel] ["Head/Panel"].active = false;
+		}
+		
+	}
+}

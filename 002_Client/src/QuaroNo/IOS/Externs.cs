@@ -1,0 +1,12 @@
+using QuaroNo;
+using QuaroNo.IOS;
+
+namespace QuaroNo.IOS
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    class Externs
+    {
+    }
+}

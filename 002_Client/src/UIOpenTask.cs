@@ -1,0 +1,80 @@
+/***********************************************
+ * 全局打开任务
+ **********************************************/
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds at most one pending screen to open; the singleton is created lazily and is not
+/// thread-safe.
+/// </summary>
+public class UIOpenTask
+{
+    public class UITask
+    {
+        /// <summary>
+        /// 文件路径
+        /// </summary>
+        public string FilePath;
+
+        /// <summary>
+        /// 用于接收Plugin下载返回的 id 否则传入-1
+        /// </summary>
+        public long ID;
+
+        /// <summary>
+        /// 标题 默认无标题
+        /// </summary>
+        public string Title;
+
+        public UITask(string filePath, long id ,string title = null)
+        {
+            FilePath = filePath;
+            ID = id;
+            Title = title;
+        }
+    }
+
+    private static UIOpenTask mInstance;
+    public static UIOpenTask Instance
+    {
+        get
+        {
+            if (mInstance == null)
+            {
+                mInstance = new UIOpenTask();
+            }
+            return mInstance;
+        }
+    }
+    private Queue<UITask> mOpenTask = new Queue<UITask>();
+    public UIOpenTask()
+    {
+    }
+
+    /// <summary>
+    /// 添加UI Task
+    /// </summary>
+    public void AddOpenTask(UITask filePath)
+    {
+        // A task is accepted only when the queue is empty, so a second request before GetTask runs
+        // is dropped silently.
+        if (mOpenTask.Count == 0)
+        {
+            mOpenTask.Enqueue(filePath);
+        }
+    }
+
+    /// <summary>
+    /// 获取UI Task
+    /// </summary>
+    public UITask GetTask()
+    {
+        // Returns null rather than throwing when nothing is queued; callers must check for null.
+        if (mOpenTask.Count == 0)
+        {
+            return null;
+        }
+
+        return mOpenTask.Dequeue();
+    }
+}
