@@ -330,6 +330,11 @@ public class KOFMain : MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(EventEnums.StartAcross, ReceiveStartAcross);
     }
 
+    void Start()
+    {
+        StartTimer();
+    }
+
     void OnDestroy() {
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.StartAcross, ReceiveStartAcross);
     }

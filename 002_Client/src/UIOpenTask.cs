@@ -26,7 +26,7 @@ public class UIOpenTask
         /// </summary>
         public string Title;
 
-        public UITask(string filePath, long id ,string title = null)
+        public UITask(string filePath, long id = -1, string title = null)
         {
             FilePath = filePath;
             ID = id;

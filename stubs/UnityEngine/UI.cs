@@ -1,0 +1,457 @@
+// Stand-in for the Unity engine's UGUI (UnityEngine.UI, Canvas, CanvasGroup) and UnityEngine.EventSystems:
+// the components keep their state; clicks and gaze come from the host (Engine.Click, Engine.Gaze).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; } = RenderMode.WorldSpace;
+        public Camera worldCamera { get; set; }
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public bool overrideSorting { get; set; }
+        public float planeDistance { get; set; } = 100;
+        public float scaleFactor { get; set; } = 1;
+        public static void ForceUpdateCanvases() { }
+    }
+
+    public class CanvasGroup : Component
+    {
+        public float alpha { get; set; } = 1;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
+    }
+
+    public class CanvasRenderer : Component
+    {
+        public void SetAlpha(float alpha) { this.alpha = alpha; }
+        public float GetAlpha() { return alpha; }
+        float alpha = 1;
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+        public GameObject selectedObject { get; set; }
+        public bool used { get; private set; }
+        public void Use() { used = true; }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public GameObject pointerEnter { get; set; }
+        public GameObject pointerPress { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public int clickCount { get; set; } = 1;
+        public InputButton button { get; set; }
+        public enum InputButton { Left, Right, Middle }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
+        public GameObject currentSelectedGameObject { get; private set; }
+        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+        public bool IsPointerOverGameObject() { return false; }
+    }
+
+    public class BaseRaycaster : UIBehaviour { }
+    public class PhysicsRaycaster : BaseRaycaster { }
+
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4, Select = 9 }
+
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler
+    {
+        public class TriggerEvent : UnityEvent<BaseEventData> { }
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+        public List<Entry> triggers { get; set; } = new List<Entry>();
+        public List<Entry> delegates { get { return triggers; } set { triggers = value; } }
+
+        // In a view: +EventTrigger PointerClick=@.#T.M PointerEnter=@.#T.N
+        TriggerEvent PointerEnter { get { return EntryFor(EventTriggerType.PointerEnter); } }
+        TriggerEvent PointerExit { get { return EntryFor(EventTriggerType.PointerExit); } }
+        TriggerEvent PointerDown { get { return EntryFor(EventTriggerType.PointerDown); } }
+        TriggerEvent PointerUp { get { return EntryFor(EventTriggerType.PointerUp); } }
+        TriggerEvent PointerClick { get { return EntryFor(EventTriggerType.PointerClick); } }
+        TriggerEvent EntryFor(EventTriggerType id)
+        {
+            Entry e = triggers.FirstOrDefault(x => x.eventID == id);
+            if (e == null) triggers.Add(e = new Entry { eventID = id });
+            return e.callback;
+        }
+        void Execute(EventTriggerType id, BaseEventData data)
+        {
+            foreach (Entry e in triggers.ToList()) if (e.eventID == id) e.callback.Invoke(data);
+        }
+        public virtual void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
+        public virtual void OnPointerEnter(PointerEventData eventData) { Execute(EventTriggerType.PointerEnter, eventData); }
+        public virtual void OnPointerExit(PointerEventData eventData) { Execute(EventTriggerType.PointerExit, eventData); }
+        public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
+        public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+        public virtual Material material { get; set; }
+        public bool raycastTarget { get; set; } = true;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
+        public virtual Texture mainTexture { get { return null; } }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
+        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
+        public virtual void SetAllDirty() { }
+        public virtual void SetVerticesDirty() { }
+        public virtual void SetNativeSize() { }
+    }
+    public abstract class MaskableGraphic : Graphic { }
+
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum HorizontalWrapMode { Wrap, Overflow }
+    public enum VerticalWrapMode { Truncate, Overflow }
+
+    public class Font : Object { }
+
+    public class Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = "";
+        public int fontSize { get; set; } = 14;
+        public Font font { get; set; }
+        public FontStyle fontStyle { get; set; }
+        public TextAnchor alignment { get; set; }
+        public bool supportRichText { get; set; } = true;
+        public float lineSpacing { get; set; } = 1;
+        public HorizontalWrapMode horizontalOverflow { get; set; }
+        public VerticalWrapMode verticalOverflow { get; set; }
+        public float preferredWidth { get { return text.Length * fontSize * 0.6f; } }
+        public float preferredHeight { get { return fontSize * 1.2f; } }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public Sprite sprite { get; set; }
+        public Sprite overrideSprite { get { return mOverride ?? sprite; } set { mOverride = value; } }
+        Sprite mOverride;
+        public Type type { get; set; }
+        public FillMethod fillMethod { get; set; }
+        public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
+        float mFill = 1;
+        public bool fillClockwise { get; set; } = true;
+        public int fillOrigin { get; set; }
+        public bool preserveAspect { get; set; }
+        public override Texture mainTexture { get { return sprite?.texture; } }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture { get; set; }
+        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
+        public override Texture mainTexture { get { return texture; } }
+    }
+
+    public enum Transition { None, ColorTint, SpriteSwap, Animation }
+    public struct SpriteState
+    {
+        public Sprite highlightedSprite { get; set; }
+        public Sprite pressedSprite { get; set; }
+        public Sprite disabledSprite { get; set; }
+    }
+    public struct ColorBlock
+    {
+        public Color normalColor { get; set; }
+        public Color highlightedColor { get; set; }
+        public Color pressedColor { get; set; }
+        public Color disabledColor { get; set; }
+        public float colorMultiplier { get; set; }
+        public float fadeDuration { get; set; }
+        public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, disabledColor = Color.gray, colorMultiplier = 1, fadeDuration = 0.1f }; } }
+    }
+
+    public class Selectable : UIBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler
+    {
+        public bool interactable { get; set; } = true;
+        public Graphic targetGraphic { get; set; }
+        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+        public Transition transition { get; set; } = Transition.ColorTint;
+        public SpriteState spriteState { get; set; }
+        public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+        public bool IsInteractable() { return interactable; }
+        public virtual void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); }
+        public virtual void OnPointerEnter(PointerEventData eventData) { }
+        public virtual void OnPointerExit(PointerEventData eventData) { }
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+        public virtual void OnPointerUp(PointerEventData eventData) { }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (IsActive() && interactable) onClick.Invoke();
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public ToggleGroup group { get; set; }
+        public Graphic graphic { get; set; }
+        bool mIsOn;
+        public bool isOn
+        {
+            get { return mIsOn; }
+            set
+            {
+                if (mIsOn == value) return;
+                mIsOn = value;
+                if (value && group != null) group.NotifyToggleOn(this);
+                if (graphic != null) graphic.canvasRenderer.SetAlpha(value ? 1 : 0);
+                onValueChanged.Invoke(value);
+            }
+        }
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (IsActive() && interactable && !(mIsOn && group != null && !group.allowSwitchOff)) isOn = !isOn;
+        }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        readonly List<Toggle> mToggles = new List<Toggle>();
+        public bool allowSwitchOff { get; set; }
+        internal void NotifyToggleOn(Toggle on)
+        {
+            foreach (Toggle t in FindObjectsOfType<Toggle>().Where(t => t.group == this && t != on)) t.isOn = false;
+        }
+        public void RegisterToggle(Toggle t) { if (!mToggles.Contains(t)) mToggles.Add(t); }
+        public void SetAllTogglesOff() { foreach (Toggle t in FindObjectsOfType<Toggle>().Where(t => t.group == this)) t.isOn = false; }
+        public bool AnyTogglesOn() { return FindObjectsOfType<Toggle>().Any(t => t.group == this && t.isOn); }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1;
+        public bool wholeNumbers { get; set; }
+        public Direction direction { get; set; }
+        public RectTransform fillRect { get; set; }
+        public RectTransform handleRect { get; set; }
+        float mValue;
+        public float value
+        {
+            get { return mValue; }
+            set
+            {
+                float v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
+                if (v == mValue) return;
+                mValue = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+        public float normalizedValue
+        {
+            get { return maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue); }
+            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
+        }
+    }
+
+    public class Scrollbar : Selectable
+    {
+        public class ScrollEvent : UnityEvent<float> { }
+        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
+        float mValue;
+        public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); onValueChanged.Invoke(mValue); } }
+        public float size { get; set; } = 0.2f;
+        public int numberOfSteps { get; set; }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public class ScrollRectEvent : UnityEvent<Vector2> { }
+        public RectTransform content { get; set; }
+        public RectTransform viewport { get; set; }
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
+        public Vector2 normalizedPosition { get; set; }
+        public float horizontalNormalizedPosition { get; set; }
+        public float verticalNormalizedPosition { get; set; }
+        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+    }
+
+    public class InputField : Selectable
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
+    public class RectMask2D : UIBehaviour { }
+
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        public RectOffset padding { get; set; } = new RectOffset();
+        public TextAnchor childAlignment { get; set; }
+    }
+    public class RectOffset
+    {
+        public int left { get; set; }
+        public int right { get; set; }
+        public int top { get; set; }
+        public int bottom { get; set; }
+    }
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
+        public enum Axis { Horizontal, Vertical }
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+        public Vector2 spacing { get; set; }
+        public Corner startCorner { get; set; }
+        public Axis startAxis { get; set; }
+        public Constraint constraint { get; set; }
+        public int constraintCount { get; set; } = 2;
+    }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        public float spacing { get; set; }
+        public bool childForceExpandWidth { get; set; } = true;
+        public bool childForceExpandHeight { get; set; } = true;
+    }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class LayoutElement : UIBehaviour
+    {
+        public float minWidth { get; set; } = -1;
+        public float minHeight { get; set; } = -1;
+        public float preferredWidth { get; set; } = -1;
+        public float preferredHeight { get; set; } = -1;
+        public bool ignoreLayout { get; set; }
+    }
+    public class ContentSizeFitter : UIBehaviour
+    {
+        public enum FitMode { Unconstrained, MinSize, PreferredSize }
+        public FitMode horizontalFit { get; set; }
+        public FitMode verticalFit { get; set; }
+    }
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+    }
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public ScaleMode uiScaleMode { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+        public float dynamicPixelsPerUnit { get; set; } = 1;
+        public float scaleFactor { get; set; } = 1;
+        public float matchWidthOrHeight { get; set; }
+    }
+    public class GraphicRaycaster : BaseRaycaster
+    {
+        public bool ignoreReversedGraphics { get; set; } = true;
+    }
+
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Color32 color;
+        public Vector2 uv0;
+        public Vector3 normal;
+        public static UIVertex simpleVert { get { return new UIVertex { color = Color.white }; } }
+    }
+
+    /// <summary>A mesh under construction; nothing renders it.</summary>
+    public class VertexHelper : IDisposable
+    {
+        readonly List<UIVertex> mVerts = new List<UIVertex>();
+        readonly List<int> mIndices = new List<int>();
+        public VertexHelper() { }
+        public VertexHelper(Mesh m)
+        {
+            foreach (Vector3 v in m.vertices) mVerts.Add(new UIVertex { position = v, color = Color.white });
+            mIndices.AddRange(m.triangles);
+        }
+        public int currentVertCount { get { return mVerts.Count; } }
+        public int currentIndexCount { get { return mIndices.Count; } }
+        public void GetUIVertexStream(List<UIVertex> stream)
+        {
+            stream.Clear();
+            stream.AddRange(mIndices.Select(i => mVerts[i]));
+        }
+        public void AddUIVertexTriangleStream(List<UIVertex> verts)
+        {
+            int start = mVerts.Count;
+            mVerts.AddRange(verts);
+            for (int i = 0; i < verts.Count; i++) mIndices.Add(start + i);
+        }
+        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = mVerts[i]; }
+        public void SetUIVertex(UIVertex vertex, int i) { mVerts[i] = vertex; }
+        public void AddVert(UIVertex v) { mVerts.Add(v); }
+        public void AddTriangle(int a, int b, int c) { mIndices.Add(a); mIndices.Add(b); mIndices.Add(c); }
+        public void Clear() { mVerts.Clear(); mIndices.Clear(); }
+        public void FillMesh(Mesh mesh)
+        {
+            mesh.vertices = mVerts.Select(v => v.position).ToArray();
+            mesh.triangles = mIndices.ToArray();
+        }
+        public void Dispose() { }
+    }
+
+    public abstract class BaseMeshEffect : UIBehaviour
+    {
+        public abstract void ModifyMesh(VertexHelper vh);
+        public virtual void ModifyMesh(Mesh mesh)
+        {
+            using (var vh = new VertexHelper(mesh)) { ModifyMesh(vh); vh.FillMesh(mesh); }
+        }
+        protected Graphic graphic { get { return GetComponent<Graphic>(); } }
+    }
+    public class Shadow : BaseMeshEffect
+    {
+        public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
+        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
+        public override void ModifyMesh(VertexHelper vh) { }
+    }
+    public class Outline : Shadow { }
+}
