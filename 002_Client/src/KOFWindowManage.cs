@@ -143,27 +143,28 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
             window.gameObject.SetActive(true);
             yield break;
         }
-        GameObject go = new GameObject(typeof(T).Name);
-        go.transform.SetParent(GetLayer("UI"), false);
-        window = go.AddComponent<T>();
-        mTypeWindows[typeof(T)] = window;
-        AssetBundle bundle = AssetBundle.LoadFromFile(window.mAssetBundleName);
-        GameObject prefab = bundle != null ? bundle.LoadAsset<GameObject>(window.mAssetName) : null;
+        // The window's Awake names its view; the view's root then holds the window itself.
+        GameObject named = new GameObject(typeof(T).Name);
+        window = named.AddComponent<T>();
+        string bundleName = window.mAssetBundleName;
+        string assetName = window.mAssetName;
+        DestroyImmediate(named);
+        AssetBundle bundle = AssetBundle.LoadFromFile(bundleName);
+        GameObject prefab = bundle != null ? bundle.LoadAsset<GameObject>(assetName) : null;
         if (prefab == null)
         {
-            Debug.LogError("OpenWindow: no view " + window.mAssetBundleName + "/" + window.mAssetName);
-        }
-        else
-        {
-            GameObject view = Instantiate(prefab);
-            view.name = window.mAssetName;
-            view.transform.SetParent(go.transform, false);
-        }
-        yield return null;
-        if (window == null)
-        {
+            Debug.LogError("OpenWindow: no view " + bundleName + "/" + assetName);
             yield break;
         }
+        GameObject view = Instantiate(prefab);
+        view.name = assetName;
+        view.transform.SetParent(GetLayer("UI"), false);
+        window = view.GetComponent<T>();
+        if (window == null)
+        {
+            window = view.AddComponent<T>();
+        }
+        mTypeWindows[typeof(T)] = window;
         window.Start(args);
         window.OnAddEventListener();
     }

@@ -63,7 +63,7 @@ public class MusicManager : UnitySingleton<MusicManager>
         }
         
         AudioClip audio = null;
-        if (!m_music_pool.GetObject(music, out audio))
+        if (!m_music_pool.GetObject(music, ref audio))
         {
             audio = LoadMusic(music);
         }

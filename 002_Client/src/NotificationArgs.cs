@@ -52,3 +52,29 @@ public class ButtonState : EventArgs
         }
     }
 }
+
+/// <summary>
+/// 单个参数
+/// </summary>
+public class ObjectParamArgs<T> : EventArgs
+{
+    public T mParam;
+
+    public ObjectParamArgs(T param)
+    {
+        mParam = param;
+    }
+}
+
+/// <summary>
+/// 当前模块
+/// </summary>
+public class AppType : EventArgs
+{
+    public string type;
+
+    public AppType(string type)
+    {
+        this.type = type;
+    }
+}

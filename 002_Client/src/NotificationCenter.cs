@@ -58,6 +58,17 @@ public class NotificationCenter : Singleton<NotificationCenter>
         }
     }
 
+    /// <summary>
+    /// 统计打开的页签
+    /// </summary>
+    public void SendTableInfoToServer(string label)
+    {
+        if (KOFMain.BaiduPlugin != null)
+        {
+            KOFMain.BaiduPlugin.Call("onEvent", "table", label);
+        }
+    }
+
     private void Add(string eventName, Delegate handler)
     {
         List<Delegate> handlers;

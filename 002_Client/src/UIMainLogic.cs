@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using PathologicalGames;
-using HelloKitty;
 using UnityEngine.Events;
 
 
@@ -144,7 +143,7 @@ public class UIMainLogic : MonoBehaviour
 
         // Only the selected tab's "Background" is resized to 360x66; other tabs are not reset
         // here.
-        HelloKitty.KOFHelperFunction.SetUGUISize(mAllToggle[index].transform,"Background", new Vector2(360, 66));
+        KOFHelperFunction.SetUGUISize(mAllToggle[index].transform,"Background", new Vector2(360, 66));
     }
     void ReceiveDisableUIEvent(object obj, EventArgs args)
     {

@@ -20,7 +20,7 @@ KOFMain
 
         public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
         {
-            { "Main", new[] { "ProjectMgr" } },
+            { "Main", new[] { "ProjectMgr\n  +ProjectMgr" } },
         };
 
         /// <summary>Makes the engine load scenes from the table, then creates the first scene.</summary>

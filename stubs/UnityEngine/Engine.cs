@@ -465,6 +465,14 @@ namespace UnityEngine
                 foreach (object x in list) copy.Add(Remap(x, map));
                 return copy;
             }
+            if (value != null && value.GetType().IsClass && value.GetType().Assembly == typeof(Engine).Assembly && !(value is Delegate))
+            {
+                // The stand-ins' own data (an EventTrigger entry): copied with its references.
+                object copy = value.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+                foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    f.SetValue(copy, Remap(f.GetValue(value), map));
+                return copy;
+            }
             return value;
         }
     }

@@ -32,14 +32,21 @@ namespace UnityEngine.Events
                 Component c = target == null ? null : target.GetComponent(type);
                 if (c == null) continue;
                 object[] callArgs = arg != null ? new object[] { arg } : args;
-                MethodInfo m = null;
-                for (Type t = c.GetType(); t != null && m == null; t = t.BaseType)
-                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == callArgs.Length);
+                MethodInfo m = Find(c.GetType(), method, callArgs.Length);
+                if (m == null && callArgs.Length > 0 && (m = Find(c.GetType(), method, 0)) != null) callArgs = new object[0];
                 if (m == null) { Debug.LogError("UnityEvent: " + type + " has no method " + method); continue; }
                 try { m.Invoke(c, callArgs); }
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             }
+        }
+
+        static MethodInfo Find(Type type, string method, int count)
+        {
+            MethodInfo m = null;
+            for (Type t = type; t != null && m == null; t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
+            return m;
         }
 
         object IRemappable.Remap(Func<Object, Object> map)

@@ -70,6 +70,7 @@ namespace UnityEngine
         public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
+        public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }

@@ -212,6 +212,7 @@ namespace UnityEngine.UI
         public SpriteState spriteState { get; set; }
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public bool IsInteractable() { return interactable; }
+        public Animator animator { get { return GetComponent<Animator>(); } }
         public virtual void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }

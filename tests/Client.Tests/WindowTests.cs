@@ -1,0 +1,111 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Client.Tests
+{
+    public class WindowTests : Fixture
+    {
+        static GameObject Find(string path) { return Player.Program.Find(path); }
+
+        static void OpenMain()
+        {
+            StartFirstScene();
+            NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
+            Engine.RunFrames(3);
+        }
+
+        [Fact]
+        public void FirstStartShowsGuideThenMenuAndRemembersIt()
+        {
+            OpenMain();
+            Assert.NotNull(Cardboard.SDK);
+            Assert.NotNull(Find("ProjectMgr/UILauncherNewGuide"));
+            Pointer.Click(Find("Step_0/Button"));
+            Engine.Frame();
+            Assert.NotNull(Find("Step_1/Button"));
+            Pointer.Click(Find("Step_1/Button"));
+            Engine.RunFrames(2);
+            Assert.True(PlayerPrefs.HasKey("LauncherNewGuide"));
+            Assert.Throws<System.ArgumentException>(() => Find("UILauncherNewGuide"));
+            Assert.NotNull(Find("UI/UIMain"));
+
+            // The next start goes straight to the menu.
+            Engine.Reset();
+            OpenMain();
+            Assert.NotNull(Find("ProjectMgr/UIMain"));
+        }
+
+        [Fact]
+        public void TabsShowTheirWindowAndTheMenuRestoresTheLast()
+        {
+            PlayerPrefs.SetInt("LauncherNewGuide", 1);
+            OpenMain();
+            Assert.NotNull(Find("UI/UIRecommend"));
+            Assert.True(Find("Tabs/Recommend").GetComponent<Toggle>().isOn);
+
+            Pointer.Click(Find("Tabs/Game"));
+            Engine.Frame();
+            Assert.NotNull(Find("UI/UIGame"));
+            Assert.Throws<System.ArgumentException>(() => Find("UI/UIRecommend"));
+            Assert.True(Find("Tabs/Game").GetComponent<Toggle>().isOn);
+            Assert.False(Find("Tabs/Recommend").GetComponent<Toggle>().isOn);
+            Assert.Contains("table 打开游戏", com.landelia.TEST.Statistics.Events);
+
+            // Back in the Main scene, the menu opens the tab it showed last.
+            KofEngine.KOFSceneManage.Instance.OpenScene("Main");
+            Engine.RunFrames(3);
+            Assert.True(Find("Tabs/Game").GetComponent<Toggle>().isOn);
+        }
+
+        [Fact]
+        public void LoadingAndMessageBoxesOpenAndClose()
+        {
+            PlayerPrefs.SetInt("LauncherNewGuide", 1);
+            OpenMain();
+            KOFWindowManage.Instance.OpenLoading(UIPathEnum.Loading, "loading", null);
+            Assert.Equal("loading", Find("Loading/Panel/Text").GetComponent<Text>().text);
+            KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
+            Engine.Frame();
+            Assert.Null(KOFWindowManage.Instance.GetWindow(UIPathEnum.Loading));
+
+            KOFMain.Instance.OpenAndroidToast("hello");
+            GameObject box = Find("MessageBox");
+            Assert.Equal("hello", box.GetComponentInChildren<Text>().text);
+            Assert.Equal(new Vector3(0, 0, 2), box.GetComponent<RectTransform>().anchoredPosition3D);
+            box.GetComponent<MessageBox>().AutoClose();
+            Engine.Frame();
+            Assert.True(box == null);
+        }
+
+        [Fact]
+        public void TypedMessageBoxCallsItsButtonAndCloses()
+        {
+            OpenMain();
+            bool retried = false;
+            Callback<Transform> init = root =>
+            {
+                MessageBoxController msg = root.GetComponent<MessageBoxController>();
+                msg.secondBtnCallback = () => retried = true;
+                msg.mText = "retry?";
+                msg.mBtnStyle = BTN_STYLE.OKCancelStyle;
+                msg.mSecondBtnText = "重试";
+                msg.Init();
+            };
+            KOFWindowManage.Instance.StartCoroutine(KOFWindowManage.Instance.OpenWindow<MessageBoxStyle_Wnd>(null, new ObjectParamArgs<Callback<Transform>>(init)));
+            Engine.Frame();
+            Assert.Equal("重试", Find("MessageBoxStyle_Wnd/SecondButton/Text").GetComponent<Text>().text);
+            Pointer.Click(Find("MessageBoxStyle_Wnd/SecondButton"));
+            Engine.Frame();
+            Assert.True(retried);
+            Assert.Null(KOFWindowManage.Instance.GetWindow<MessageBoxStyle_Wnd>());
+
+            // Closing removes its listeners: a later cancel reaches no closed box.
+            KOFWindowManage.Instance.StartCoroutine(KOFWindowManage.Instance.OpenWindow<MessageBoxStyle_Wnd>());
+            NotificationCenter.Instance.NotifyEvent(InputCtrlManager.HandleCtrl_Cancel);
+            Engine.Frame();
+            Assert.Null(KOFWindowManage.Instance.GetWindow<MessageBoxStyle_Wnd>());
+        }
+    }
+}
