@@ -1,5 +1,6 @@
 // Stand-in for the launcher's Java side: com.landelia.TEST (statistics, apk launcher). Statistics keeps the
-// events it is given, as the statistics service would receive them, and logs them.
+// events it is given, as the statistics service would receive them, and logs them; ApkUtils keeps and logs
+// the apps it is asked to open (this machine runs no Android apps).
 using System.Collections.Generic;
 using com.unity3d.player;
 
@@ -22,5 +23,13 @@ namespace com.landelia.TEST
 
     public class ApkUtils
     {
+        /// <summary>Every app opened: its package name or apk path, in order.</summary>
+        public static readonly List<string> Opened = new List<string>();
+
+        public static void openApk(Activity activity, string pkgName)
+        {
+            Opened.Add(pkgName);
+            UnityEngine.Debug.Log("openApk " + pkgName);
+        }
     }
 }

@@ -1,4 +1,9 @@
 // Stand-in for the launcher's Java side: the com.telvetra.vrlauncher classes (local path, preferences).
+// SavePreferenceData keeps the ids of the items the user has opened in read.json in the data folder
+// ([id, ...]).
+using System.Linq;
+using System.Text.Json.Nodes;
+
 namespace com.telvetra.vrlauncher.localization
 {
     public class LocalPath
@@ -12,5 +17,33 @@ namespace com.telvetra.vrlauncher.util
 {
     public class SavePreferenceData
     {
+        static string File { get { return Settings.DataFile("read.json"); } }
+
+        static long[] ReadIds() { return JsonFiles.ReadList(File).Select(n => { long v; return long.TryParse(n?.ToString(), out v) ? v : 0; }).ToArray(); }
+
+        /// <summary>Whether the item has been opened.</summary>
+        public bool GetIsRead(long id) { return ReadIds().Contains(id); }
+
+        /// <summary>Marks the item as opened.</summary>
+        public void SaveReadedName(long id)
+        {
+            long[] ids = ReadIds();
+            if (ids.Contains(id)) return;
+            JsonFiles.Write(File, new JsonArray(ids.Append(id).Select(i => (JsonNode)i).ToArray()));
+        }
+
+        /// <summary>
+        /// The downloaded items of a hall entry not opened yet. The entry is a UIDataFactory.UIDataType name:
+        /// one naming "Video" counts the downloaded videos, "Game" or "App" the downloaded games, others none.
+        /// </summary>
+        public int GetUnreadNum(string type)
+        {
+            type = type ?? "";
+            bool videos = type.Contains("Video");
+            if (!videos && !type.Contains("Game") && !type.Contains("App")) return 0;
+            long[] read = ReadIds();
+            return com.unity.data.LocalDataManager.All()
+                .Count(d => com.unity.data.DownloadCommand.IsVideo(d) == videos && !read.Contains(JsonFiles.Long(d, "mId")));
+        }
     }
 }
