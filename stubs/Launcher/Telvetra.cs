@@ -8,8 +8,11 @@ namespace com.telvetra.vrlauncher.localization
 {
     public class LocalPath
     {
-        /// <summary>The launcher's local folder: the setting KOF_LOCAL_ROOT, else the data folder.</summary>
-        public static string ROOT = Settings.Get("KOF_LOCAL_ROOT", UnityEngine.Application.persistentDataPath);
+        /// <summary>
+        /// The launcher's local folder: the setting KOF_LOCAL_ROOT, else "tordezo" in the data folder. The client
+        /// finds its private and downloaded-video folders by replacing "tordezo" in this path, so it keeps the name.
+        /// </summary>
+        public static string ROOT = Settings.Get("KOF_LOCAL_ROOT", System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "tordezo"));
     }
 }
 
