@@ -200,7 +200,7 @@ public class DetailInfoLogic : MonoBehaviour
         // writes the same text.
         if (mUIVideoLogic != null)
         {
-            if (mUIVideoLogic.mCurrentType == UIVideoLogic.TableType.ParentType)
+            if (mUIVideoLogic.mCurrentType == UIVideoLogic.TableType.CategoryType)
             {
                 if (mUIVideoLogic.mCurrentPageTransform.ContainsKey(mButtonState.mID) && !mButtonState.mIsFinished)
                 {
@@ -232,7 +232,7 @@ public class DetailInfoLogic : MonoBehaviour
 
         if (mUIGameLogic != null)
         {
-            if (mUIGameLogic.mCurrentTable == UIGameLogic.TableType.ParentType)
+            if (mUIGameLogic.mCurrentTable == UIGameLogic.TableType.CategoryType)
             {
                 if (mUIGameLogic.mCurrentPageTransform.ContainsKey(mButtonState.mID) && !mButtonState.mIsFinished)
                 {

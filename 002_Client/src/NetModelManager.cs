@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +10,27 @@ using UnityEngine;
 /// </summary>
 public class NetModelManager : Singleton<NetModelManager>
 {
-    private static readonly Type[] AllModels = { };
+    private static readonly Type[] AllModels = { typeof(RecommendModel), typeof(VideoModel), typeof(GameModel), typeof(NewWorldModel) };
+
+    public class JasonDataDownloadInfo
+    {
+        public DownloadInfo[] AllDonwnloadInfo;
+    }
+
+    /// <summary>
+    /// 一页数据
+    /// </summary>
+    public class JasonData : JasonDataDownloadInfo
+    {
+        public bool HasMore;
+        public int totlePage;
+        public AppInfo[] AllAppInfo;
+    }
+
+    public class CategoryJasonData
+    {
+        public Category[] AllCategory;
+    }
 
     private Dictionary<Type, MonoBehaviour> mModels = new Dictionary<Type, MonoBehaviour>();
 
@@ -27,6 +48,59 @@ public class NetModelManager : Singleton<NetModelManager>
     public T GetOneModel<T>() where T : MonoBehaviour
     {
         return (T)GetOneModel(typeof(T));
+    }
+
+    public void ParseData(string data, ref JasonData info)
+    {
+        Parse(data, ref info);
+    }
+
+    public void ParseDownlaodData<T>(string data, ref T info) where T : JasonDataDownloadInfo
+    {
+        Parse(data, ref info);
+    }
+
+    public void ParseCategoryData(string data, ref CategoryJasonData info)
+    {
+        Parse(data, ref info);
+    }
+
+    public void ParseAppInfoListData(string data, ref AppInfo[] info)
+    {
+        Parse(data, ref info);
+    }
+
+    public void ParseTabCategory(string data, ref TabCategory[] info)
+    {
+        Parse(data, ref info);
+    }
+
+    /// <summary>
+    /// A reply is JSON, or a status digit and a separator before it ("0:{...}"): any status but 0,
+    /// or text that is not JSON of the type, leaves info as it was.
+    /// </summary>
+    private static void Parse<T>(string data, ref T info)
+    {
+        if (string.IsNullOrEmpty(data))
+        {
+            return;
+        }
+        if (data.Length > 1 && char.IsDigit(data[0]) && (data[1] == ':' || data[1] == '|'))
+        {
+            if (data[0] != '0')
+            {
+                return;
+            }
+            data = data.Substring(2);
+        }
+        try
+        {
+            info = JsonMapper.ToObject<T>(data);
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("Parse " + typeof(T).Name + ": " + e.Message);
+        }
     }
 
     private MonoBehaviour GetOneModel(Type type)

@@ -332,6 +332,7 @@ namespace UnityEngine
                 if (m != null && lifeCycle) m = null;
                 if (m != null) args = new[] { ConvertArg(value, m.GetParameters()[0].ParameterType) };
             }
+            if (m == null && value != null && !lifeCycle) m = FindMethod(b.GetType(), name, 0);
             found = m != null;
             if (m == null) return null;
             try
