@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
 /// Texts by key in the current language, from the Resources text "Localization": a CSV whose first
@@ -65,5 +66,98 @@ public static class Localization
         }
         cells.Add(cell.ToString());
         return cells.ToArray();
+    }
+}
+
+/// <summary>A text widget: it keeps its text (nothing is drawn).</summary>
+public class UILabel : MonoBehaviour
+{
+    public string text { get; set; } = "";
+}
+
+/// <summary>A widget showing one sprite of an atlas, by name.</summary>
+public class UISprite : MonoBehaviour
+{
+    public string spriteName { get; set; }
+}
+
+/// <summary>A widget showing a texture.</summary>
+public class UITexture : MonoBehaviour
+{
+    public Texture mainTexture { get; set; }
+}
+
+/// <summary>
+/// NGUI's event camera. It sends OnClick and OnHover to the object under the pointer; here the host's pointer
+/// (the start program's click and gaze) does that, so it holds nothing.
+/// </summary>
+public class UICamera : MonoBehaviour
+{
+}
+
+/// <summary>A list read by index up to its size.</summary>
+public class BetterList<T>
+{
+    readonly List<T> mItems = new List<T>();
+
+    public int size { get { return mItems.Count; } }
+
+    public T this[int index]
+    {
+        get { return mItems[index]; }
+        set { mItems[index] = value; }
+    }
+
+    public void Add(T item) { mItems.Add(item); }
+    public bool Remove(T item) { return mItems.Remove(item); }
+    public void RemoveAt(int index) { mItems.RemoveAt(index); }
+    public bool Contains(T item) { return mItems.Contains(item); }
+    public void Clear() { mItems.Clear(); }
+}
+
+public static class NGUITools
+{
+    /// <summary>A whole number from min to max, both included.</summary>
+    public static int RandomRange(int min, int max)
+    {
+        if (min >= max) return min;
+        return UnityEngine.Random.Range(min, max + 1);
+    }
+}
+
+/// <summary>
+/// Moves its object's local position between from and to over duration seconds: PlayForward towards to,
+/// PlayReverse back to from. Each Update moves it by Time.deltaTime; at the end the tween disables itself and
+/// calls onFinished (a view names the method, as for a Button's onClick).
+/// </summary>
+public class TweenPosition : MonoBehaviour
+{
+    public Vector3 from;
+    public Vector3 to;
+    public float duration = 1f;
+    public UnityEvent onFinished = new UnityEvent();
+
+    float mFactor;
+    int mDirection = 1;
+
+    public void PlayForward() { Play(1); }
+    public void PlayReverse() { Play(-1); }
+
+    void Play(int direction)
+    {
+        mDirection = direction;
+        enabled = true;
+    }
+
+    void Update()
+    {
+        float step = duration > 0f ? Time.deltaTime / duration : 1f;
+        mFactor = Mathf.Clamp01(mFactor + step * mDirection);
+        transform.localPosition = Vector3.Lerp(from, to, mFactor);
+        if ((mDirection > 0 && mFactor >= 1f) || (mDirection < 0 && mFactor <= 0f))
+        {
+            enabled = false;
+            if (onFinished != null) onFinished.Invoke();
+        }
     }
 }
