@@ -17,6 +17,7 @@ namespace Client.Tests
             Directory.CreateDirectory(DataFolder);
             Environment.SetEnvironmentVariable("KOF_DATA", DataFolder);
             Engine.Reset();
+            com.unity.data.DownloadCommand.Reset();
         }
 
         protected static GameObject StartFirstScene()
