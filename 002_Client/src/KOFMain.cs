@@ -507,8 +507,13 @@ public class KOFMain : MonoBehaviour
     public void ReceiveStoreDownloadProgress(string downloadedInfo)
     {
         // Entry point for the native progress callback registered in Awake; forwards the raw
-        // string as a ButtonState.
-        NotificationCenter.Instance.NotifyEvent(EventEnums.StoreDownloadProcess, new ButtonState(downloadedInfo), false);
+        // string as a ButtonState, and a finished download as DownloadFinished too.
+        ButtonState state = new ButtonState(downloadedInfo);
+        NotificationCenter.Instance.NotifyEvent(EventEnums.StoreDownloadProcess, state, false);
+        if (state.mIsFinished)
+        {
+            NotificationCenter.Instance.NotifyEvent(EventEnums.DownloadFinished, state, false);
+        }
     }
 
     public void OpenAndroidToast(string content)

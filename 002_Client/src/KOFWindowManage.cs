@@ -6,8 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// 窗口管理
-/// Windows by path load their view from Resources and sit under the given parent, or under the
-/// layer object ("UI", "Top") when there is none; an open window is shown again, not opened twice.
+/// Windows by path load their view from Resources and sit under the given parent, or at the
+/// scene's root, on the given layer ("UI", "Top"); an open window is shown again, not opened twice.
 /// Windows by type (KOFWindowBase) load the view their Awake names from its asset bundle.
 /// </summary>
 public class KOFWindowManage : UnitySingleton<KOFWindowManage>
@@ -37,8 +37,11 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
                 return null;
             }
             window = Instantiate(prefab);
-            window.name = path;
-            window.transform.SetParent(parent != null ? parent : GetLayer(layer), false);
+            if (parent != null)
+            {
+                window.transform.SetParent(parent, false);
+            }
+            SetLayer(window.transform, LayerMask.NameToLayer(layer));
             mWindows[path] = window;
         }
         if (callback != null)
@@ -53,7 +56,7 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
     /// </summary>
     public GameObject OpenLoading(string path, string text, Callback callback)
     {
-        GameObject loading = OpenWindow(path, null, "Top", callback);
+        GameObject loading = OpenWindow(path, null, "UI", callback);
         SetText(loading, text);
         return loading;
     }
@@ -63,7 +66,7 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
     /// </summary>
     public GameObject OpenMessageBox(string path, string text, Callback callback = null)
     {
-        GameObject messageBox = OpenWindow(path, null, "Top", callback);
+        GameObject messageBox = OpenWindow(path, null, "UI", callback);
         SetText(messageBox, text);
         return messageBox;
     }
@@ -158,7 +161,6 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
         }
         GameObject view = Instantiate(prefab);
         view.name = assetName;
-        view.transform.SetParent(GetLayer("UI"), false);
         window = view.GetComponent<T>();
         if (window == null)
         {
@@ -195,15 +197,17 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
         }
     }
 
-    private Transform GetLayer(string layer)
+    private static void SetLayer(Transform root, int layer)
     {
-        Transform root = transform.FindChild(layer);
-        if (root == null)
+        if (layer < 0)
         {
-            root = new GameObject(layer).transform;
-            root.SetParent(transform, false);
+            return;
         }
-        return root;
+        root.gameObject.layer = layer;
+        foreach (Transform child in root)
+        {
+            SetLayer(child, layer);
+        }
     }
 
     private static void SetText(GameObject window, string text)

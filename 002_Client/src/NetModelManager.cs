@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class NetModelManager : Singleton<NetModelManager>
 {
-    private static readonly Type[] AllModels = { };
+    private static readonly Type[] AllModels = { typeof(RecommendModel), typeof(VideoModel), typeof(GameModel), typeof(NewWorldModel) };
 
     public class JasonDataDownloadInfo
     {

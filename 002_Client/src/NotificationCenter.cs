@@ -69,6 +69,28 @@ public class NotificationCenter : Singleton<NotificationCenter>
         }
     }
 
+    /// <summary>
+    /// 统计下载、打开等操作
+    /// </summary>
+    public void SendDownloadInfoToServer(DownloadInfo info, string action)
+    {
+        if (KOFMain.BaiduPlugin != null && info != null)
+        {
+            KOFMain.BaiduPlugin.Call("onEvent", action, info.mTitle);
+        }
+    }
+
+    /// <summary>
+    /// 统计播放的本地影片
+    /// </summary>
+    public void SendLocalMovieInfoToServer(string title)
+    {
+        if (KOFMain.BaiduPlugin != null)
+        {
+            KOFMain.BaiduPlugin.Call("onEvent", "本地影片", title);
+        }
+    }
+
     private void Add(string eventName, Delegate handler)
     {
         List<Delegate> handlers;

@@ -1,5 +1,10 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
 /// <summary>
 /// 本地媒体数据
+/// The local media of a type: the files of its folder under the launcher's local path, by name.
 /// </summary>
 public class UIDataFactory : Singleton<UIDataFactory>
 {
@@ -11,5 +16,54 @@ public class UIDataFactory : Singleton<UIDataFactory>
         Type3dPic,
         TypeApp,
         TypeGame,
+    }
+
+    public List<UIData2dVideoList.VideoInfo> GetData(UIDataType type)
+    {
+        List<UIData2dVideoList.VideoInfo> list = new List<UIData2dVideoList.VideoInfo>();
+        string folder = GetFolder(type);
+        if (folder == null || !Directory.Exists(folder))
+        {
+            return list;
+        }
+        string[] files = Directory.GetFiles(folder);
+        System.Array.Sort(files, System.StringComparer.Ordinal);
+        foreach (string file in files)
+        {
+            UIData2dVideoList.VideoInfo info = new UIData2dVideoList.VideoInfo();
+            info.id = list.Count;
+            info.title = Path.GetFileNameWithoutExtension(file);
+            info.filePath = file;
+            list.Add(info);
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// 缩略图的路径
+    /// </summary>
+    public string CreateThumb(string filePath, string title)
+    {
+        return Path.Combine(Application.persistentDataPath, "thumb", title + ".jpg");
+    }
+
+    private static string GetFolder(UIDataType type)
+    {
+        if (type == UIDataType.TypeNone || string.IsNullOrEmpty(KOFMain.LocalPath))
+        {
+            return null;
+        }
+        return Path.Combine(KOFMain.LocalPath, type.ToString().Substring(4));
+    }
+}
+
+public class UIData2dVideoList
+{
+    public class VideoInfo
+    {
+        public long id;
+        public string title;
+        public string thumbPath;
+        public string filePath;
     }
 }

@@ -210,7 +210,7 @@ public class UIVideoLogic: MonoBehaviour
                     if (KOFMain.LocalDataManagerPlugin != null)
                     {
                         string filePath = KOFMain.LocalDataManagerPlugin.Call<string>("GetFilePath", mDownLoandInfo.mId);
-                        KofEngine.UIOpenTask.Instance.AddOpenTask(new KofEngine.UIOpenTask.UITask(filePath, mDownLoandInfo.mId, null));
+                        UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(filePath, mDownLoandInfo.mId, null));
                         NotificationCenter.Instance.SendDownloadInfoToServer(mDownLoandInfo, "打开");
                         if (KOFMain.StoreDownloadPlugin != null)
                         {

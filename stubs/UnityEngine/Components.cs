@@ -299,7 +299,8 @@ namespace UnityEngine
         public int value;
         public static int NameToLayer(string layerName)
         {
-            string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+            // The built-in layers, and the project's own from 8 on.
+            string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Top" };
             return Array.IndexOf(names, layerName);
         }
         public static int GetMask(params string[] layerNames) { return layerNames.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i); }

@@ -391,7 +391,7 @@ namespace UnityEngine
         // ---- copies ----
 
         /// <summary>Instantiate: a deep copy of an object's hierarchy, with references inside it pointing at the copy.</summary>
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original, Transform parent, bool keepName = false)
         {
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (src == null) return original;
@@ -399,7 +399,7 @@ namespace UnityEngine
             bool building = sBuildingAsset;
             sBuildingAsset = true;
             GameObject copy;
-            try { copy = CopyTree(src, map, true); }
+            try { copy = CopyTree(src, map, !keepName); }
             finally { sBuildingAsset = building; }
             foreach (var pair in map.ToList())
                 if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
@@ -493,15 +493,19 @@ namespace UnityEngine
     public static class Pointer
     {
         /// <summary>A trigger press or tap: pointer down, up and click on the nearest object at or above that
-        /// handles clicks (Button onClick, EventTrigger entries), and NGUI's OnClick message.</summary>
+        /// handles clicks (Button onClick, EventTrigger entries); where none does, NGUI's OnClick message.</summary>
         public static void Click(GameObject go)
         {
             var data = new PointerEventData(null) { pointerPress = go, pointerEnter = go };
-            GameObject target = Handler<IPointerClickHandler>(go) ?? go;
+            GameObject target = Handler<IPointerClickHandler>(go);
+            if (target == null)
+            {
+                go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                return;
+            }
             foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
             foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
             foreach (var h in target.GetComponents<IPointerClickHandler>()) if (((Behaviour)h).isActiveAndEnabled) h.OnPointerClick(data);
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>The gaze reaching an object (enter) or leaving it (exit), and NGUI's OnHover message.</summary>

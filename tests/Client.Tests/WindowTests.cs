@@ -13,7 +13,7 @@ namespace Client.Tests
         {
             StartFirstScene();
             NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
-            Engine.RunFrames(3);
+            Engine.RunFrames(10);
         }
 
         [Fact]
@@ -21,20 +21,20 @@ namespace Client.Tests
         {
             OpenMain();
             Assert.NotNull(Cardboard.SDK);
-            Assert.NotNull(Find("ProjectMgr/UILauncherNewGuide"));
+            Assert.NotNull(Find("ProjectMgr/UILauncherNewGuide(Clone)"));
             Pointer.Click(Find("Step_0/Button"));
             Engine.Frame();
             Assert.NotNull(Find("Step_1/Button"));
             Pointer.Click(Find("Step_1/Button"));
             Engine.RunFrames(2);
             Assert.True(PlayerPrefs.HasKey("LauncherNewGuide"));
-            Assert.Throws<System.ArgumentException>(() => Find("UILauncherNewGuide"));
-            Assert.NotNull(Find("UI/UIMain"));
+            Assert.Throws<System.ArgumentException>(() => Find("UILauncherNewGuide(Clone)"));
+            Assert.NotNull(Find("UIMain(Clone)"));
 
             // The next start goes straight to the menu.
             Engine.Reset();
             OpenMain();
-            Assert.NotNull(Find("ProjectMgr/UIMain"));
+            Assert.NotNull(Find("ProjectMgr/UIMain(Clone)"));
         }
 
         [Fact]
@@ -42,13 +42,13 @@ namespace Client.Tests
         {
             PlayerPrefs.SetInt("LauncherNewGuide", 1);
             OpenMain();
-            Assert.NotNull(Find("UI/UIRecommend"));
+            Assert.NotNull(Find("UIRecommend(Clone)"));
             Assert.True(Find("Tabs/Recommend").GetComponent<Toggle>().isOn);
 
             Pointer.Click(Find("Tabs/Game"));
             Engine.Frame();
-            Assert.NotNull(Find("UI/UIGame"));
-            Assert.Throws<System.ArgumentException>(() => Find("UI/UIRecommend"));
+            Assert.NotNull(Find("UIGame(Clone)"));
+            Assert.Throws<System.ArgumentException>(() => Find("UIRecommend(Clone)"));
             Assert.True(Find("Tabs/Game").GetComponent<Toggle>().isOn);
             Assert.False(Find("Tabs/Recommend").GetComponent<Toggle>().isOn);
             Assert.Contains("table 打开游戏", com.landelia.TEST.Statistics.Events);
@@ -65,13 +65,13 @@ namespace Client.Tests
             PlayerPrefs.SetInt("LauncherNewGuide", 1);
             OpenMain();
             KOFWindowManage.Instance.OpenLoading(UIPathEnum.Loading, "loading", null);
-            Assert.Equal("loading", Find("Loading/Panel/Text").GetComponent<Text>().text);
+            Assert.Equal("loading", Find("Loading(Clone)/Panel/Text").GetComponent<Text>().text);
             KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
             Engine.Frame();
             Assert.Null(KOFWindowManage.Instance.GetWindow(UIPathEnum.Loading));
 
             KOFMain.Instance.OpenAndroidToast("hello");
-            GameObject box = Find("MessageBox");
+            GameObject box = Find("MessageBox(Clone)");
             Assert.Equal("hello", box.GetComponentInChildren<Text>().text);
             Assert.Equal(new Vector3(0, 0, 2), box.GetComponent<RectTransform>().anchoredPosition3D);
             box.GetComponent<MessageBox>().AutoClose();
