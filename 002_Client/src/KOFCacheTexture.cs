@@ -44,8 +44,11 @@ public class KOFCacheTexture : Singleton<KOFCacheTexture>
             CrateMemoryCache(url, data);
             yield break;
         }
-        Loom.Initialize();
-        new KofHttpHelper().AsyDownLoad(url, data);
+        if (url.StartsWith("http://") || url.StartsWith("https://"))
+        {
+            Loom.Initialize();
+            new KofHttpHelper().AsyDownLoad(url, data);
+        }
     }
 
     /// <summary>

@@ -105,9 +105,8 @@ public class NewWorldModel : MonoBehaviour
 	}
 
 	public void RequestPersonVideo( int  start, int end ){
-		// Stores the range in the game fields, while the notification below sends the video range.
-		game_Start = start;
-		game_end = end;
+		video_Start = start;
+		video_end = end;
 		SearchPersonVideoFloder (LocalPersonalPath);
 		if (action != null) {
 			action( mAllPersonalVideo.Count );

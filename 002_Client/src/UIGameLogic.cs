@@ -254,6 +254,7 @@ public class UIGameLogic : MonoBehaviour
                 ctrl_ChildGame.start_num = 0;
                 ctrl_ChildGame.end_num = 12;
                 ctrl_ChildGame.page_index = 1;
+                mCurrentPage = 1;
                 mCurrentCategory = c;
                 // The callback is cleared before it is added so that repeated entries do not stack
                 // several PageWithLogic handlers on the model.

@@ -870,8 +870,7 @@ public class UINewWorldLogic : MonoBehaviour
         {
             if (KOFMain.StoreDownloadPlugin != null)
             {
-                // Only the video panel's button is updated. The tab decides the label: "打开" on the
-                // video tab, "安装" otherwise.
+                // The tab decides the label: "打开" on the video tab, "安装" otherwise.
                 if (mCurrentTable == TableType.VideoType)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "VideoPanel/Image_" + process.mID + "/Bg/Btn/Text", "打开");
@@ -879,8 +878,8 @@ public class UINewWorldLogic : MonoBehaviour
                 }
                 else
                 {
-                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "VideoPanel/Image_" + process.mID + "/Bg/Btn/Text", "安装");
-                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "VideoPanel/Image_" + process.mID + "/Bg/Btn", "安装");
+                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "GamePanel/Image_" + process.mID + "/Bg/Btn/Text", "安装");
+                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "GamePanel/Image_" + process.mID + "/Bg/Btn", "安装");
                 }
 
 

@@ -295,7 +295,7 @@ public class UIRecommendLogic : MonoBehaviour
             if (KOFMain.StoreDownloadPlugin != null)
             {
                 // The label and color depend on which tab is active now, not on the item's own
-                // type. Both branches write to the video panel path.
+                // type.
                 if (mCurrentTable == TableType.VideoType)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text",
@@ -306,10 +306,10 @@ public class UIRecommendLogic : MonoBehaviour
                 }
                 else
                 {
-                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text",
+                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn/Text",
                         "安装");
                     // RGB 20, 182, 0 out of 255 is about (0.078, 0.714, 0).
-                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn",
+                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn",
                         new Color(20.0f / 255.0f, 182.0f / 255.0f, 0.0f));
                 }
             }

@@ -260,6 +260,7 @@ public class UIVideoLogic: MonoBehaviour
                 ctrl_ChildVideo.start_num = 0;
                 ctrl_ChildVideo.end_num = 12;
                 ctrl_ChildVideo.page_index = 1;
+                mCurrentPage = 1;
                 mCurrentCategory = item;
                 mVideoModel.actionBool = null;
                 mVideoModel.actionBool += (ctrl_ChildVideo.PageWithLogic);

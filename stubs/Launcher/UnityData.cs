@@ -5,7 +5,8 @@
 //   rmdgame.json             [DownloadInfo, ...]  the recommended games
 //   video.json               [Category, ...]      the video categories: {"appType","category","label","sum",
 //                                                 "iconAccess"}; "AllDonwnloadInfo" (absent: the category's
-//                                                 first page) and "sum" (absent: its list's length) are filled in
+//                                                 first three, its previews) and "sum" (absent: its list's
+//                                                 length) are filled in
 //   video/<category>.json    [DownloadInfo, ...]  a video category's whole list
 //   game.json, game/<category>.json              the same for games
 //   detail/<id>.json         AppInfo              an item's detail ({"id","desc","iconAccess","score",...})
@@ -98,6 +99,9 @@ namespace com.unity.data
             return list;
         }
 
+        /// <summary>The items a category shows beside its header tile on the list.</summary>
+        const int Previews = 3;
+
         static JsonObject Categories(string kind)
         {
             JsonArray categories = new JsonArray();
@@ -105,7 +109,7 @@ namespace com.unity.data
             {
                 if (!(node?.DeepClone() is JsonObject c)) continue;
                 JsonArray list = JsonFiles.ReadList(Content(CategoryFile(kind, c["category"]?.ToString())));
-                c["AllDonwnloadInfo"] = Items(c["AllDonwnloadInfo"] is JsonArray given ? given : list.Take(PageSize));
+                c["AllDonwnloadInfo"] = Items(c["AllDonwnloadInfo"] is JsonArray given ? given : list.Take(Previews));
                 if (c["sum"] == null) c["sum"] = list.Count;
                 categories.Add(c);
             }
