@@ -25,7 +25,18 @@ public class Loom : MonoBehaviour
 
     public static void RunAsync(Action action)
     {
-        ThreadPool.QueueUserWorkItem(state => action());
+        ThreadPool.QueueUserWorkItem(state =>
+        {
+            // As on the engine's threads, a failure is logged and ends only this work.
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        });
     }
 
     public static void QueueOnMainThread(Action action)

@@ -12,7 +12,7 @@ namespace com.telvetra.vrlauncher.localization
         /// The launcher's local folder: the setting KOF_LOCAL_ROOT, else "tordezo" in the data folder. The client
         /// finds its private and downloaded-video folders by replacing "tordezo" in this path, so it keeps the name.
         /// </summary>
-        public static string ROOT = Settings.Get("KOF_LOCAL_ROOT", System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "tordezo"));
+        public static string ROOT { get { return Settings.Get("KOF_LOCAL_ROOT", System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "tordezo")); } }
     }
 }
 

@@ -56,7 +56,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the loop's state (a fresh process, for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in sObjects.ToList()) if (go.mTransform.mParent == null) DestroyNow(go);
+            // OnDestroy may make new objects (a singleton asked for): they go in a further pass.
+            while (sObjects.Any(g => !g.mDestroyed))
+                foreach (GameObject go in sObjects.ToList()) if (go.mTransform.mParent == null) DestroyNow(go);
             sObjects.Clear();
             sDestroyQueue.Clear();
             sNextFrame.Clear();

@@ -18,7 +18,28 @@ namespace Client.Tests
             Environment.SetEnvironmentVariable("KOF_DATA", DataFolder);
             Engine.Reset();
             com.unity.data.DownloadCommand.Reset();
+            Environment.SetEnvironmentVariable("KOF_CONTENT", Path.Combine(DataFolder, "content"));
         }
+
+        /// <summary>A file of what the content server would send.</summary>
+        protected void Content(string file, string json)
+        {
+            string path = Path.Combine(DataFolder, "content", file);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, json);
+        }
+
+        /// <summary>Starts the program and skips the countdown to the Main scene.</summary>
+        protected static void OpenMain()
+        {
+            StartFirstScene();
+            NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
+            Engine.RunFrames(10);
+        }
+
+        protected static GameObject Find(string path) { return Player.Program.Find(path); }
+
+        protected static UnityEngine.UI.Text Label(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>(); }
 
         protected static GameObject StartFirstScene()
         {

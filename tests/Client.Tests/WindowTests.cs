@@ -7,15 +7,6 @@ namespace Client.Tests
 {
     public class WindowTests : Fixture
     {
-        static GameObject Find(string path) { return Player.Program.Find(path); }
-
-        static void OpenMain()
-        {
-            StartFirstScene();
-            NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
-            Engine.RunFrames(10);
-        }
-
         [Fact]
         public void FirstStartShowsGuideThenMenuAndRemembersIt()
         {

@@ -1,0 +1,186 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Client.Tests
+{
+    public class ListTests : Fixture
+    {
+        static string Items(string type, int first, int count)
+        {
+            return "[" + string.Join(",", Enumerable.Range(first, count).Select(i =>
+                "{\"mId\":" + i + ",\"mTitle\":\"T" + i + "\",\"mApkType\":\"" + type + "\",\"mPkgName\":\"p" + i + "\",\"mTotalBytes\":100}")) + "]";
+        }
+
+        void OpenMenu()
+        {
+            PlayerPrefs.SetInt("LauncherNewGuide", 1);
+            OpenMain();
+            Engine.RunFrames(15);
+        }
+
+        [Fact]
+        public void RecommendTabDownloadsThenPlaysInTheFullVideoScene()
+        {
+            Content("rmdvideo.json", Items("VIDEO", 1, 14));
+            OpenMenu();
+            Assert.Equal("T12", Label("RMVideoPanel/Image_12/Bg/Text").text);
+            Assert.Throws<System.ArgumentException>(() => Find("RMVideoPanel/Image_13"));
+            Assert.Null(KOFWindowManage.Instance.GetWindow(UIPathEnum.Loading));
+
+            Pointer.Click(Find("Image_3/Bg/Btn"));
+            Engine.RunFrames(50);
+            Assert.EndsWith("%", Label("Image_3/Bg/Btn/Text").text);
+            Engine.RunFrames(60);
+            Assert.Equal("打开", Label("Image_3/Bg/Btn/Text").text);
+
+            // Back on the tab, the finished video plays.
+            Pointer.Click(Find("Tabs/Video"));
+            Pointer.Click(Find("Tabs/Recommend"));
+            Engine.RunFrames(15);
+            Pointer.Click(Find("Image_3/Bg/Btn"));
+            Engine.Frame();
+            Assert.Equal("hall-fullVideo", Engine.LoadedScene);
+            Assert.EndsWith("3.mp4", UIOpenTask.Instance.GetTask().FilePath);
+        }
+
+        [Fact]
+        public void RecommendPagesForwardAndBack()
+        {
+            Content("rmdvideo.json", Items("VIDEO", 1, 14));
+            OpenMenu();
+            Pointer.Click(Find("UIRecommend(Clone)/PageCtrlGameObject/PageCtrlPanel(Clone)/Next"));
+            Engine.RunFrames(15);
+            Assert.Equal("T14", Label("RMVideoPanel/Image_14/Bg/Text").text);
+            Assert.Equal("2", Label("PageIndex/Text").text);
+            Assert.Throws<System.ArgumentException>(() => Find("PageCtrlPanel(Clone)/Next"));
+
+            Pointer.Click(Find("PageCtrlPanel(Clone)/Previou"));
+            Engine.RunFrames(15);
+            Assert.Equal("T1", Label("RMVideoPanel/Image_1/Bg/Text").text);
+            Assert.Equal("1", Label("PageIndex/Text").text);
+        }
+
+        [Fact]
+        public void VideoTabEntersACategoryAndReturns()
+        {
+            Content("video.json", "[{\"category\":\"a\",\"label\":\"A\"},{\"category\":\"b\",\"label\":\"B\"}]");
+            Content("video/a.json", Items("VIDEO", 1, 13));
+            Content("video/b.json", Items("VIDEO", 50, 1));
+            OpenMenu();
+            Pointer.Click(Find("Tabs/Video"));
+            Engine.RunFrames(15);
+            Assert.Equal("A(13)", Label("VideoPanel/Image_0/Text").text);
+            Assert.Equal("T3", Label("VideoPanel/Image_3/Text").text);
+            Assert.Equal("T50", Label("VideoPanel/Image_5/Text").text);
+
+            Pointer.Click(Find("VideoPanel/Image_4/Bg/Btn"));
+            Engine.RunFrames(15);
+            Assert.Equal("B", Label("UIVideo(Clone)/TitleText").text);
+            Pointer.Click(Find("Return"));
+            Engine.Frame();
+            // Entering another category shows its first page, whatever page the last one was on.
+            Pointer.Click(Find("VideoPanel/Image_0/Bg/Btn"));
+            Engine.RunFrames(15);
+            Assert.Equal("T12", Label("ChildPanel/Image_11/Text").text);
+        }
+
+        [Fact]
+        public void GameTabDownloadsAndLaunches()
+        {
+            Content("game.json", "[{\"category\":\"g\",\"label\":\"G\"}]");
+            Content("game/g.json", Items("GAME", 7, 2));
+            OpenMenu();
+            Pointer.Click(Find("Tabs/Game"));
+            Engine.RunFrames(10);
+            Pointer.Click(Find("GamePanel/Image_1/Bg/Btn"));
+            Engine.RunFrames(110);
+            Assert.Equal(Localization.Get("ButtonState_5"), Label("GamePanel/Image_1/Bg/Btn/Text").text);
+
+            // Listed again, the downloaded game launches.
+            Pointer.Click(Find("Tabs/Video"));
+            Engine.Reset();
+            OpenMenu();
+            Pointer.Click(Find("Tabs/Game"));
+            Engine.RunFrames(10);
+            Pointer.Click(Find("GamePanel/Image_1/Bg/Btn"));
+            Assert.Contains("p7", com.landelia.TEST.ApkUtils.Opened);
+        }
+
+        [Fact]
+        public void NewWorldListsDownloadsAndPrivateVideos()
+        {
+            Content("rmdgame.json", Items("GAME", 30, 1));
+            string pano = System.IO.Path.Combine(DataFolder, "私人全景视频");
+            System.IO.Directory.CreateDirectory(pano);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(pano, "p.mp4"), "12345");
+            OpenMenu();
+            Pointer.Click(Find("UIRecommend(Clone)/TableGroup/ToggleGame"));
+            Engine.RunFrames(3);
+            Pointer.Click(Find("Image_30/Bg/Btn"));
+            Engine.RunFrames(110);
+
+            Pointer.Click(Find("Tabs/NewWorld"));
+            Engine.RunFrames(5);
+            Pointer.Click(Find("TableGroup/ToggleGame"));
+            Engine.RunFrames(5);
+            Assert.Equal("T30", Label("GamePanel/Image_30/Bg/Text").text);
+
+            Pointer.Click(Find("TableGroup/ToggleVideo"));
+            Engine.RunFrames(5);
+            Pointer.Click(Find("VideoPanel/Image_-1/Bg/Btn"));
+            Engine.RunFrames(5);
+            Assert.Equal("p.mp4", Label("PersonVideoPanel/Image_5/Bg/Text").text);
+        }
+
+        [Fact]
+        public void EmptyContentShowsEmptyListsAndClosesLoading()
+        {
+            OpenMenu();
+            Assert.Null(KOFWindowManage.Instance.GetWindow(UIPathEnum.Loading));
+            Assert.Equal(0, Find("RMVideoPanel").transform.childCount - 1);
+        }
+
+        [Fact]
+        public void RepliesParseOrStayAsTheyWere()
+        {
+            var info = new NetModelManager.JasonData();
+            NetModelManager.Instance.ParseData("0:{\"AllDonwnloadInfo\":[{\"mId\":4}],\"HasMore\":true,\"totlePage\":3}", ref info);
+            Assert.Equal(4, info.AllDonwnloadInfo[0].mId);
+            Assert.True(info.HasMore);
+            NetModelManager.Instance.ParseData("not json", ref info);
+            NetModelManager.Instance.ParseData("1:{\"HasMore\":false}", ref info);
+            NetModelManager.Instance.ParseData("", ref info);
+            Assert.Equal(3, info.totlePage);
+        }
+
+        [Fact]
+        public void ButtonStateReadsLabelsAndProgress()
+        {
+            var label = new ButtonState("12:暂停");
+            Assert.Equal(12, label.mID);
+            Assert.Null(label.mProcess);
+            var done = new ButtonState("12:300:300");
+            Assert.True(done.mIsFinished);
+            Assert.Equal("100%", done.mProcess);
+            Assert.False(new ButtonState("12:0:-1").mIsFinished);
+        }
+
+        [Fact]
+        public void PagingStopsAtTheFirstPage()
+        {
+            var pager = new Ctrl_Pagination(new GameObject("parent"), "Video", "x");
+            int asked = -1;
+            pager.action += (start, end) => asked = start;
+            pager.PageControl(1);
+            Assert.Equal(0, asked);
+            Assert.Equal(1, pager.page_index);
+            pager.PageWithLogic(30);
+            pager.PageControl(2);
+            pager.PageControl(2);
+            pager.PageControl(2);
+            Assert.Equal(3, pager.page_index);
+            Assert.Equal(24, asked);
+        }
+    }
+}
