@@ -2,7 +2,18 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 
+/// <summary>
+/// 屏幕模式: a flat screen or all around (panorama)
+/// </summary>
+public enum SCREEN_MODEL
+{
+	SCREEN_NORMAL,
+	SCREEN_PANORAMA,
+}
+
 public class MoiveOnScreenManager : MonoBehaviour {
+
+	public SCREEN_MODEL CurrentModel = SCREEN_MODEL.SCREEN_NORMAL;
 	
 	private TransContainer mContainer;
 	private string mCureentModel;

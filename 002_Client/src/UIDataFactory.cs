@@ -18,9 +18,15 @@ public class UIDataFactory : Singleton<UIDataFactory>
         TypeGame,
     }
 
+    /// <summary>
+    /// The list GetData gave last, which GetVideoInfo indexes.
+    /// </summary>
+    private List<UIData2dVideoList.VideoInfo> mCurrentData = new List<UIData2dVideoList.VideoInfo>();
+
     public List<UIData2dVideoList.VideoInfo> GetData(UIDataType type)
     {
         List<UIData2dVideoList.VideoInfo> list = new List<UIData2dVideoList.VideoInfo>();
+        mCurrentData = list;
         string folder = GetFolder(type);
         if (folder == null || !Directory.Exists(folder))
         {
@@ -37,6 +43,15 @@ public class UIDataFactory : Singleton<UIDataFactory>
             list.Add(info);
         }
         return list;
+    }
+
+    public UIData2dVideoList.VideoInfo GetVideoInfo(int index)
+    {
+        if (index < 0 || index >= mCurrentData.Count)
+        {
+            return null;
+        }
+        return mCurrentData[index];
     }
 
     /// <summary>

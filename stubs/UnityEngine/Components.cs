@@ -199,6 +199,11 @@ namespace UnityEngine
         public static Color ambientLight { get; set; }
         public static Material skybox { get; set; }
         public static bool fog { get; set; }
+        public static Color fogColor { get; set; }
+        public static float fogDensity { get; set; }
+        public static Rendering.AmbientMode ambientMode { get; set; }
+        public static float ambientIntensity { get; set; } = 1;
+        public static Color ambientSkyColor { get; set; }
     }
 
     public class AudioClip : Object
@@ -368,4 +373,9 @@ namespace UnityEngine
         public void AddField(string name, int value) { AddField(name, value.ToString()); }
         public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(string.Join("&", mFields)); } }
     }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
 }

@@ -183,11 +183,12 @@ namespace UnityEngine
                 return sPrefs;
             }
         }
-        static void Set(string key, string value) { Prefs[key] = value; Save(); }
-        static string Get(string key) { return Prefs.TryGetValue(key, out string v) ? v : null; }
+        // A null key is the empty one, as the engine passes it.
+        static void Set(string key, string value) { Prefs[key ?? ""] = value; Save(); }
+        static string Get(string key) { return Prefs.TryGetValue(key ?? "", out string v) ? v : null; }
 
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
+        public static bool HasKey(string key) { return Prefs.ContainsKey(key ?? ""); }
+        public static void DeleteKey(string key) { Prefs.Remove(key ?? ""); Save(); }
         public static void DeleteAll() { Prefs.Clear(); Save(); }
         public static void Save() { File.WriteAllText(sFile, JsonSerializer.Serialize(sPrefs)); }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
