@@ -515,7 +515,7 @@ public static class KOFHelperFunction
         }
         catch (System.Exception ex)
         {
-            KOFDebug.LogError(ex.ToString());
+            KofEngine.KOFDebug.LogError(ex.ToString());
         }
     }
 
@@ -555,7 +555,7 @@ public static class KOFHelperFunction
         }
         catch (System.Exception ex)
         {
-            KOFDebug.LogError(ex.ToString());
+            KofEngine.KOFDebug.LogError(ex.ToString());
         }
     }
 
@@ -628,7 +628,7 @@ public static class KOFHelperFunction
     {
         if (root == null || tex == null)
         {
-            KOFDebug.LogWarning("root is null");
+            KofEngine.KOFDebug.LogWarning("root is null");
             return null;
         }
 

@@ -56,10 +56,28 @@ public class UIDataFactory : Singleton<UIDataFactory>
 
     /// <summary>
     /// 缩略图的路径
+    /// The native side makes a missing one and answers KOFMain's CreateThumbFinished.
+    /// </summary>
     /// </summary>
     public string CreateThumb(string filePath, string title)
     {
-        return Path.Combine(Application.persistentDataPath, "thumb", title + ".jpg");
+        string thumbPath = Path.Combine(Application.persistentDataPath, "thumb", title + ".jpg");
+        if (!File.Exists(thumbPath) && KOFMain.LocalDataManagerPlugin != null && KOFMain.Instance != null)
+        {
+            KOFMain.LocalDataManagerPlugin.Call("CreateThumb", filePath, thumbPath, KOFMain.Instance.name, "CreateThumbFinished");
+        }
+        return thumbPath;
+    }
+
+    /// <summary>
+    /// 已有的缩略图: raises CreateThumbFinished for a thumbnail that exists.
+    /// </summary>
+    public void NotifyCreateThumbFinished(string thumbPath)
+    {
+        if (File.Exists(thumbPath))
+        {
+            NotificationCenter.Instance.NotifyEvent(EventEnums.CreateThumbFinished, new CreateThumbArgs(thumbPath), false);
+        }
     }
 
     private static string GetFolder(UIDataType type)

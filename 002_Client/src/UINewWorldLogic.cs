@@ -1069,7 +1069,7 @@ public class UINewWorldLogic : MonoBehaviour
             {
                 // With no info, the window is not opened, but RequestDetailInfoId has already been
                 // set above.
-                KOFDebug.LogError("DownLoadInfo is null ");
+                KofEngine.KOFDebug.LogError("DownLoadInfo is null ");
                 return;
             }
 

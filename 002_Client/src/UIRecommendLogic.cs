@@ -202,7 +202,7 @@ public class UIRecommendLogic : MonoBehaviour
             }
             catch (AndroidJavaException e)
             {
-                KOFDebug.LogError(e.ToString());
+                KofEngine.KOFDebug.LogError(e.ToString());
             }
         }
     }
@@ -278,7 +278,7 @@ public class UIRecommendLogic : MonoBehaviour
                 }
                 catch (AndroidJavaException e)
                 {
-                    KOFDebug.LogError(e.ToString());
+                    KofEngine.KOFDebug.LogError(e.ToString());
                 }
             }
         }
@@ -347,7 +347,7 @@ public class UIRecommendLogic : MonoBehaviour
             }
             else
             {
-                KOFDebug.LogError("DownLoadInfo is null ");
+                KofEngine.KOFDebug.LogError("DownLoadInfo is null ");
                 return;
             }
 

@@ -137,6 +137,12 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
     }
+    public class TextMesh : Component
+    {
+        public string text { get; set; } = "";
+        public Color color { get; set; } = Color.white;
+        public int fontSize { get; set; }
+    }
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; } = new Mesh();

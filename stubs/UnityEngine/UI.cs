@@ -32,6 +32,9 @@ namespace UnityEngine
 
     public class CanvasRenderer : Component
     {
+        /// <summary>The depth among the canvas's graphics: its place in the hierarchy's order.</summary>
+        public int absoluteDepth { get { Canvas c = GetComponentInParent<Canvas>(); return c == null ? -1 : System.Array.IndexOf(c.GetComponentsInChildren<CanvasRenderer>(), this); } }
+        public int relativeDepth { get { return absoluteDepth; } }
         public void SetAlpha(float alpha) { this.alpha = alpha; }
         public float GetAlpha() { return alpha; }
         float alpha = 1;
@@ -439,20 +442,17 @@ namespace UnityEngine.UI
         public void Dispose() { }
     }
 
+    /// <summary>A mesh effect as the project's Unity version has it: ModifyMesh(Mesh) over the graphic's mesh.</summary>
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        public abstract void ModifyMesh(VertexHelper vh);
-        public virtual void ModifyMesh(Mesh mesh)
-        {
-            using (var vh = new VertexHelper(mesh)) { ModifyMesh(vh); vh.FillMesh(mesh); }
-        }
+        public abstract void ModifyMesh(Mesh mesh);
         protected Graphic graphic { get { return GetComponent<Graphic>(); } }
     }
     public class Shadow : BaseMeshEffect
     {
         public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
         public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
-        public override void ModifyMesh(VertexHelper vh) { }
+        public override void ModifyMesh(Mesh mesh) { }
     }
     public class Outline : Shadow { }
 }
