@@ -45,6 +45,15 @@ public class UIDataFactory : Singleton<UIDataFactory>
         return list;
     }
 
+    /// <summary>
+    /// 角标: how many media of a type there are
+    /// </summary>
+    public string GetDataNumStr(UIDataType type)
+    {
+        string folder = GetFolder(type);
+        return (folder != null && Directory.Exists(folder) ? Directory.GetFiles(folder).Length : 0).ToString();
+    }
+
     public UIData2dVideoList.VideoInfo GetVideoInfo(int index)
     {
         if (index < 0 || index >= mCurrentData.Count)

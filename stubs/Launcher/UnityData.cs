@@ -274,6 +274,16 @@ namespace com.unity.data
             return path != null && File.Exists(path) ? path : "";
         }
 
+        /// <summary>Makes a video's thumbnail and answers with its path. No frame is decoded here: the thumbnail
+        /// is a blank 1x1 PNG placeholder.</summary>
+        public void CreateThumb(string filePath, string thumbPath, string objectName, string method)
+        {
+            if (!File.Exists(filePath)) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(thumbPath));
+            File.WriteAllBytes(thumbPath, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8/5+hHgAHggJ/PchI7wAAAABJRU5ErkJggg=="));
+            UnityPlayer.UnitySendMessage(objectName, method, thumbPath);
+        }
+
         static void Send(string objectName, string method, bool videos)
         {
             JsonArray list = new JsonArray(All().Where(d => DownloadCommand.IsVideo(d) == videos).Select(d => d.DeepClone()).ToArray());
