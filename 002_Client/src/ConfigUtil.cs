@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.IO;
 
-public enum ConfigType { Version}
+public enum ConfigType { VERSION, LANGUAGE }
 
 /// <summary>
 /// 配置文件
@@ -9,13 +9,13 @@ public enum ConfigType { Version}
 public class ConfigUtil
 {
     /// <summary>
-    /// Only Version has a default; any other type logs an error and returns null.
+    /// Only VERSION has a default; any other type logs an error and returns null.
     /// </summary>
     private static string GetDefaultField(ConfigType type)
     {
         switch (type)
         {
-            case ConfigType.Version:
+            case ConfigType.VERSION:
                 return "2.0.0";
         }
         Debug.LogError("Your param type no default!!!");
@@ -133,7 +133,7 @@ public class ConfigUtil
 
     private static string GetConfigKey(ConfigType type)
     {
-        // Keys are lower-case enum names, e.g. Version gives "version".
+        // Keys are lower-case enum names, e.g. VERSION gives "version".
         return type.ToString().ToLower();
     }
 

@@ -266,6 +266,7 @@ public class KOFMain : MonoBehaviour
         DontDestroyOnLoad(transform);
         // Set before any KOFLocalization Awake that reads it after this object.
         Localization.language = "Chinese";
+        UnitySingleton<MusicManager>.Instance.Init();
 
         // 75 fps target; KOFDebug shows how close frames come to it.
         Application.targetFrameRate = 75;

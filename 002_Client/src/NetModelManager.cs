@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class NetModelManager : Singleton<NetModelManager>
 {
-    private static readonly Type[] AllModels = { };
+    private static readonly Type[] AllModels = { typeof(NetWorkModel) };
 
     public class JasonDataDownloadInfo
     {

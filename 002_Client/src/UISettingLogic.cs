@@ -62,15 +62,13 @@ public class UISettingLogic : MonoBehaviour
 	{
 		if (this.CurrentLight < this.MaxLight)
 		{
-			// The value sent is the one before the step, so the device and slider lag one step
-			// behind CurrentLight; from 128 the device gets 128 and CurrentLight becomes 133.
+			// Steps of 5 can overshoot the limits, e.g. 253 becomes 258; the guard only blocks the
+			// next call.
+			this.CurrentLight += StepAddLight;
 			this.GetJavaObject().Call("SetLightValue",CurrentLight);
 			// Example: 128 / 255 gives a slider value of about 0.50.
 			float value = (float)CurrentLight / (float)MaxLight;
 			NotificationCenter.Instance.NotifyEvent(EventEnums.SetLightValue,new SliderArgs(value),true);
-			// Steps of 5 can overshoot the limits, e.g. 253 becomes 258; the guard only blocks the
-			// next call.
-			this.CurrentLight += StepAddLight;
 		}
 	}
 
@@ -78,12 +76,11 @@ public class UISettingLogic : MonoBehaviour
 	{
 		if (this.CurrentLight > this.MinLight)
 		{
+			// CurrentLight may end below MinLight, as AddLight may pass MaxLight.
+			this.CurrentLight -= StepAddLight;
 			this.GetJavaObject().Call("SetLightValue",this.CurrentLight);
 			float value = (float)CurrentLight / (float)this.MaxLight;
 			NotificationCenter.Instance.NotifyEvent(EventEnums.SetLightValue,new SliderArgs(value),true);
-			// Decrements after sending, so the lowest value sent is the first one at or below 55,
-			// and CurrentLight may end below MinLight.
-			this.CurrentLight -= StepAddLight;
 		}
 	}
 
@@ -169,16 +166,14 @@ public class UISettingLogic : MonoBehaviour
 
 	void ReceiveMinLight (object obj, System.EventArgs args)
 	{
-		// Set one step above the minimum so ReduceLight passes its guard and sends 55 to the
-		// device, leaving CurrentLight at 50.
+		// Set one step above the minimum so ReduceLight passes its guard and sends 50.
 		this.CurrentLight = this.MinLight + StepAddLight;
 		this.ReduceLight();
 	}
 
 	void ReceiveMaxLight (object obj, System.EventArgs args)
 	{
-		// Set one step below the maximum so AddLight sends 250, leaving CurrentLight at 255; the
-		// device never receives 255 from this path.
+		// Set one step below the maximum so AddLight passes its guard and sends 255.
 		this.CurrentLight = this.MaxLight - this.StepAddLight;
 		this.AddLight();
 	}

@@ -101,6 +101,9 @@ namespace Player
                 else if (c is Behaviour b && !b.enabled) parts.Add(c.GetType().Name + " (disabled)");
                 else parts.Add(c.GetType().Name);
             }
+            // A scale other than 1 is a value too: a bar's fill (the settings menu's PLSlider) is its x scale.
+            Vector3 s = t.localScale;
+            if (s != Vector3.one) parts.Add(string.Format(CultureInfo.InvariantCulture, "scale ({0:0.##}, {1:0.##}, {2:0.##})", s.x, s.y, s.z));
             if (parts.Count > 0) sb.Append(" [").Append(string.Join(", ", parts)).Append(']');
             sb.Append('\n');
             foreach (Transform child in t) Show(child, depth + 1, sb);

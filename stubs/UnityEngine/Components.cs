@@ -213,15 +213,18 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public bool isPlaying { get; private set; }
+        /// <summary>A clip plays for its length in game time, or on and on when looping.</summary>
+        public bool isPlaying { get { return mPlaying && clip != null && (loop || Time.time - mStartTime < clip.length); } }
         public float time { get; set; }
-        public void Play() { isPlaying = clip != null; }
+        bool mPlaying;
+        float mStartTime;
+        public void Play() { mPlaying = clip != null; mStartTime = Time.time; }
         public void Play(ulong delay) { Play(); }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
+        public void Stop() { mPlaying = false; }
+        public void Pause() { mPlaying = false; }
+        public void UnPause() { mPlaying = clip != null; }
     }
     public class AudioListener : Behaviour
     {

@@ -56,7 +56,10 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the loop's state (a fresh process, for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in sObjects.ToList()) if (go.mTransform.mParent == null) DestroyNow(go);
+            // Again while OnDestroy handlers create objects (a singleton reached while the app goes).
+            List<GameObject> roots;
+            while ((roots = sObjects.Where(g => !g.mDestroyed && g.mTransform.mParent == null).ToList()).Count > 0)
+                foreach (GameObject go in roots) DestroyNow(go);
             sObjects.Clear();
             sDestroyQueue.Clear();
             sNextFrame.Clear();
