@@ -332,7 +332,7 @@ public class HandleCtrl_Wnd : WindowBase
         CardboardHead cardHead = Cardboard.SDK.GetComponentInChildren<CardboardHead>();
 
         //影院不设置
-        if (!JALTETECSceneManage.Instance.GetCurrentScene().name.Equals("CinemaScene"))
+        if (!KOFSceneManage.Instance.GetCurrentScene().name.Equals("CinemaScene"))
         {
             mCross = Cardboard.SDK.transform.FindChild("Head/ReticleCanvas");
             if (mCross != null)

@@ -653,6 +653,32 @@ public static class KOFHelperFunction
         return ChangeRawImageTexture(root.FindChild(path), tex);
     }
     #endregion
+
+    #region 播放
+    /// <summary>
+    /// 当前网络: 1 Wi-Fi, 2 mobile data, 3 none (the launcher's network type "3", another, "0" or none)
+    /// </summary>
+    public static int GetCurrentNetState()
+    {
+        string type = KOFMain.LauncherNetWorkPlugin != null ? KOFMain.LauncherNetWorkPlugin.Call<string>("getNetworkType", KOFMain.MainActivity) : null;
+        if (string.IsNullOrEmpty(type) || type == "0")
+        {
+            return 3;
+        }
+        return type == "3" ? 1 : 2;
+    }
+
+    /// <summary>
+    /// 本地播放记录: the play goes into the launcher's open log
+    /// </summary>
+    public static void SendLocalPlayToService(long id, bool fromStore)
+    {
+        if (KOFMain.StoreDownloadPlugin != null)
+        {
+            KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", id, fromStore ? "下载视频列表" : "本地视频列表");
+        }
+    }
+    #endregion
 }
 
 public class PLOffScreen : MonoBehaviour

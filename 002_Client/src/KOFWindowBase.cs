@@ -20,7 +20,10 @@ public class KOFWindowBase : MonoBehaviour
 
     public virtual void Update() { }
 
-    public virtual void OnDestroy() { }
+    /// <summary>
+    /// A window destroyed with its scene, not closed, drops its listeners here.
+    /// </summary>
+    public virtual void OnDestroy() { OnRemoveEventListener(); }
 
     public virtual void OnAddEventListener() { }
 

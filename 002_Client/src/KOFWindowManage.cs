@@ -181,7 +181,7 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
         CloseWindow(typeof(T));
     }
 
-    private void CloseWindow(Type type)
+    public void CloseWindow(Type type)
     {
         KOFWindowBase window;
         if (mTypeWindows.TryGetValue(type, out window))

@@ -26,9 +26,8 @@ public class MeshLightmapSetting : MonoBehaviour
 	
 	void Start()
 	{
-		// In play mode the renderer's values are captured once, and then the component removes
-		// itself.
-		SaveSettings();
+		// In play mode the saved values are applied once, and then the component removes itself.
+		LoadSettings();
 		if (Application.isPlaying)
 			Component.Destroy(this);
 	}

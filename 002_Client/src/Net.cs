@@ -138,7 +138,7 @@ public class Net {
                 if (param.m_sync)
                 {
                     // Only sync requests show the retry message box.
-                    JALTETECHelperFunction.ShowMessageBox(" 网络异常， 请重试.");
+                    KOFHelperFunction.ShowMessageBox(" 网络异常， 请重试.");
                 }
 				if(www.error != null){
 					param.m_error = www.error;

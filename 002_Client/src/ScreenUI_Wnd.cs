@@ -7,13 +7,11 @@ public class ScreenUI_Wnd : KOFWindowBase {
     private TransContainer mContainer;
     private float mCurrentTime;
     /// <summary>
-    /// Total seconds shown on the countdown display. The recenter itself fires after mTimeDecress
-    /// seconds.
+    /// Total seconds shown on the countdown display, as many as the recenter waits (mTimeDecress).
     /// </summary>
-    public float ResetPoseTime = 4f;
+    public float ResetPoseTime = 2f;
     /// <summary>
-    /// Number of one-second waits before the recenter. With 2, the view resets about 2 s after
-    /// Start while the text still shows about 2.
+    /// Number of one-second waits before the recenter.
     /// </summary>
     private int mTimeDecress = 2;
 

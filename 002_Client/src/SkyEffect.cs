@@ -26,7 +26,7 @@ public class SkyEffect : MonoBehaviour {
 	void Start () {
 		mCacheTransform = transform;
 		mMeshRender = mCacheTransform.GetComponent<MeshRenderer>();
-        mMeshRender.enabled = false;
+        mMeshRender.enabled = IsStart;
         mMaterial = mMeshRender.sharedMaterial;
         // The material is shared, so every user of it starts black.
         mMaterial.SetColor("_Color", Color.black);

@@ -45,14 +45,14 @@ public class SwitchModel_Wnd : MonoBehaviour
 
     public void HandleSetBtnOnClick ()
     {
-        JALTETECHelperFunction.SendButtonClicksHANDLE_SETTING();
+        KOFHelperFunction.SendButtonClicksHANDLE_SETTING();
         mContainer[mCurrentTab]["BtnRoot"].active = false;
         TopUILayerManager.Instance.OpenWindow("HandleCtrl_Wnd", null);
     }
 
     public void BuyGlassBtnOnClick()
     {
-        JALTETECHelperFunction.SendButtonClicksVR_GLASS();
+        KOFHelperFunction.SendButtonClicksVR_GLASS();
         mContainer[mCurrentTab]["BtnRoot"].active = false;
         // Opens the shop page under UrlKeep.DOMAIN through Application.OpenURL.
         string url = UrlKeep.DOMAIN + @"/launcher/productlists/index";
@@ -73,7 +73,7 @@ public class SwitchModel_Wnd : MonoBehaviour
 
     public void SingleModelBtnOnClick()
     {
-        JALTETECHelperFunction.SendButtonClicksSCREEN_SINGLE();
+        KOFHelperFunction.SendButtonClicksSCREEN_SINGLE();
         //新手引导就不显示了
         PlayerPrefs.SetInt(PlayerPrefsMngr.GlassGuide, 0);
         PlayerPrefs.Save();
@@ -90,7 +90,7 @@ public class SwitchModel_Wnd : MonoBehaviour
 
     public void DoubleModelBtnOnClick()
     {
-        JALTETECHelperFunction.SendButtonClicksSCREEN_DOUBLE();
+        KOFHelperFunction.SendButtonClicksSCREEN_DOUBLE();
         PlayerPrefs.SetInt(PlayerPrefsMngr.GlassGuide, 1);
         PlayerPrefs.Save();
         SwitchDoubleModel();

@@ -12,4 +12,12 @@ public class UIDataFactory : Singleton<UIDataFactory>
         TypeApp,
         TypeGame,
     }
+
+    /// <summary>
+    /// The badge of a hall entry: its items not opened yet.
+    /// </summary>
+    public string GetDataNumStr(UIDataType dataType)
+    {
+        return KOFHelperFunction.GetUnReadNum(dataType).ToString();
+    }
 }

@@ -34,6 +34,23 @@ public class UIOpenTask
         }
     }
 
+    /// <summary>
+    /// 全屏场景任务: the tab's type, category and page to reopen
+    /// </summary>
+    public class FullSceneTask : UITask
+    {
+        public int openType;
+        public string openCategory;
+        public int openPage;
+
+        public FullSceneTask(int type, string category, int page) : base(null)
+        {
+            openType = type;
+            openCategory = category;
+            openPage = page;
+        }
+    }
+
     private static UIOpenTask mInstance;
     public static UIOpenTask Instance
     {
@@ -41,7 +58,7 @@ public class UIOpenTask
         {
             if (mInstance == null)
             {
-                mInstance = new UIOpenTask();
+                mInstance = Singleton<UIOpenTask>.Instance;
             }
             return mInstance;
         }

@@ -13,7 +13,7 @@ public enum CurrenUiSeting{
 /// Settings bar shown over video playback; which row of buttons is visible follows
 /// mCurrentUiSeting, and the bar hides itself two seconds after the gaze leaves the table.
 /// </summary>
-public class UiSeting_Wnd : JALTETECWindowBase
+public class UiSeting_Wnd : KOFWindowBase
 {
 	private TransContainer mContainer;
 	public CurrenUiSeting mCurrentUiSeting;
@@ -191,7 +191,7 @@ public class UiSeting_Wnd : JALTETECWindowBase
 		isShow = false;
 		// Coroutines run on the window manager so they keep running even if this window's own
 		// object is disabled.
-		UnitySingleton<JALTETECWindowManage>.Instance.StartCoroutine (waitToHide ());
+		UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (waitToHide ());
 	}
 	private void OnPanel_OnGazeEnter(object obj, EventArgs args,ref bool isIntercept){
 		Transform parent=this.transform.Find("All/VoiceAndLightSeting/SetingVoiveAndLight");
@@ -216,8 +216,8 @@ public class UiSeting_Wnd : JALTETECWindowBase
 	/// earlier countdown; two calls can run two countdowns on the same mCurrentTime.
 	/// </summary>
 	private void StartTimer(){
-		UnitySingleton<JALTETECWindowManage>.Instance.StopCoroutine (DecreaseTimer ());
-		UnitySingleton<JALTETECWindowManage>.Instance.StartCoroutine (DecreaseTimer ());
+		UnitySingleton<KOFWindowManage>.Instance.StopCoroutine (DecreaseTimer ());
+		UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (DecreaseTimer ());
 	}
 	int mCurrentTime;
 	IEnumerator DecreaseTimer(){
@@ -256,7 +256,7 @@ public class UiSeting_Wnd : JALTETECWindowBase
 	private void OnReturnBtnClick(object obj, EventArgs args,ref bool isIntercept){
 	}
 	private void OnResetBtnClick(object obj, EventArgs args,ref bool isIntercept){
-		UnitySingleton<JALTETECWindowManage>.Instance.StartCoroutine (UnitySingleton<JALTETECWindowManage>.Instance.OpenWindow<ScreenUI_Wnd> (Cardboard.SDK.transform.GetChild(0)));
+		UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (UnitySingleton<KOFWindowManage>.Instance.OpenWindow<ScreenUI_Wnd> (Cardboard.SDK.transform.GetChild(0)));
 	}
 	private void OnSettingBtnClick(object obj, EventArgs args,ref bool isIntercept){
 	}
@@ -267,7 +267,7 @@ public class UiSeting_Wnd : JALTETECWindowBase
 	private void OnSetingVoiceAndLightBtnClick(object obj, EventArgs args,ref bool isIntercept){
 		EnableSetingVoiceAndLight = true;
 		isShow = false;
-		UnitySingleton<JALTETECWindowManage>.Instance.StartCoroutine (waitToHide ());
+		UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (waitToHide ());
 		mContainer.root.active=false;
 		NotificationCenter.Instance.NotifyEvent (EventEnums.OpenSettingMenu, null, true);
 	}

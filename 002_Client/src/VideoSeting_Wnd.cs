@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using EventHandler = NotificationCenter.InterceptEventHandler;
 public class VideoTask
 {
     public string FilePath;
@@ -228,7 +229,7 @@ public class VideoSeting_Wnd : KOFWindowBase
                 byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(mUitask.FilePath);
                 string text = System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
 
-                Url = string.Format(format, text, mUitask.ID, SystemInfo.deviceUniqueIdentifier, ConfigUtil.GetStringField(ConfigType.VERSION));
+                Url = string.Format(format, text, mUitask.ID, SystemInfo.deviceUniqueIdentifier, ConfigUtil.GetStringField(ConfigType.Version));
 
                     UIDebug.Log(Url);
 
@@ -259,9 +260,9 @@ public class VideoSeting_Wnd : KOFWindowBase
             ReminderNet.gameObject.SetActive(false);
             if (mUitask != null)
             {
-                // Title must already carry the "_OnLine" suffix, so this only acts after
-                // MediaPlayStart took the streaming branch.
-                if (null != mMediaPlayerCtrl&&!string.IsNullOrEmpty(mUitask.FilePath) && mUitask.Title.EndsWith("_OnLine"))
+                // The player's title carries the "_OnLine" suffix only after MediaPlayStart took
+                // the streaming branch.
+                if (null != mMediaPlayerCtrl&&!string.IsNullOrEmpty(mUitask.FilePath) && mMediaPlayerCtrl.title.EndsWith("_OnLine"))
                 {
                     SetPlayerDisplayMode(mUitask.videoType);
 
@@ -280,7 +281,7 @@ public class VideoSeting_Wnd : KOFWindowBase
                 byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(mUitask.FilePath);
                 string text = System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
 
-                Url = string.Format(format, text, mUitask.ID, SystemInfo.deviceUniqueIdentifier, ConfigUtil.GetStringField(ConfigType.VERSION));
+                Url = string.Format(format, text, mUitask.ID, SystemInfo.deviceUniqueIdentifier, ConfigUtil.GetStringField(ConfigType.Version));
 
                     // Set here so a later retry through MediaPlayStart skips the mobile-data
                     // prompt.

@@ -5,8 +5,8 @@ using KOFSDK;
 
 
 /// <summary>
-/// Fades in the warning panel and, when the tutorial ends or is skipped, hides it and announces the
-/// timer's end.
+/// Fades in the warning panel and, on ShowWaringUI or when the guide is skipped, hides it and
+/// announces the timer's end.
 /// </summary>
 public class WarningController : MonoBehaviour {
 	
@@ -56,7 +56,6 @@ public class WarningController : MonoBehaviour {
 		
 		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.JumpNewGuide.ToString(), ReceiveJumpNewGuide);
 		NotificationCenter.Instance.AddEventHandler (EventEnums.ShowWaringUI, ReceiveShowWarningUI);
-		NotificationCenter.Instance.AddEventHandler (EventEnums.AcrossAnimationFinished, ReceiveAcrossEffectFinish);
 		NotificationCenter.Instance.AddEventHandler (EventEnums.EnableSky, ReceiveStartEffect);
 	}
 	
@@ -64,7 +63,6 @@ public class WarningController : MonoBehaviour {
 	{
 		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.JumpNewGuide.ToString(), ReceiveJumpNewGuide);
 		NotificationCenter.Instance.RemoveEventHandler (EventEnums.ShowWaringUI, ReceiveShowWarningUI);
-		NotificationCenter.Instance.RemoveEventHandler (EventEnums.AcrossAnimationFinished, ReceiveAcrossEffectFinish);
 		NotificationCenter.Instance.RemoveEventHandler (EventEnums.EnableSky, ReceiveStartEffect);
 	}
 	

@@ -21,7 +21,102 @@ KOFMain
         public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
         {
             { "Main", new[] { "ProjectMgr\n  +ProjectMgr" } },
+            { "hall", new[] { Hall, "TopUILayer\n  +TopUILayerManager\n  Camera (inactive)\n  FromStore_Wnd (inactive)\n    +FromStore_Wnd" } },
         };
+
+        /// <summary>The hall: its start effects, the camera rig, the light and the states, each with the roots of
+        /// its windows (WindowRoot) and boxes (MsgRoot).</summary>
+        const string Hall = @"
+hall
+  +Animator enabled=false
+  +AcrossAnimationListener AcrossEffect=@AcrossEffect DragEffect=@DragEffect CrossHair=@CardboardMain/Head/CrossHair
+  +HallEffect
+  CardboardMain
+    +Cardboard
+    Head
+      +CardboardHead
+      Main Camera
+        +Camera tag=""MainCamera""
+        Main Camera Left
+          +Camera
+          +CardboardEye
+        Main Camera Right
+          +Camera
+          +CardboardEye
+      CrossHair
+  AcrossEffect
+  DragEffect
+  Hall-Tutorial
+    +MeshRenderer
+  Ad
+    fsv
+      +MeshRenderer
+  huan2
+    +MeshRenderer
+  sky
+    +MeshRenderer
+    +SkyEffect
+  Light
+    +Light
+    +Lighting
+  Warning
+    +WarningController
+    Panel
+      WARNING
+        +RawImage
+        TimeText
+          +Text
+  BlackEffect
+    +Image
+    +UGUITweenAlpha
+  Mask
+    +MeshRenderer
+    +MeshCollider
+    +UIMaskEvents
+  Badges
+    Video
+      +Image enabled=false
+      Num
+        +Text
+        +HallSubscript DataType=Type2dVideo
+    Game
+      +Image enabled=false
+      Num
+        +Text
+        +HallSubscript DataType=TypeGame
+  MainScene
+    +MainScene TordezoCardboardRoot=@CardboardMain mLight=@Light
+    MsgRoot
+  MineScene
+    +MineScene TordezoCardboardRoot=@CardboardMain mLight=@Light
+    WindowRoot
+    MsgRoot
+  VRGameScene
+    +VRGameScene TordezoCardboardRoot=@CardboardMain mLight=@Light
+    WindowRoot
+    MsgRoot
+  CinemaScene
+    +CinemaScene TordezoCardboardRoot=@CardboardMain mLight=@Light
+    WindowRoot
+    MsgRoot
+    Return
+      +ReturnButton
+  CinemaScenewpm
+    +CinemaScenewpm TordezoCardboardRoot=@CardboardMain mLight=@Light
+    WindowRoot
+    MsgRoot
+  Cinema360Scene
+    +Cinema360Scene TordezoCardboardRoot=@CardboardMain mLight=@Light
+    WindowRoot
+    MsgRoot
+  FullScene
+    +FullScene TordezoCardboardRoot=@CardboardMain mLight=@Light
+    WindowRoot
+    MsgRoot
+  BlackScene
+    +BlackScene TordezoCardboardRoot=@CardboardMain mLight=@Light
+    MsgRoot
+";
 
         /// <summary>Makes the engine load scenes from the table, then creates the first scene.</summary>
         public static GameObject Start()

@@ -12,7 +12,14 @@ public class Cardboard : MonoBehaviour
         public Vector3 Position { get; internal set; }
     }
 
-    public static Cardboard SDK { get; private set; }
+    static Cardboard sSDK;
+
+    /// <summary>The first Cardboard to wake, or, once it is gone, the one found in the scene (as the SDK does).</summary>
+    public static Cardboard SDK
+    {
+        get { if (sSDK == null) sSDK = FindObjectOfType<Cardboard>(); return sSDK; }
+        private set { sSDK = value; }
+    }
 
     public bool VRModeEnabled { get; set; } = true;
     public bool EnableAlignmentMarker { get; set; } = true;

@@ -4,6 +4,7 @@
 // ERROR. The duration comes from the file: a file of at most 32 bytes whose text is a whole number gives the
 // duration in milliseconds (write "90000" for a 90-second film); any other file counts its size in bytes as
 // milliseconds, at most two hours. A stream has no known duration (0) and plays until it is stopped.
+// Start announces the player to the project (MediaPlayerCtrlReady, see Start).
 // A loaded film starts playing on the next frame, as the plug-in does when it plays on load; while it plays, each
 // Update advances the position by Time.deltaTime, and reaching the duration sets END and calls OnEnd.
 using System.IO;
@@ -116,6 +117,23 @@ public class MediaPlayerCtrl : MonoBehaviour
     public int GetDuration() { return mDuration; }
 
     public MEDIAPLAYER_STATE GetCurrentState() { return mState; }
+
+    /// <summary>
+    /// The project's build of the plug-in tells the project's NotificationCenter that the player is ready
+    /// (EventEnums.MediaPlayerCtrlReady) when it starts; the stand-in, built without the project, finds it by name.
+    /// </summary>
+    void Start()
+    {
+        foreach (System.Reflection.Assembly a in System.AppDomain.CurrentDomain.GetAssemblies())
+        {
+            System.Type center = a.GetType("NotificationCenter");
+            if (center == null) continue;
+            object instance = center.BaseType.GetProperty("Instance").GetValue(null);
+            center.GetMethod("NotifyEvent", new[] { typeof(string), typeof(System.EventArgs), typeof(bool) })
+                .Invoke(instance, new object[] { "MediaPlayerCtrlReady", null, false });
+            return;
+        }
+    }
 
     void Update()
     {

@@ -299,7 +299,7 @@ namespace UnityEngine
         public int value;
         public static int NameToLayer(string layerName)
         {
-            string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+            string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "left", "right" };
             return Array.IndexOf(names, layerName);
         }
         public static int GetMask(params string[] layerNames) { return layerNames.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i); }

@@ -56,7 +56,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the loop's state (a fresh process, for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in sObjects.ToList()) if (go.mTransform.mParent == null) DestroyNow(go);
+            // Twice: an OnDestroy may make a singleton again (ProjectMgr's KOFWindowManage), which must go too.
+            for (int pass = 0; pass < 2; pass++)
+                foreach (GameObject go in sObjects.ToList()) if (go.mTransform.mParent == null && !go.mDestroyed) DestroyNow(go);
             sObjects.Clear();
             sDestroyQueue.Clear();
             sNextFrame.Clear();

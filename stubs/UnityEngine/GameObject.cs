@@ -37,6 +37,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
+        public bool isStatic { get; set; }
         public bool CompareTag(string t) { return tag == t; }
 
         public bool activeSelf { get { return mActiveSelf; } }

@@ -245,7 +245,7 @@ namespace QuaroNo.Common
                 mDownloadMngr.Add(tempid.mId, true);
                  tordezoProject.SendMessage("ReceiveBtnStateChange", tempid.mId + ":暂停");
                // Only the first call for an id starts the simulation; later calls just toggle it.
-               UnitySingleton<JALTETECWindowManage>.Instance.StartCoroutine(SimulationDownload(tempid.mId));
+               UnitySingleton<KOFWindowManage>.Instance.StartCoroutine(SimulationDownload(tempid.mId));
             }
         }
         /// <summary>
