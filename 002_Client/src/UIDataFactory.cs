@@ -46,12 +46,11 @@ public class UIDataFactory : Singleton<UIDataFactory>
     }
 
     /// <summary>
-    /// 角标: how many media of a type there are
+    /// The badge of a hall entry: its items not opened yet.
     /// </summary>
-    public string GetDataNumStr(UIDataType type)
+    public string GetDataNumStr(UIDataType dataType)
     {
-        string folder = GetFolder(type);
-        return (folder != null && Directory.Exists(folder) ? Directory.GetFiles(folder).Length : 0).ToString();
+        return KOFHelperFunction.GetUnReadNum(dataType).ToString();
     }
 
     public UIData2dVideoList.VideoInfo GetVideoInfo(int index)

@@ -314,7 +314,7 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             // The built-in layers, and the project's own from 8 on.
-            string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Top" };
+            string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Top", "left", "right" };
             return Array.IndexOf(names, layerName);
         }
         public static int GetMask(params string[] layerNames) { return layerNames.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i); }
