@@ -84,7 +84,8 @@ public class CrossController : MonoBehaviour
             }
             
             //记录历史日志
-            NotificationCenter.Instance.SendLocalMovieInfoToServer("videoInfo.title");
+            NotificationCenter.Instance.SendLocalMovieInfoToServer(task.Title);
+            NotificationCenter.Instance.NotifyEvent(EventEnums.OnEnterVedioImage, null);
         }
     }
 
@@ -174,7 +175,7 @@ public class CrossController : MonoBehaviour
             }
 
 
-            NotificationCenter.Instance.SendLocalMovieInfoToServer("videoInfo.title");
+            NotificationCenter.Instance.SendLocalMovieInfoToServer(info.title);
         }
     }
 

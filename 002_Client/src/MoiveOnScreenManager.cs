@@ -42,6 +42,7 @@ public class MoiveOnScreenManager : MonoBehaviour {
 	void Start () {
 		mContainer[mCureentModel].SetTab();
 		mMediaPlayer.enabled = true; 
+		InvokeRepeating("WaitToHide", 1, 1);
 	}
 	
 	// Update is called once per frame
@@ -68,8 +69,8 @@ public class MoiveOnScreenManager : MonoBehaviour {
 		mContainer [mCureentModel] ["Head/Panel/Time"].text = String.Format ("{0}:{1}", date.Hour.ToString ("00"), date.Minute.ToString ("00"));
 		///刷新进度条
 		curTime = mMediaPlayer.GetSeekPosition (); 
-		// Duration is read once and cached, and it stays cached even if it is not yet known.
-		if (TotalTime == -1) {
+		// Duration is read until the player knows it, then cached.
+		if (TotalTime <= 0) {
 			TotalTime = mMediaPlayer.GetDuration();
 		}
 
@@ -78,8 +79,7 @@ public class MoiveOnScreenManager : MonoBehaviour {
 
 		mContainer [mCureentModel] ["Bottom/Panel/CurrentTime"].text = KOFHelperFunction.FormatTime (curTime);
 		mContainer [mCureentModel] ["Bottom/Panel/TotalTime"].text = KOFHelperFunction.FormatTime (TotalTime);
-		// If TotalTime is zero the ratio is infinite or NaN, and if it is still -1 the value is
-		// negative.
+		// Until the duration is known (0) the ratio is not a number.
 		mSlider.value = (float)((float)curTime/(float)TotalTime);
 	}
 

@@ -18,9 +18,125 @@ KOFMain
         +Text
 ";
 
+        /// <summary>A gaze button raising a KOFBngZapperActionBottonListener event.</summary>
+        static string Gaze(string name, string eventType, string indent)
+        {
+            return indent + name + "\n" + indent + "  +BNG_ZapperAction CallFunctionOnActivate=OnActivate\n"
+                + indent + "  +KOFBngZapperActionBottonListener mEventType=" + eventType + "\n";
+        }
+
+        /// <summary>The resume prompt, at an indent below a scene's root, for the player at that path.</summary>
+        static string Replay(string player, string indent)
+        {
+            return indent + "Replay\n" + indent + "  +Image material=ReplayFade\n" + indent + "  +UIReplay mMediaPlayer=@" + player + "\n"
+                + indent + "  Image\n" + indent + "    Text\n" + indent + "      +Text\n"
+                + Gaze("ButtonReplay (inactive)", "ReplayVideo", indent + "  ");
+        }
+
+        const string Lighting = @"
+Lighting
+  +KOFLoadLightMaping BrightLightInfo.AmbientIntensity=1 BrightLightInfo.FogDistance=0.01 NightLightInfo.AmbientIntensity=0.2 NightLightInfo.FogDistance=0.05
+";
+
+        /// <summary>The full-video scene: the screen, its crosshair, the resume prompt, the progress bar, the end panel,
+        /// the back buttons and the play button.</summary>
+        static readonly string FullVideo = @"
+FullVideo
+  Screen
+    +MeshRenderer
+    +BoxCollider
+    +MediaPlayerCtrl m_TargetMaterial=[@Screen]
+    +CrossController Crosshair=@Crosshair
+    +FullVideoPlayController
+  Crosshair
+    +Image
+" + Replay("Screen", "  ") + @"  ProcessBar
+    +Slider
+    +ProcessBarController mMediaPlayerCtrl=@Screen
+" + Gaze("Background", "EnterProcessBar", "    ") + @"
+      +Image material=BarFade
+    Handle Slide Area
+      Handle
+        Text
+          +Text
+" + Gaze("Button_0", "PauseVideo", "    ") + @"
+      +Image
+      +Button
+      Text
+        +Text
+  PlayComplete
+    +PlayCompleteUI mMediaPlayerCtrl=@Screen
+    Panel (inactive)
+" + Gaze("Close", "PlayCompleteShowHide", "      ") + Gaze("ReplayAgain", "ReplayAgainVideo", "      ") + @"
+  Buttons
+    +UIBtnController
+" + Gaze("BackTOhall (inactive)", "ReturnVideoList", "    ") + Gaze("BackTOList (inactive)", "ReturnVideoList", "    ") + @"
+    Menu
+      +BNG_ZapperAction CallFunctionOnActivate=doWindow
+      +UIMenuBtnListener
+  PlayBtn
+    +SpriteRenderer
+    +BNG_ZapperAction CallFunctionOnActivate=doWindow ReplacementSprite=play
+    +UIPlayBtnListener
+";
+
+        /// <summary>The movie on a 2D screen: the player with its bars and modes, the handle tips, the glasses panel.</summary>
+        static readonly string MoiveOnScreen = @"
+MoiveOnScreen
+  +MoiveOnScreenManager
+  PlayModel_1
+    Screen
+      +MeshRenderer
+      +BoxCollider
+      +MediaPlayerCtrl m_TargetMaterial=[@PlayModel_1/Screen]
+      +CrossController
+      +Button onClick=@.#MoiveOnScreenManager.OnScreenClick
+      ScreenModel_1
+      ScreenModel_2 (inactive)
+    Head
+      Panel
+        Time
+          +Text
+    Bottom
+      Panel
+        Slider
+          +Slider
+        CurrentTime
+          +Text
+        TotalTime
+          +Text
+        PlayBtn
+          +Image
+          +Button onClick=@.#MoiveOnScreenManager.OnPlayClick
+        WatchBtn
+          +Button onClick=@.#MoiveOnScreenManager.OnWatchModelClick
+        VideoBtn
+          +Button onClick=@.#MoiveOnScreenManager.OnVideoModelClick
+" + Replay("PlayModel_1/Screen", "    ");
+
+        const string NewGuide = @"
+NewGuide
+  +MoiveOnScreen.NewGuide
+  NewGuide_1 (inactive)
+  NewGuide_2 (inactive)
+";
+
+        static readonly string SwitchModel = "SwitchModel\n  +MoiveOnScreen.SwitchControll\n"
+            + GlassesTab("SingleTab", "Single", "DoubleModel") + GlassesTab("DoubleTab (inactive)", "Double", "SingleModel");
+
+        /// <summary>One glasses mode: its button opens the menu, which switches mode or buys glasses.</summary>
+        static string GlassesTab(string tab, string mode, string other)
+        {
+            return "  " + tab + "\n    " + mode + "Btn\n      +Button onClick=@.#SwitchControll." + mode + "BtnOnClick\n"
+                + "    BtnRoot (inactive)\n      " + other + "Btn\n        +Button onClick=@.#SwitchControll." + other + "BtnOnClick\n"
+                + "      BuyGlass\n        +Button onClick=@.#SwitchControll.BuyGlassBtnOnClick\n";
+        }
+
         public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
         {
             { "Main", new[] { "ProjectMgr\n  +ProjectMgr" } },
+            { "hall-fullVideo", new[] { Lighting, FullVideo } },
+            { "hall-2dVideoMoon", new[] { MoiveOnScreen, NewGuide, SwitchModel } },
         };
 
         /// <summary>Makes the engine load scenes from the table, then creates the first scene.</summary>

@@ -313,13 +313,19 @@ namespace UnityEngine
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
 
-    /// <summary>No physics: a ray hits nothing.</summary>
+    /// <summary>No physics: a ray hits only the object the gaze rests on (Pointer.Gaze), when it has an enabled collider.</summary>
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray.origin, ray.direction, out hit, maxDistance); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { return Raycast(ray.origin, ray.direction, out hit, maxDistance); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
+        {
+            GameObject gazed = Pointer.Gazed;
+            Collider collider = gazed != null && gazed.activeInHierarchy ? gazed.GetComponent<Collider>() : null;
+            hit = new RaycastHit { collider = collider != null && collider.enabled ? collider : null };
+            return hit.collider != null;
+        }
     }
 
     /// <summary>A real HTTP request (or a file:// read), done off the main thread.</summary>

@@ -66,6 +66,7 @@ namespace UnityEngine
             sPendingScene = null;
             QuitRequested = false;
             LoadedScene = "";
+            Pointer.Gazed = null;
             Time.Reset();
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             sKeysDown.Clear(); sKeysHeld.Clear(); sKeysUp.Clear(); sPressed.Clear();
@@ -119,6 +120,7 @@ namespace UnityEngine
                 if (!b.mStarted && Live(b)) { b.mStarted = true; Run(b, "Start"); }
             }
             foreach (MonoBehaviour b in Behaviours()) RunInvokes(b);
+            foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.mStarted) CallByName(b, "FixedUpdate", null, out _, true);
             foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.mStarted) CallByName(b, "Update", null, out _, true);
             foreach (MonoBehaviour b in Behaviours()) RunCoroutines(b, false);
             foreach (MonoBehaviour b in Behaviours()) if (Live(b) && b.mStarted) CallByName(b, "LateUpdate", null, out _, true);
@@ -494,6 +496,9 @@ namespace UnityEngine
     /// <summary>Host input: what the headset's trigger and gaze do to an object.</summary>
     public static class Pointer
     {
+        /// <summary>The object the gaze rests on, which the head's ray hits (Physics.Raycast).</summary>
+        public static GameObject Gazed { get; internal set; }
+
         /// <summary>A trigger press or tap: pointer down, up and click on the nearest object at or above that
         /// handles clicks (Button onClick, EventTrigger entries); where none does, NGUI's OnClick message.</summary>
         public static void Click(GameObject go)
@@ -513,6 +518,7 @@ namespace UnityEngine
         /// <summary>The gaze reaching an object (enter) or leaving it (exit), and NGUI's OnHover message.</summary>
         public static void Gaze(GameObject go, bool enter)
         {
+            Gazed = enter ? go : null;
             var data = new PointerEventData(null) { pointerEnter = go };
             for (Transform t = go.transform; t != null; t = t.parent)
             {
