@@ -46,11 +46,12 @@ public class UIDataFactory : Singleton<UIDataFactory>
     }
 
     /// <summary>
-    /// The badge of a hall entry: its items not opened yet.
+    /// 角标: how many media of a type there are
     /// </summary>
     public string GetDataNumStr(UIDataType dataType)
     {
-        return KOFHelperFunction.GetUnReadNum(dataType).ToString();
+        string folder = GetFolder(dataType);
+        return (folder != null && Directory.Exists(folder) ? Directory.GetFiles(folder).Length : 0).ToString();
     }
 
     public UIData2dVideoList.VideoInfo GetVideoInfo(int index)
