@@ -331,8 +331,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         long[] keys = GetAllRMGameAppinfoKeys();
         List<AppInfo> lstInfo = new List<AppInfo>();
        
-        // end is not used here: everything from start to the end of the dictionary is returned.
-        for (int k = start; k < mAllRMGameDataAppinfo.Count; k++)
+        for (int k = start; k < mAllRMGameDataAppinfo.Count && k < end; k++)
         {          
             if (mAllRMGameDataAppinfo[keys[k]]==null)
                 continue;
@@ -1246,10 +1245,10 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
             DownloadInfo info = GetDownloadInfoByID(aa.mID);
             if (info == null)
-                return;
+                continue;
 
             if (info.mStatus == 0)
-                return;
+                continue;
 
             // Byte counts are narrowed to int, so values above int.MaxValue (about 2 GB) do not
             // keep their value.

@@ -34,6 +34,11 @@ public class Category
 	/// </summary>
 	public  string iconAccess;
 
+	/// <summary>
+	/// 类别下的应用
+	/// </summary>
+	public AppInfo[] apps;
+
     /// <summary>
     /// GetCategoryGameDownloadInfo reads Length here, so this array is expected to be set.
     /// </summary>

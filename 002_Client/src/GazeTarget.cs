@@ -43,6 +43,13 @@ public class GazeTarget : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     /// </summary>
     public bool Invisible { get; set; }
 
+    /// <summary>
+    /// The gaze cursor's image over this target.
+    /// </summary>
+    public TORDEZOReticleType ReticleType = TORDEZOReticleType.Point;
+
+    private TORDEZOReticle mReticle;
+
     private bool mGazing;
 
     private float mGazeDuration;
@@ -73,6 +80,10 @@ public class GazeTarget : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
         {
             mGazeDuration += Time.deltaTime;
             OnGaze(mGazeDuration);
+            if (mReticle != null)
+            {
+                mReticle.FillCircle(Mathf.Clamp01(mGazeDuration / ActivateTime));
+            }
             if (!mActivated && mGazeDuration >= ActivateTime)
             {
                 mActivated = true;
@@ -87,12 +98,23 @@ public class GazeTarget : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
         mGazing = true;
         mGazeDuration = 0;
         mActivated = false;
+        mReticle = Invisible ? null : FindObjectOfType<TORDEZOReticle>();
+        if (mReticle != null)
+        {
+            mReticle.SetCursor(ReticleType);
+        }
         OnGazeEnter();
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
         mGazing = false;
+        if (mReticle != null)
+        {
+            mReticle.SetCursor(TORDEZOReticleType.Point);
+            mReticle.RestPostion();
+            mReticle = null;
+        }
         OnGazeExit(mGazeDuration);
     }
 

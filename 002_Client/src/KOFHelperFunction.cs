@@ -654,6 +654,54 @@ public static class KOFHelperFunction
     }
     #endregion
 
+    #region 提示框
+    /// <summary>
+    /// 提示框: the text with an OK button that closes it, under the current scene's MsgRoot
+    /// </summary>
+    public static void ShowMessageBox(string text)
+    {
+        KOFSceneBase scene = UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene();
+        Transform parent = scene != null ? scene.transform.FindChild("MsgRoot") : null;
+        KOFWindowManage windows = UnitySingleton<KOFWindowManage>.Instance;
+        windows.StartCoroutine(windows.OpenWindow<MessageBoxStyle_Wnd>(parent, new ObjectParamArgs<Callback<Transform>>(trans =>
+        {
+            MessageBoxController msg = trans.GetComponent<MessageBoxController>();
+            if (msg == null)
+            {
+                return;
+            }
+            msg.mText = text;
+            msg.mBtnStyle = BTN_STYLE.OKStyle;
+            msg.mFirstBtnText = "确定";
+            msg.firstBtnCallback = windows.CloseWindow<MessageBoxStyle_Wnd>;
+            msg.Init();
+        })));
+    }
+    #endregion
+
+    #region 统计
+    public static void SendButtonClicksHANDLE_SETTING() { SendStatistics("button clicks", "HANDLE_SETTING"); }
+
+    public static void SendButtonClicksVR_GLASS() { SendStatistics("button clicks", "VR_GLASS"); }
+
+    public static void SendButtonClicksSCREEN_SINGLE() { SendStatistics("button clicks", "SCREEN_SINGLE"); }
+
+    public static void SendButtonClicksSCREEN_DOUBLE() { SendStatistics("button clicks", "SCREEN_DOUBLE"); }
+
+    /// <summary>
+    /// 启动器停留时间: whole seconds since the start
+    /// </summary>
+    public static void SendStayInLauncherTime() { SendStatistics("stay in launcher", ((int)Time.realtimeSinceStartup).ToString()); }
+
+    static void SendStatistics(string eventId, string label)
+    {
+        if (KOFMain.BaiduPlugin != null)
+        {
+            KOFMain.BaiduPlugin.Call("onEvent", eventId, label);
+        }
+    }
+    #endregion
+
     #region 播放
     /// <summary>
     /// 当前网络: 1 Wi-Fi, 2 mobile data, 3 none (the launcher's network type "3", another, "0" or none)

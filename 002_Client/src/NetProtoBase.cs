@@ -57,7 +57,7 @@ public class NetProtoBase {
         if (!string.IsNullOrEmpty(param.m_url)) {
             Hashtable new_param = new Hashtable();
             new_param.Add("net_param", param);
-            yield return JALTETECNetManager.Instance.StartCoroutine(Net.SyncRequest(param));
+            yield return UnitySingleton<KOFNetManager>.Instance.StartCoroutine(Net.SyncRequest(param));
         }
 
     }

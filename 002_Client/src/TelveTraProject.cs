@@ -86,9 +86,8 @@ public class TelveTraProject : MonoBehaviour
     {
         Debug.logger.Log("TORDEZOLauncher", "ReceiveGetBatteryInfo : " + data);
         int last = 0;
-        // The event carries the previous level, not the new one. It is 0 when no value was stored
-        // yet or the stored string is not an integer.
-        int.TryParse(netWorkInfo.battery, out last);
+        // The event carries the new level. It is 0 when the string is not an integer.
+        int.TryParse(data, out last);
         netWorkInfo.battery = data;
         NotificationCenter.Instance.NotifyEvent(AndroidEvents.AndroidReceive_BatteryChange, new ObjectParamArgs<int>(last), false);
     }

@@ -348,6 +348,30 @@ public class AppInfo
         set;
     }
 
+    public AppInfo Clone()
+    {
+        return (AppInfo)MemberwiseClone();
+    }
+
+    /// <summary>
+    /// The store's download record of this app: not downloaded yet (status 0).
+    /// </summary>
+    public DownloadInfo ConverToDownLoadInfo()
+    {
+        DownloadInfo info = new DownloadInfo();
+        info.mId = id;
+        info.mTitle = name;
+        info.mIconUrl = iconAccess;
+        info.mApkUrl = url;
+        info.mScore = score;
+        info.mBrief = shortDesc;
+        info.mDownloadCnt = downloadCnt;
+        info.mApkType = type;
+        info.mPkgName = pkg;
+        info.mTotalBytes = apkSize;
+        info.mControls = controls;
+        return info;
+    }
 }
 
 /// <summary>

@@ -97,6 +97,8 @@ namespace Player
                 if (c is Transform) continue;
                 if (c is Text text) parts.Add("Text \"" + text.text.Replace("\n", "\\n") + "\"");
                 else if (c is Toggle toggle) parts.Add("Toggle " + (toggle.isOn ? "on" : "off"));
+                else if (c is UILabel label) parts.Add("UILabel \"" + label.text + "\"");
+                else if (c is Cardboard cardboard) parts.Add("Cardboard " + (cardboard.VRModeEnabled ? "stereo" : "mono"));
                 else if (c is Slider slider) parts.Add("Slider " + slider.value.ToString(CultureInfo.InvariantCulture));
                 else if (c is Behaviour b && !b.enabled) parts.Add(c.GetType().Name + " (disabled)");
                 else parts.Add(c.GetType().Name);

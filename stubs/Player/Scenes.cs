@@ -21,7 +21,7 @@ KOFMain
         public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
         {
             { "Main", new[] { "ProjectMgr\n  +ProjectMgr" } },
-            { "hall", new[] { Hall, "TopUILayer\n  +TopUILayerManager\n  Camera (inactive)\n  FromStore_Wnd (inactive)\n    +FromStore_Wnd" } },
+            { "hall", new[] { Hall, TopUILayer, Launcher } },
         };
 
         /// <summary>The hall: its start effects, the camera rig, the light and the states, each with the roots of
@@ -44,6 +44,13 @@ hall
           +Camera
           +CardboardEye
       CrossHair
+      ReticleCanvas
+        +TORDEZOReticle
+        Circle
+          +Image
+          Image
+          Image_Up (inactive)
+          Image_Down (inactive)
   AcrossEffect
   DragEffect
   Hall-Tutorial
@@ -116,6 +123,92 @@ hall
   BlackScene
     +BlackScene TordezoCardboardRoot=@CardboardMain mLight=@Light
     MsgRoot
+";
+
+        /// <summary>The launcher entry the native side calls by name, tagged for the device client, with the
+        /// handle's keys and the input switch.</summary>
+        const string Launcher = @"
+TelveTraProject
+  +TelveTraProject tag=""TORDEZOProject""
+  +InputCtrlManager
+  +CustomInput
+  MsgRoot
+";
+
+        /// <summary>A mode tab's menu.</summary>
+        const string Menu = @"
+        BtnRoot
+          HandleSetBtn
+            +OnNGUIClick
+          BuyGlassBtn
+            +OnNGUIClick
+          HomePageBtn
+            +OnNGUIClick";
+
+        /// <summary>The top layer: its camera, the screen mode window with its menu, the handle settings and
+        /// their confirm box (NGUI buttons reaching their window through OnNGUIClick).</summary>
+        const string TopUILayer = @"
+TopUILayer
+  +TopUILayerManager
+  Camera (inactive)
+  FromStore_Wnd (inactive)
+    +FromStore_Wnd
+  SwitchModel_Wnd (inactive)
+    +SwitchModel_Wnd
+    ModelRoot
+      SingleTab
+        SingleBtn
+          +OnNGUIClick
+        DoubleModelBtn
+          +OnNGUIClick
+" + Menu + @"
+      DoubleTab
+        DoubleBtn
+          +OnNGUIClick
+        SingleModelBtn
+          +OnNGUIClick
+" + Menu + @"
+  HandleCtrl_Wnd (inactive)
+    +HandleCtrl_Wnd mSwitchCtrl=@HandleCtrl_Wnd/Switch
+    Switch
+      +SwitchController switchIcon=@HandleCtrl_Wnd/Switch/Icon
+      Icon
+        +TweenPosition to=(60,0,0) duration=0.2 onFinished=@HandleCtrl_Wnd/Switch#SwitchController.OnTweenFinished
+        +UILabel
+        +UISprite
+    SwitchMask
+    HelpBtn
+      +OnNGUIClick
+    BackBtn
+      +OnNGUIClick
+    MiddlePanel
+      Tips
+        content
+          +UILabel
+      Line_0
+        RightBtn
+          +OnNGUIClick
+          label
+            +UILabel
+      Line_1
+        RightBtn
+          +OnNGUIClick
+          label
+            +UILabel
+      HelpPage (inactive)
+        +OnNGUIClick
+  MsgBoxCtrl_Wnd (inactive)
+    +MsgBoxCtrl_Wnd
+    Tips
+      +UILabel
+    CancelBtn
+      +OnNGUIClick
+      label
+        +UILabel
+    ConfirmBtn
+      +OnNGUIClick
+      label
+        +UILabel
 ";
 
         /// <summary>Makes the engine load scenes from the table, then creates the first scene.</summary>

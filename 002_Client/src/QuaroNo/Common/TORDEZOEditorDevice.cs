@@ -83,7 +83,7 @@ namespace QuaroNo.Common
         {
         }
 
-        public int GetUnredNum(JALTETECSceneManage.UIDataType type)
+        public int GetUnredNum(UIDataFactory.UIDataType type)
         {
             return 0;
         }

@@ -1,0 +1,305 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Net;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using KofEngine;
+using QuaroNo;
+using QuaroNo.Api;
+using UnityEngine;
+using Xunit;
+using Image = UnityEngine.UI.Image;
+
+namespace Client.Tests
+{
+    public class DeviceTests : Fixture
+    {
+        const string Entry = "TelveTraProject";
+        static readonly int Port = new System.Random().Next(20000, 60000);
+
+        /// <summary>UrlKeep.DOMAIN, read once, is a local server.</summary>
+        [ModuleInitializer]
+        internal static void PointTheServerHere() { Environment.SetEnvironmentVariable("KOF_SERVER", "http://127.0.0.1:" + Port); }
+
+        /// <summary>The content server: each request gets the next reply (status, body, delay in ms).</summary>
+        sealed class Server : IDisposable
+        {
+            readonly HttpListener mListener = new HttpListener();
+            readonly Queue<(int status, string body, int delay)> mReplies;
+            public readonly List<string> Urls = new List<string>();
+
+            public Server(params (int, string, int)[] replies)
+            {
+                mReplies = new Queue<(int, string, int)>(replies);
+                mListener.Prefixes.Add(UrlKeep.DOMAIN + "/");
+                mListener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            void Serve()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext c = mListener.GetContext();
+                        Urls.Add(c.Request.Url.PathAndQuery);
+                        var (status, body, delay) = mReplies.Dequeue();
+                        Thread.Sleep(delay);
+                        c.Response.StatusCode = status;
+                        c.Response.Close(System.Text.Encoding.UTF8.GetBytes(body), false);
+                    }
+                }
+                catch (Exception) { }
+            }
+
+            public void Dispose() { mListener.Close(); }
+        }
+
+        /// <summary>A connected handle "AA".</summary>
+        sealed class Handle : INCYDevice
+        {
+            public bool IsConnect() { return true; }
+            public string GetBlueToothDeviceAddress() { return "AA"; }
+            public string GetBlueToothDeviceName() { return "Pad"; }
+            public string GetStoreRootPath() { return ""; }
+            public void Init() { }
+            public void Dispose() { }
+            public void GotoStore() { }
+            public void GetVideo(string o, string m) { }
+            public void GetGame(string o, string m) { }
+            public void DownloadApp(EventArgs a, string o, string m, bool isAppinfo) { }
+        }
+
+        static void OpenHall()
+        {
+            OpenMain();
+            KOFSceneManage.Instance.OpenScene("hall");
+            Engine.RunFrames(3);
+        }
+
+        static List<EventArgs> Listen(string name)
+        {
+            var heard = new List<EventArgs>();
+            NotificationCenter.Instance.AddEventHandler(name, (s, e) => heard.Add(e));
+            return heard;
+        }
+
+        static void Click(string path) { Pointer.Click(Find(path)); Engine.RunFrames(2); }
+
+        static T Param<T>(EventArgs e) { return ((ObjectParamArgs<T>)e).mParam; }
+
+        static UILabel NGUILabel(string path) { return Find(path).GetComponent<UILabel>(); }
+
+        static void Run(IEnumerator job)
+        {
+            bool done = false;
+            UnitySingleton<AllAppinfoModel>.Instance.StartCoroutine(Then(job, () => done = true));
+            for (int i = 0; i < 3000 && !done; i++) { Engine.Frame(); Thread.Sleep(1); }
+            Assert.True(done);
+        }
+
+        static IEnumerator Then(IEnumerator job, Action after) { yield return job; after(); }
+
+        static bool Shown(string path)
+        {
+            try { return Find(path) != null; }
+            catch (ArgumentException) { return false; }
+        }
+
+        static string Prompt() { return Shown("MessageBoxStyle_Wnd/Text") ? Label("MessageBoxStyle_Wnd/Text").text : null; }
+
+        [Fact]
+        public void TheLauncherPassesThePhoneCallbacksOnAsEvents()
+        {
+            PlayerPrefs.SetString("CustomInput_1", "B");
+            OpenHall();
+            var battery = Listen(AndroidEvents.AndroidReceive_BatteryChange);
+            var progress = Listen(AndroidEvents.AndroidReceive_DownloadProcess);
+            var finish = Listen(AndroidEvents.AndroidReceive_DownloadFinish);
+            var deleted = Listen(AndroidEvents.AndroidReceive_DeleteApp);
+            var cancel = Listen(InputCtrlManager.HandleCtrl_Cancel);
+            Engine.SendNativeMessage(Entry, "ReceiveGetBatteryInfo", "80");
+            Engine.SendNativeMessage(Entry, "ReceiveStoreDownloadProgress", "7:100:100");
+            Engine.SendNativeMessage(Entry, "ReceiveButtonClickDelete", "7");
+            Engine.RunFrames(2);
+            Assert.Equal(80, Param<int>(battery[0]));
+            Assert.Equal(7, Param<ButtonState>(progress[0]).mID);
+            Assert.Single(finish);
+            Assert.Single(deleted);
+
+            NotificationCenter.Instance.NotifyEvent(InputCtrlManager.SwitchInputCtrl, new ObjectParamArgs<Input_Type>(Input_Type.HandleController));
+            Engine.PressKey(KeyCode.B);
+            Engine.RunFrames(3);
+            Assert.Single(cancel);
+
+            Engine.PressKey(KeyCode.Escape);
+            Engine.RunFrames(3);
+            Assert.True(Engine.QuitRequested);
+        }
+
+        [Fact]
+        public void InputIsTheHandleOnlyForTheStoredDeviceWithTheSwitchOn()
+        {
+            TORDEZODevice device = Singleton<TORDEZODevice>.Instance;
+            INCYDevice client = device.TORDEZOClient;
+            device.TORDEZOClient = new Handle();
+            try
+            {
+                PlayerPrefs.SetString(PlayerPrefsMngr.BlueToothDeviceAddr, "AA");
+                PlayerPrefs.SetInt(PlayerPrefsMngr.Handle_Switch_On, 1);
+                OpenHall();
+                Assert.Equal(Input_Type.HandleController, GazeTarget.mInputType);
+
+                Engine.Reset();
+                PlayerPrefs.SetInt(PlayerPrefsMngr.Handle_Switch_On, 0);
+                OpenHall();
+                Engine.RunSeconds(4);
+                Assert.Equal(Input_Type.HeadController, GazeTarget.mInputType);
+            }
+            finally { device.TORDEZOClient = client; }
+        }
+
+        [Fact]
+        public void TheNoDeviceClientDownloadsWithPauseAndResume()
+        {
+            OpenHall();
+            AllAppinfoModel model = UnitySingleton<AllAppinfoModel>.Instance;
+            var app = new AppInfo { id = 41, name = "Sea", type = GlobalDefine.TYPE_VIDEO };
+            model.SaveDownloadInfo(app.ConverToDownLoadInfo());
+            Engine.Frame();
+            var args = new ObjectParamArgs<AppInfo>(app);
+            INCYDevice client = Singleton<TORDEZODevice>.Instance.TORDEZOClient;
+            client.DownloadApp(args, Entry, "", true);
+            DownloadInfo info = model.GetDownloadInfoByID(41);
+            Engine.RunSeconds(1);
+            Assert.Equal(3, info.mStatus);
+
+            client.DownloadApp(args, Entry, "", true);
+            Engine.RunSeconds(3);
+            Assert.Equal(2, info.mStatus);
+            Assert.InRange(info.mCurrentBytes, 5, 15);
+
+            client.DownloadApp(args, Entry, "", true);
+            Engine.RunSeconds(12);
+            Assert.Equal(5, info.mStatus);
+            Assert.True(info.mIfDownLoadedFinishd);
+        }
+
+        [Fact]
+        public void TheHandleSettingsSetKeysAndTurnTheHandleOffOnLeaving()
+        {
+            OpenHall();
+            Click("DoubleTab/DoubleBtn");
+            Click("DoubleTab/BtnRoot/HandleSetBtn");
+            Assert.False(Shown("TopUILayer/SwitchModel_Wnd"));
+            Click("HandleCtrl_Wnd/Switch");
+            Engine.RunSeconds(1);
+            Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsMngr.Handle_Switch_On));
+            Assert.Equal(Input_Type.HandleController, GazeTarget.mInputType);
+            Assert.Equal("ON", NGUILabel("HandleCtrl_Wnd/Switch/Icon").text);
+
+            Click("Line_0/RightBtn");
+            Engine.PressKey(KeyCode.A);
+            Engine.RunFrames(3);
+            Assert.Equal("已设置", NGUILabel("Line_0/RightBtn/label").text);
+            Assert.Equal("A", PlayerPrefs.GetString("CustomInput_0"));
+
+            Click("HandleCtrl_Wnd/BackBtn");
+            Assert.Equal("继续设置", NGUILabel("MsgBoxCtrl_Wnd/CancelBtn/label").text);
+            Click("MsgBoxCtrl_Wnd/ConfirmBtn");
+            Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsMngr.Handle_Switch_On));
+            Assert.Equal(Input_Type.HeadController, GazeTarget.mInputType);
+            Assert.False(Shown("TopUILayer/HandleCtrl_Wnd"));
+            Assert.True(Shown("TopUILayer/SwitchModel_Wnd"));
+        }
+
+        [Fact]
+        public void TheModeWindowSwitchesScreensAndTheLastCloseTurnsTheTopCameraOff()
+        {
+            OpenHall();
+            Assert.True(Cardboard.SDK.VRModeEnabled);
+            Assert.True(Shown("TopUILayer/Camera"));
+            Click("DoubleTab/SingleModelBtn");
+            Assert.False(Cardboard.SDK.VRModeEnabled);
+            Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsMngr.GlassGuide));
+            TopUILayerManager.Instance.CloseWindow("SwitchModel_Wnd");
+            Assert.False(Shown("TopUILayer/Camera"));
+        }
+
+        [Fact]
+        public void TheReticleFillsOnATargetAndShowsItsArrow()
+        {
+            OpenHall();
+            GazeTarget target = new GameObject("Target").AddComponent<GazeTarget>();
+            Image circle = Find("ReticleCanvas/Circle").GetComponent<Image>();
+            Pointer.Gaze(target.gameObject, true);
+            Engine.RunSeconds(1);
+            Assert.InRange(circle.fillAmount, 0.45f, 0.55f);
+            Pointer.Gaze(target.gameObject, false);
+            Assert.Equal(0f, circle.fillAmount);
+
+            target.ReticleType = TORDEZOReticleType.UpArrow;
+            Pointer.Gaze(target.gameObject, true);
+            Engine.RunSeconds(1);
+            Assert.True(Shown("ReticleCanvas/Circle/Image_Up"));
+            Assert.Equal(0f, circle.fillAmount);
+        }
+
+        const string Apps = "{\"err\":0,\"body\":{\"apps\":[{\"id\":1,\"name\":\"Sea\"},{\"id\":2,\"name\":\"Sky\"}],\"hasMore\":true,\"total\":2}}";
+
+        [Fact]
+        public void RecommendedGamesAreRequestedParsedAndCached()
+        {
+            OpenHall();
+            AllAppinfoModel model = UnitySingleton<AllAppinfoModel>.Instance;
+            using (var server = new Server((200, Apps, 0), (200, Apps.Replace("Sea", "Sun").Replace("\"id\":2,\"name\":\"Sky", "\"id\":3,\"name\":\"Star"), 0)))
+            {
+                Run(model.RequestRmdGame(0, 12, 1));
+                Assert.All(new[] { "/launcher/recommends/detail?&__from=launcher&", "&appType=GAME", "&page=1", "&rows=12" }, p => Assert.Contains(p, server.Urls[0]));
+                AppInfo sea = model.GetRmGameAppinfoByID(1);
+
+                Run(model.RequestRmdGame(12, 24, 2));
+                Assert.Same(sea, model.GetRmGameAppinfoByID(1));
+                Assert.Equal("Sea", sea.name);
+                Assert.Equal(new[] { "Sea", "Sky" }, model.GetRmGame(0, 2, 1).ConvertAll(a => a.name));
+            }
+        }
+
+        [Fact]
+        public void AFailedRequestPromptsARetryAndTheNextOneGoesThrough()
+        {
+            OpenHall();
+            AllAppinfoModel model = UnitySingleton<AllAppinfoModel>.Instance;
+            using (var server = new Server((500, "", 0), (200, Apps, 0)))
+            {
+                Run(model.RequestPrivatedVideo(0, 10, 1));
+                Assert.Equal(" 网络异常， 请重试.", Prompt());
+                Assert.Null(model.GetPrivateVideoAppinfoByID(1));
+
+                Run(model.RequestPrivatedVideo(0, 10, 1));
+                Assert.Contains("appType=VIDEO_2D", server.Urls[1]);
+                Assert.Equal("Sky", model.GetPrivateVideoAppinfoByID(2).name);
+            }
+        }
+
+        [Fact]
+        public void ASyncRequestGivesUpAtItsTimeout()
+        {
+            OpenHall();
+            var mask = Listen(UIMaskEvents.UIMaskEventEnable);
+            using (new Server((200, Apps, 3000)))
+            {
+                var request = new ProjNetParam(UrlKeep.DOMAIN + "/slow");
+                request.SetTimeOut(1);
+                KOFNetManager net = UnitySingleton<KOFNetManager>.Instance;
+                Run(net.SyncRequest(request));
+                Assert.True(request.m_is_time_out);
+                Assert.Equal(NetProtoBase.NET_ERROR, net.GetErrCode(request));
+                Assert.Equal(" 网络异常， 请重试.", Prompt());
+                Assert.Equal(new[] { true, false }, mask.ConvertAll(e => Param<bool>(e)));
+            }
+        }
+    }
+}
