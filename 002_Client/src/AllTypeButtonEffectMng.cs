@@ -43,13 +43,12 @@ public class AllTypeButtonEffectMng : MonoBehaviour
     {
         vPosition = this.transform.localPosition;
 
-        // Only a blank childName reaches this branch, so FindChild is called with a blank name in
-        // the state 99 case.
+        // Only a blank childName reaches this branch; state 99 keeps its own image's sprite to restore.
         if (string.IsNullOrEmpty(childName.Trim()))
         {
             if (state==99)
             {
-                bg_Default = transform.FindChild(childName).GetComponent<Image>().sprite;
+                bg_Default = transform.GetComponent<Image>().sprite;
                 this.gameObject.SetActive(true);
             }
             else

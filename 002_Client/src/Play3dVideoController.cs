@@ -70,13 +70,6 @@ public class Play3dVideoController : MonoBehaviour {
 		if (mScrMedia != null)
 		{
 			mScrMedia.Play();
-			// UnLoad is called straight after Play in this order; changing the order changes what
-			// the player ends up doing.
-			mScrMedia.UnLoad();
-		}
-		
-		if (mMeshRender != null) {
-			mMeshRender.material.mainTexture = null;
 		}
 	}
 	

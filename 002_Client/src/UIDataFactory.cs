@@ -37,7 +37,7 @@ public class UIDataFactory : Singleton<UIDataFactory>
         foreach (string file in files)
         {
             UIData2dVideoList.VideoInfo info = new UIData2dVideoList.VideoInfo();
-            info.id = list.Count;
+            info.id = IdOf(file);
             info.title = Path.GetFileNameWithoutExtension(file);
             info.filePath = file;
             list.Add(info);
@@ -87,6 +87,20 @@ public class UIDataFactory : Singleton<UIDataFactory>
         {
             NotificationCenter.Instance.NotifyEvent(EventEnums.CreateThumbFinished, new CreateThumbArgs(thumbPath), false);
         }
+    }
+
+    /// <summary>
+    /// 已读标识: the read marks are kept by id alone, so the id comes from the file's path (the same as files come
+    /// and go, apart across types), not from its place in the list.
+    /// </summary>
+    private static long IdOf(string file)
+    {
+        long id = 17;
+        foreach (char c in file)
+        {
+            id = id * 31 + c;
+        }
+        return id;
     }
 
     private static string GetFolder(UIDataType type)

@@ -1,6 +1,7 @@
 // The start program's scene table: what the engine would load for each scene the code opens by name. Each
 // scene is its root objects with the project's components, in the view format (stubs/UnityEngine/Views.cs).
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Player
@@ -11,6 +12,10 @@ namespace Player
         public const string First = @"
 KOFMain
   +KOFMain
+  +BuglyCrashInit
+  +KOFDebug
+  TextFPS
+    +Text
   UI
     Panel
       TextTimer
@@ -131,11 +136,42 @@ NewGuide
                 + "      BuyGlass\n        +Button onClick=@.#SwitchControll.BuyGlassBtnOnClick\n";
         }
 
+        /// <summary>The paged list of local media of one UIDataFactory type (002_Client/Resources/MediaList.view).</summary>
+        static string List(string type)
+        {
+            return File.ReadAllText(Path.Combine(Resources.Root, "MediaList.view")).Replace("mDataType=TypeNone", "mDataType=" + type);
+        }
+
+        /// <summary>The old media scenes' camera rig, which PLAutoLook recentres at the start.</summary>
+        const string Rig = "CardboardMain\n  +Cardboard\n  +PLAutoLook\n  Head\n    +CardboardHead\n";
+
+        /// <summary>An old media scene: its root with the given components and children, and the menu button back to the list.</summary>
+        static string Media(string root, string body)
+        {
+            return root + "\n" + body + "  Menu\n    +BNG_ZapperAction CallFunctionOnActivate=doWindow\n    +UIMenuBtnListener\n";
+        }
+
+        /// <summary>The 3D video player: it opens the list, or plays the start task once the player is ready; the play button pauses and plays.</summary>
+        const string Video3d = @"  +PlayFull3dVideoController
+  Screen
+    +MeshRenderer
+    +MediaPlayerCtrl m_TargetMaterial=[@Screen]
+    +Play3dVideoController
+  PlayBtn
+    +SpriteRenderer
+    +BNG_ZapperAction CallFunctionOnActivate=doWindow ReplacementSprite=play
+    +UIPlayBtnListener
+";
+
         public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
         {
             { "Main", new[] { "ProjectMgr\n  +ProjectMgr" } },
             { "hall", new[] { Hall, "TopUILayer\n  +TopUILayerManager\n  Camera (inactive)\n  FromStore_Wnd (inactive)\n    +FromStore_Wnd" } },
-            { "hall-fullVideo", new[] { Lighting, FullVideo } },
+            { "hall-fullVideo", new[] { Lighting, FullVideo, List("Type2dVideo") } },
+            { "3dVideo", new[] { Rig, Media("Video3d", Video3d), List("Type3dVideo") } },
+            { "3dPic", new[] { Rig, Media("Pic3d", "  Picture\n    +MeshRenderer\n    +PL3dPicShowController\n"), List("Type3dPic") } },
+            { "App", new[] { Rig, Media("App", "  +PLAppController\n"), List("TypeApp") } },
+            { "Game", new[] { Rig, Media("Game", "  +PLGameController\n"), List("TypeGame") } },
             { "hall-2dVideoMoon", new[] { MoiveOnScreen, NewGuide, SwitchModel } },
         };
 
