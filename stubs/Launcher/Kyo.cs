@@ -1,7 +1,7 @@
 // Stand-in for the launcher's Java side: the com.example.com.renmelia.kyo classes (start task, power,
 // network, media routes). Each does its plug-in's work on this machine.
 //
-// Settings: KOF_LAUNCHER_TASK (start task, empty), KOF_WIFI_LEVEL (Wi-Fi level 0..100, default this machine's
+// Settings: KOF_LAUNCHER_TASK (start task: a scene, then ';' and a file; empty), KOF_WIFI_LEVEL (Wi-Fi level 0..100, default this machine's
 // from /proc/net/wireless, 0 without Wi-Fi), KOF_NETWORK_TYPE (default "3" with a Wi-Fi interface, else "1"),
 // KOF_OPERATOR (the SIM's operator, default none), KOF_BRIGHTNESS (0..255, default 128), KOF_VOLUME (0..15,
 // default 7).
@@ -14,11 +14,18 @@ namespace com.example.com.renmelia.kyo
 {
     public class UnityTaskManage
     {
-        /// <summary>The launcher's start task: the setting KOF_LAUNCHER_TASK, empty when unset.</summary>
+        static System.Collections.Generic.Queue<string> sTask;
+
+        /// <summary>The launcher's start task, a part a call: the setting KOF_LAUNCHER_TASK holds the scene to
+        /// open, then, after a ';', the file to play. Empty when unset or handed out.</summary>
         public static string ExcuteTask()
         {
-            return Settings.Get("KOF_LAUNCHER_TASK", "");
+            if (sTask == null) sTask = new System.Collections.Generic.Queue<string>(Settings.Get("KOF_LAUNCHER_TASK", "").Split(';'));
+            return sTask.Count > 0 ? sTask.Dequeue() : "";
         }
+
+        /// <summary>A new start: the task is read from the setting again (for tests).</summary>
+        public static void Reset() { sTask = null; Closed = false; }
 
         /// <summary>Set when the launcher was asked to close.</summary>
         public static bool Closed;

@@ -18,6 +18,7 @@ namespace Client.Tests
             Environment.SetEnvironmentVariable("KOF_DATA", DataFolder);
             Engine.Reset();
             com.unity.data.DownloadCommand.Reset();
+            com.example.com.renmelia.kyo.UnityTaskManage.Reset();
             // The open-task queue is the process's, as it would be a fresh start's.
             while (UIOpenTask.Instance.GetTask() != null) { }
             Environment.SetEnvironmentVariable("KOF_CONTENT", Path.Combine(DataFolder, "content"));

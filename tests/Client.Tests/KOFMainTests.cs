@@ -33,6 +33,18 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void LauncherTaskOpensItsSceneAndQueuesItsFile()
+        {
+            System.Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", "hall-2dVideoMoon;/films/a.mp4");
+            try { StartFirstScene(); }
+            finally { System.Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", null); }
+            NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
+            Engine.Frame();
+            Assert.Equal("hall-2dVideoMoon", Engine.LoadedScene);
+            Assert.Equal("/films/a.mp4", UIOpenTask.Instance.GetTask().FilePath);
+        }
+
+        [Fact]
         public void BackClosesTheLauncherAndQuits()
         {
             StartFirstScene();

@@ -24,8 +24,6 @@ namespace Client.Tests
             Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", scene);
             try { OpenMain(); }
             finally { Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", null); }
-            // KOFMain also queues the task as a film to play; these scenes do not take it, and it outlives the test.
-            UIOpenTask.Instance.GetTask();
             Engine.RunFrames(20);
         }
 
@@ -89,7 +87,10 @@ namespace Client.Tests
             string dir = Media("App", "com.a.apk", "com.b.apk");
             Start("App");
             Assert.True(File.Exists(Path.Combine(DataFolder, "thumb", "com.a.jpg")));
-            Assert.NotNull(Find("VideoRawImage_1").GetComponent<UnityEngine.UI.RawImage>().texture);
+            // The thumbnail is read by a WWW off the main thread.
+            var image = Find("VideoRawImage_1").GetComponent<UnityEngine.UI.RawImage>();
+            for (int i = 0; i < 200 && image.texture == null; i++) { System.Threading.Thread.Sleep(5); Engine.Frame(); }
+            Assert.NotNull(image.texture);
             Press("Page_0/VideoRawImage_1");
             Assert.Equal(Path.Combine(dir, "com.b.apk"), com.landelia.TEST.ApkUtils.Opened.Last());
             Assert.True(KOFMain.PreferencePlugin.Call<bool>("GetIsRead", UIDataFactory.Instance.GetVideoInfo(1).id));
