@@ -42,6 +42,9 @@ namespace Client.Tests
 
         protected static GameObject Find(string path) { return Player.Program.Find(path); }
 
+        /// <summary>A trigger press on an object, then a frame.</summary>
+        protected static void Press(string path) { Pointer.Click(Find(path)); Engine.Frame(); }
+
         protected static UnityEngine.UI.Text Label(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>(); }
 
         protected static GameObject StartFirstScene()

@@ -27,7 +27,6 @@ namespace Client.Tests
             Engine.RunFrames(20);
         }
 
-        static void Press(string path) { Pointer.Click(Find(path)); Engine.Frame(); }
 
         [Fact]
         public void TheCatalogueListsAFoldersFilesByName()

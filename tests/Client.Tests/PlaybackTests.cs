@@ -18,7 +18,6 @@ namespace Client.Tests
             return Object.FindObjectOfType<MediaPlayerCtrl>();
         }
 
-        static void Press(string path) { Pointer.Click(Find(path)); Engine.Frame(); }
 
         [Fact]
         public void AQueuedFilePlaysToItsEndAtNight()

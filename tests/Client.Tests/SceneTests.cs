@@ -10,7 +10,6 @@ namespace Client.Tests
     public class SceneTests : Fixture
     {
         static KOFSceneManage Scenes { get { return KOFSceneManage.Instance; } }
-        static GameObject Find(string path) { return Player.Program.Find(path); }
         static T Window<T>() where T : KOFWindowBase { return KOFWindowManage.Instance.GetWindow<T>(); }
 
         static void OpenHall(bool firstRun = false)

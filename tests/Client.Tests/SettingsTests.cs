@@ -9,10 +9,6 @@ namespace Client.Tests
 {
     public class SettingsTests : Fixture
     {
-        static GameObject Find(string path) { return Player.Program.Find(path); }
-
-        static void Click(string path) { Pointer.Click(Find(path)); Engine.Frame(); }
-
         static float Bar(string name) { return Find("demoMenu/" + name + "/Fill").transform.localScale.x; }
 
         /// <summary>The main menu, past the guide, with the device at brightness 128 and volume 7.</summary>
@@ -30,7 +26,7 @@ namespace Client.Tests
         static void OpenSettings()
         {
             OpenMain();
-            Click("UIMain(Clone)/Setting");
+            Press("UIMain(Clone)/Setting");
             Engine.Frame();
         }
 
@@ -43,7 +39,7 @@ namespace Client.Tests
             try
             {
                 OpenMain();
-                Click("UIMain(Clone)/NetWork");
+                Press("UIMain(Clone)/NetWork");
                 Assert.Equal("CMCC", Find("operator1/Text").GetComponent<Text>().text);
                 Assert.Equal("3", Find("operator1/NetStrength").GetComponent<Text>().text);
                 Assert.Equal(Color.white, Find("Wifi/wifi3").GetComponent<Image>().color);
@@ -92,17 +88,17 @@ namespace Client.Tests
             // Open, the menu stops following the head (its back collider takes the gaze).
             Assert.True(Find("SettingMenu(Clone)").GetComponent<BoxCollider>().enabled);
 
-            Click("demoMenu/AddLight");
+            Press("demoMenu/AddLight");
             Assert.Equal(133, MediaRouteProvider.Light);
             Assert.Equal(133f / 255, Bar("Light"), 3);
-            Click("demoMenu/ReduceSounds");
+            Press("demoMenu/ReduceSounds");
             Assert.Equal(6, MediaRouteProvider.Volume);
             Assert.Equal(6f / 15, Bar("Sound"), 3);
 
-            Click("demoMenu/Close");
+            Press("demoMenu/Close");
             Assert.False(Find("SettingMenu(Clone)").GetComponent<BoxCollider>().enabled);
-            Click("UIMain(Clone)/Setting");
-            Click("demoMenu/GoBackHall");
+            Press("UIMain(Clone)/Setting");
+            Press("demoMenu/GoBackHall");
             Engine.RunFrames(2);
             Assert.Equal("hall", Engine.LoadedScene);
         }
@@ -114,12 +110,12 @@ namespace Client.Tests
             // Max then a step up stays at the top, min then a step down at the bottom.
             void Limits(string button, string bar, Func<int> device, int max, int min)
             {
-                Click("demoMenu/Max" + button);
-                Click("demoMenu/Add" + button);
+                Press("demoMenu/Max" + button);
+                Press("demoMenu/Add" + button);
                 Assert.Equal(max, device());
                 Assert.Equal(1f, Bar(bar));
-                Click("demoMenu/Min" + button);
-                Click("demoMenu/Reduce" + button);
+                Press("demoMenu/Min" + button);
+                Press("demoMenu/Reduce" + button);
                 Assert.Equal(min, device());
                 Assert.Equal((float)min / max, Bar(bar), 3);
             }
