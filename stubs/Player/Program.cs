@@ -99,6 +99,7 @@ namespace Player
                 else if (c is Toggle toggle) parts.Add("Toggle " + (toggle.isOn ? "on" : "off"));
                 else if (c is UILabel label) parts.Add("UILabel \"" + label.text + "\"");
                 else if (c is Cardboard cardboard) parts.Add("Cardboard " + (cardboard.VRModeEnabled ? "stereo" : "mono"));
+                else if (c is MediaPlayerCtrl player) parts.Add("MediaPlayerCtrl " + player.GetCurrentState());
                 else if (c is Slider slider) parts.Add("Slider " + slider.value.ToString(CultureInfo.InvariantCulture));
                 else if (c is Behaviour b && !b.enabled) parts.Add(c.GetType().Name + " (disabled)");
                 else parts.Add(c.GetType().Name);

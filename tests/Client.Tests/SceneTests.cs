@@ -76,6 +76,19 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void AFileHandedInWithTheStartTaskPlaysInTheCinema()
+        {
+            string film = Path.Combine(DataFolder, "film.mp4");
+            File.WriteAllText(film, "90000");
+            Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", "hall;" + film);
+            try { OpenMain(); }
+            finally { Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", null); }
+            Engine.RunFrames(5);
+            Assert.Equal("CinemaScene", Scenes.GetCurrentScene().name);
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Find("VideoSeting_Wnd/Canvas/Box009").GetComponent<MediaPlayerCtrl>().GetCurrentState());
+        }
+
+        [Fact]
         public void WithoutNetworkTheCinemaOffersRetry()
         {
             Environment.SetEnvironmentVariable("KOF_NETWORK_TYPE", "0");
@@ -119,6 +132,10 @@ namespace Client.Tests
             Assert.Null(Window<ScreenUI_Wnd>());
             Assert.Equal(recenters + 1, Cardboard.SDK.Recenters);
 
+            // The bar's menu button opens the volume and brightness menu in its place; closing it brings the bar back.
+            Press("Table/CinemaScene/SetingVoiceAndLight");
+            Assert.Throws<ArgumentException>(() => Find("All/Table"));
+            Press("SetingVoiveAndLight/SettingMenu(Clone)/AllS/demoMenu/Close");
             Pointer.Gaze(Find("All/Table"), false);
             Engine.RunSeconds(2.1f);
             Assert.Throws<ArgumentException>(() => Find("Table/CinemaScene/Reset"));

@@ -7,8 +7,9 @@ namespace KofEngine
     /// <summary>
     /// 场景管理
     /// Scenes load by name; within a loaded scene the states (KOFSceneBase components, each on an
-    /// object named after its type) are entered by type. The scene's MainScene state is entered
-    /// when nothing else has been, and the current state's DoUpdate runs every frame.
+    /// object named after its type) are entered by type. The scene's MainScene state, or the
+    /// cinema for a file the start task hands in, is entered when nothing else has been, and the
+    /// current state's DoUpdate runs every frame.
     /// </summary>
     public class KOFSceneManage : UnitySingleton<KOFSceneManage>
     {
@@ -92,7 +93,16 @@ namespace KofEngine
         {
             if (mCurrentScene == null && FindScene(KOFSceneType.MainScene) != null)
             {
-                ChangeScene(KOFSceneType.MainScene);
+                // A file handed in with the start task plays in the cinema.
+                UIOpenTask.UITask task = UIOpenTask.Instance.GetTask();
+                if (task != null && !string.IsNullOrEmpty(task.FilePath))
+                {
+                    ChangeScene(KOFSceneType.CinemaScene, new VideoTask(task.FilePath, task.ID, task.Title));
+                }
+                else
+                {
+                    ChangeScene(KOFSceneType.MainScene);
+                }
             }
             if (mCurrentScene != null)
             {
