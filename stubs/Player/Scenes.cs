@@ -175,8 +175,8 @@ NewGuide
             { "hall-2dVideoMoon", new[] { MoiveOnScreen, NewGuide, SwitchModel } },
         };
 
-        /// <summary>The hall: its start effects, the camera rig, the light and the states, each with the roots of
-        /// its windows (WindowRoot) and boxes (MsgRoot).</summary>
+        /// <summary>The hall: its start effects (the warning's skip button writes the guide marker), the camera rig,
+        /// the light and the states, each with the roots of its windows (WindowRoot) and boxes (MsgRoot).</summary>
         const string Hall = @"
 hall
   +Animator enabled=false
@@ -224,6 +224,9 @@ hall
         +RawImage
         TimeText
           +Text
+        JumpNewGuide
+          +BNG_ZapperAction CallFunctionOnActivate=OnActivate
+          +KOFBngZapperActionBottonListener mEventType=JumpNewGuide
   BlackEffect
     +Image
     +UGUITweenAlpha

@@ -158,6 +158,8 @@ namespace Client.Tests
             Assert.True(Find("hall/sky").GetComponent<MeshRenderer>().enabled);
             Assert.True(Find("Badges/Video/Num").GetComponent<Text>().enabled);
             Assert.True(Find("Panel/WARNING").GetComponent<RawImage>().enabled);
+            Press("WARNING/JumpNewGuide");
+            Assert.True(File.Exists(Path.Combine(DataFolder, "NewGuide.txt")));
 
             Scenes.OpenScene("hall");
             Engine.RunFrames(3);
