@@ -32,10 +32,10 @@ namespace Client.Tests
             File.WriteAllText(path, json);
         }
 
-        /// <summary>Starts the program and skips the countdown to the Main scene.</summary>
-        protected static void OpenMain()
+        /// <summary>Starts the program and skips the countdown to the Main scene, or to the start task's scene.</summary>
+        protected static void OpenMain(string launcherTask = null)
         {
-            StartFirstScene();
+            StartFirstScene(launcherTask);
             NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
             Engine.RunFrames(10);
         }
@@ -47,11 +47,17 @@ namespace Client.Tests
 
         protected static UnityEngine.UI.Text Label(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>(); }
 
-        protected static GameObject StartFirstScene()
+        /// <summary>Creates the first scene, with the launcher's start task (KOF_LAUNCHER_TASK) when one is given.</summary>
+        protected static GameObject StartFirstScene(string launcherTask = null)
         {
-            GameObject root = Player.Scenes.Start();
-            Engine.Frame();
-            return root;
+            Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", launcherTask);
+            try
+            {
+                GameObject root = Player.Scenes.Start();
+                Engine.Frame();
+                return root;
+            }
+            finally { Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", null); }
         }
 
         public void Dispose()

@@ -35,9 +35,7 @@ namespace Client.Tests
         [Fact]
         public void LauncherTaskOpensItsSceneAndQueuesItsFile()
         {
-            System.Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", "hall-2dVideoMoon;/films/a.mp4");
-            try { StartFirstScene(); }
-            finally { System.Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", null); }
+            StartFirstScene("hall-2dVideoMoon;/films/a.mp4");
             NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
             Engine.Frame();
             Assert.Equal("hall-2dVideoMoon", Engine.LoadedScene);

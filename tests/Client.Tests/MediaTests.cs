@@ -21,9 +21,7 @@ namespace Client.Tests
         /// <summary>Starts the program with the launcher's start task naming a scene.</summary>
         static void Start(string scene)
         {
-            Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", scene);
-            try { OpenMain(); }
-            finally { Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", null); }
+            OpenMain(scene);
             Engine.RunFrames(20);
         }
 

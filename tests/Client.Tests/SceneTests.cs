@@ -80,9 +80,7 @@ namespace Client.Tests
         {
             string film = Path.Combine(DataFolder, "film.mp4");
             File.WriteAllText(film, "90000");
-            Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", "hall;" + film);
-            try { OpenMain(); }
-            finally { Environment.SetEnvironmentVariable("KOF_LAUNCHER_TASK", null); }
+            OpenMain("hall;" + film);
             Engine.RunFrames(5);
             Assert.Equal("CinemaScene", Scenes.GetCurrentScene().name);
             Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Find("VideoSeting_Wnd/Canvas/Box009").GetComponent<MediaPlayerCtrl>().GetCurrentState());
