@@ -156,13 +156,6 @@ public class WarningController : MonoBehaviour {
 		StarTimer ();
 	}
 
-	private void ReceiveAcrossEffectFinish(System.Object obj , EventArgs args){
-		if (this == null)
-						return;
-
-		StarTimer ();
-	}
-
 	private void ReceiveStartEffect(System.Object obj , EventArgs args){
 		if (this == null || mMeshRender == null)
 						return;
