@@ -16,6 +16,7 @@ public class PlayCompleteUI : MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.playComPleteShowShow.ToString(), ReceiveFullVideoPlayCom);
         NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.PlayCompleteShowHide.ToString(), ReceivePlayComPletShowHide);
         NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.ReplayAgainVideo.ToString(), ReceiveReplayAgainVideo);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveVideoPlayOver, ReceiveVideoPlayOver);
         mCacheTransform = transform;
         if(mMediaPlayerCtrl != null)
         {
@@ -40,6 +41,17 @@ public class PlayCompleteUI : MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.playComPleteShowShow.ToString(), ReceiveFullVideoPlayCom);
         NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.PlayCompleteShowHide.ToString(), ReceivePlayComPletShowHide);
         NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.ReplayAgainVideo.ToString(), ReceiveReplayAgainVideo);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveVideoPlayOver, ReceiveVideoPlayOver);
+    }
+
+    //首次播放结束
+    private void ReceiveVideoPlayOver(object obj, System.EventArgs args)
+    {
+        if (this == null)
+        {
+            return;
+        }
+        FullVideoPlayEnd();
     }
 
     private void FullVideoPlayEnd()

@@ -22,7 +22,7 @@ public class UIOpenTask
         public long ID;
 
         /// <summary>
-        /// 标题 默认无标题
+        /// 标题 默认为文件名
         /// </summary>
         public string Title;
 
@@ -30,7 +30,7 @@ public class UIOpenTask
         {
             FilePath = filePath;
             ID = id;
-            Title = title;
+            Title = title ?? System.IO.Path.GetFileNameWithoutExtension(filePath);
         }
     }
 

@@ -6,13 +6,13 @@ namespace Client.Tests
 {
     public class PlaybackTests : Fixture
     {
-        /// <summary>Queues a film of the given milliseconds (none: a missing file) as a list does, and opens the scene.</summary>
-        MediaPlayerCtrl Play(string title, int ms, string scene = "hall-fullVideo")
+        /// <summary>Queues a film of the given milliseconds (none: a missing file) as a list does, untitled, and opens the scene.</summary>
+        MediaPlayerCtrl Play(string name, int ms, string scene = "hall-fullVideo")
         {
-            string file = Path.Combine(DataFolder, title + ".mp4");
+            string file = Path.Combine(DataFolder, name + ".mp4");
             if (ms > 0) File.WriteAllText(file, ms.ToString());
             OpenMain();
-            UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(file, 1, title));
+            UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(file, 1, null));
             KofEngine.KOFSceneManage.Instance.OpenScene(scene);
             Engine.RunFrames(2);
             return Object.FindObjectOfType<MediaPlayerCtrl>();
@@ -37,6 +37,8 @@ namespace Client.Tests
             Engine.RunSeconds(3);
             Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.END, player.GetCurrentState());
             Assert.Equal("00:03 / 00:03", Label("Handle/Text").text);
+            // A first viewing ends on the replay panel too.
+            Assert.NotNull(Find("PlayComplete/Panel"));
         }
 
         [Fact]
@@ -56,7 +58,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void OnlyAKnownTitleIsOfferedToResume()
+        public void EachFilmIsOfferedOnlyItsOwnPosition()
         {
             PlayerPrefs.SetInt("Moon", 2000);
             MediaPlayerCtrl player = Play("Sun", 3000);

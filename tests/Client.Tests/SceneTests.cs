@@ -76,14 +76,37 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void AFileHandedInWithTheStartTaskPlaysInTheCinema()
+        public void AFileHandedInWithTheStartTaskPlaysInTheCinemaPausesAndResumesThere()
         {
             string film = Path.Combine(DataFolder, "film.mp4");
             File.WriteAllText(film, "90000");
             OpenMain("hall;" + film);
             Engine.RunFrames(5);
             Assert.Equal("CinemaScene", Scenes.GetCurrentScene().name);
-            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Find("VideoSeting_Wnd/Canvas/Box009").GetComponent<MediaPlayerCtrl>().GetCurrentState());
+            MediaPlayerCtrl player = Find("VideoSeting_Wnd/Canvas/Box009").GetComponent<MediaPlayerCtrl>();
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, player.GetCurrentState());
+
+            Engine.RunSeconds(2);
+            Pointer.Gaze(Find("Table/CinemaScene/Setting"), true);
+            Engine.Frame();
+            Press("CinemaScene/Pause/Pause");
+            int position = player.GetSeekPosition();
+            Engine.RunSeconds(1);
+            Assert.Equal(position, player.GetSeekPosition());
+            Press("CinemaScene/Pause/Continue");
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, player.GetCurrentState());
+
+            // Leaving keeps the position; the next start offers it, then plays from it.
+            Pointer.Gaze(Find("CinemaScene/Return"), true);
+            Engine.RunSeconds(1.2f);
+            Assert.InRange(PlayerPrefs.GetInt("film"), 3000, 4000);
+            Engine.Reset();
+            com.example.com.renmelia.kyo.UnityTaskManage.Reset();
+            OpenMain("hall;" + film);
+            Engine.RunFrames(5);
+            Assert.StartsWith("即将从00:03开始续播", Label("SRYYPlayCtrl_Wnd/Panel/Text").text);
+            Engine.RunSeconds(6);
+            Assert.InRange(Find("Box009").GetComponent<MediaPlayerCtrl>().GetSeekPosition(), 3000, 5000);
         }
 
         [Fact]
