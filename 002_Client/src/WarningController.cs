@@ -5,8 +5,8 @@ using KOFSDK;
 
 
 /// <summary>
-/// Fades in the warning panel and, on ShowWaringUI or when the guide is skipped, hides it and
-/// announces the timer's end.
+/// Fades in the warning panel and, when the tutorial ends or is skipped, hides it and announces the
+/// timer's end.
 /// </summary>
 public class WarningController : MonoBehaviour {
 	
@@ -56,6 +56,7 @@ public class WarningController : MonoBehaviour {
 		
 		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.JumpNewGuide.ToString(), ReceiveJumpNewGuide);
 		NotificationCenter.Instance.AddEventHandler (EventEnums.ShowWaringUI, ReceiveShowWarningUI);
+		NotificationCenter.Instance.AddEventHandler (EventEnums.AcrossAnimationFinished, ReceiveAcrossEffectFinish);
 		NotificationCenter.Instance.AddEventHandler (EventEnums.EnableSky, ReceiveStartEffect);
 	}
 	
@@ -63,6 +64,7 @@ public class WarningController : MonoBehaviour {
 	{
 		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.JumpNewGuide.ToString(), ReceiveJumpNewGuide);
 		NotificationCenter.Instance.RemoveEventHandler (EventEnums.ShowWaringUI, ReceiveShowWarningUI);
+		NotificationCenter.Instance.RemoveEventHandler (EventEnums.AcrossAnimationFinished, ReceiveAcrossEffectFinish);
 		NotificationCenter.Instance.RemoveEventHandler (EventEnums.EnableSky, ReceiveStartEffect);
 	}
 	
@@ -150,6 +152,13 @@ public class WarningController : MonoBehaviour {
 	}
 	
 	private void ReceiveShowWarningUI(System.Object obj , EventArgs args){
+		if (this == null)
+						return;
+
+		StarTimer ();
+	}
+
+	private void ReceiveAcrossEffectFinish(System.Object obj , EventArgs args){
 		if (this == null)
 						return;
 

@@ -175,8 +175,9 @@ NewGuide
             { "hall-2dVideoMoon", new[] { MoiveOnScreen, NewGuide, SwitchModel } },
         };
 
-        /// <summary>The hall: its start effects (the warning's skip button writes the guide marker), the camera rig,
-        /// the light and the states, each with the roots of its windows (WindowRoot) and boxes (MsgRoot).</summary>
+        /// <summary>The hall: its start effects (the tutorial's skip button writes the guide marker), the camera rig
+        /// with its stereo camera and middle line, the objects the handle settings hide, the light and the states,
+        /// each with the roots of its windows (WindowRoot) and boxes (MsgRoot).</summary>
         const string Hall = @"
 hall
   +Animator enabled=false
@@ -202,7 +203,15 @@ hall
           Image
           Image_Up (inactive)
           Image_Down (inactive)
+    Stereo Render
+      PostRender
+        +Camera
+    MiddleLine
+      +MeshRenderer tag=""TORDEZOMiddleLine""
   AcrossEffect
+    JumpNewGuide
+      +BNG_ZapperAction CallFunctionOnActivate=OnActivate
+      +KOFBngZapperActionBottonListener mEventType=JumpNewGuide
   DragEffect
   Hall-Tutorial
     +MeshRenderer
@@ -224,9 +233,8 @@ hall
         +RawImage
         TimeText
           +Text
-        JumpNewGuide
-          +BNG_ZapperAction CallFunctionOnActivate=OnActivate
-          +KOFBngZapperActionBottonListener mEventType=JumpNewGuide
+  SwithSingleAndDoubleButton
+  2dCanvas
   BlackEffect
     +Image
     +UGUITweenAlpha
@@ -309,6 +317,8 @@ TopUILayer
     +FromStore_Wnd
   SwitchModel_Wnd (inactive)
     +SwitchModel_Wnd
+    MaskBtn
+      +OnNGUIClick
     ModelRoot
       SingleTab
         SingleBtn
@@ -365,10 +375,11 @@ TopUILayer
         +UILabel
 ";
 
-        /// <summary>Makes the engine load scenes from the table, then creates the first scene.</summary>
+        /// <summary>Makes the engine load scenes from the table, hands out the device client, then creates the first scene.</summary>
         public static GameObject Start()
         {
             Engine.SceneBuilder = Build;
+            Handle.Connect();
             return ViewLoader.Spawn(First);
         }
 

@@ -57,21 +57,6 @@ namespace Client.Tests
             public void Dispose() { mListener.Close(); }
         }
 
-        /// <summary>A connected handle "AA".</summary>
-        sealed class Handle : INCYDevice
-        {
-            public bool IsConnect() { return true; }
-            public string GetBlueToothDeviceAddress() { return "AA"; }
-            public string GetBlueToothDeviceName() { return "Pad"; }
-            public string GetStoreRootPath() { return ""; }
-            public void Init() { }
-            public void Dispose() { }
-            public void GotoStore() { }
-            public void GetVideo(string o, string m) { }
-            public void GetGame(string o, string m) { }
-            public void DownloadApp(EventArgs a, string o, string m, bool isAppinfo) { }
-        }
-
         static void OpenHall()
         {
             OpenMain();
@@ -142,23 +127,25 @@ namespace Client.Tests
         [Fact]
         public void InputIsTheHandleOnlyForTheStoredDeviceWithTheSwitchOn()
         {
-            TORDEZODevice device = Singleton<TORDEZODevice>.Instance;
-            INCYDevice client = device.TORDEZOClient;
-            device.TORDEZOClient = new Handle();
+            Environment.SetEnvironmentVariable("KOF_HANDLE", "Pad|AA");
             try
             {
                 PlayerPrefs.SetString(PlayerPrefsMngr.BlueToothDeviceAddr, "AA");
                 PlayerPrefs.SetInt(PlayerPrefsMngr.Handle_Switch_On, 1);
                 OpenHall();
                 Assert.Equal(Input_Type.HandleController, GazeTarget.mInputType);
+                Click("DoubleTab/DoubleBtn");
+                Click("DoubleTab/BtnRoot/HandleSetBtn");
+                Engine.RunSeconds(1);
+                Assert.Equal("Pad", NGUILabel("MiddlePanel/Tips/content").text);
 
                 Engine.Reset();
-                PlayerPrefs.SetInt(PlayerPrefsMngr.Handle_Switch_On, 0);
+                PlayerPrefs.SetString(PlayerPrefsMngr.BlueToothDeviceAddr, "BB");
                 OpenHall();
                 Engine.RunSeconds(4);
                 Assert.Equal(Input_Type.HeadController, GazeTarget.mInputType);
             }
-            finally { device.TORDEZOClient = client; }
+            finally { Environment.SetEnvironmentVariable("KOF_HANDLE", null); }
         }
 
         [Fact]
@@ -223,6 +210,7 @@ namespace Client.Tests
             Assert.True(Shown("TopUILayer/Camera"));
             Click("DoubleTab/SingleModelBtn");
             Assert.False(Cardboard.SDK.VRModeEnabled);
+            Assert.Equal(CameraClearFlags.Nothing, Find("Stereo Render/PostRender").GetComponent<Camera>().clearFlags);
             Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsMngr.GlassGuide));
             TopUILayerManager.Instance.CloseWindow("SwitchModel_Wnd");
             Assert.False(Shown("TopUILayer/Camera"));

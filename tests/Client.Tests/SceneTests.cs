@@ -171,21 +171,33 @@ namespace Client.Tests
             Assert.False(Find("CardboardMain/Head").GetComponent<CardboardHead>().trackRotation);
             Assert.False(Find("Badges/Video/Num").GetComponent<Text>().enabled);
 
-            // The clip's events.
+            // The clip's events: its end hides the warning and announces the timer's end.
             hall.SendMessage("AcrossAnimationFinished");
             hall.SendMessage("EnableSky");
             Engine.Frame();
             Assert.True(Find("CardboardMain/Head").GetComponent<CardboardHead>().trackRotation);
             Assert.True(Find("hall/sky").GetComponent<MeshRenderer>().enabled);
             Assert.True(Find("Badges/Video/Num").GetComponent<Text>().enabled);
-            Assert.True(Find("Panel/WARNING").GetComponent<RawImage>().enabled);
-            Press("WARNING/JumpNewGuide");
-            Assert.True(File.Exists(Path.Combine(DataFolder, "NewGuide.txt")));
+            Assert.Throws<ArgumentException>(() => Find("Panel/WARNING"));
 
+            // Another first entry: the skip button, pressed while the tutorial runs, writes the marker that later
+            // entries read; they show the badges at once.
+            Engine.Reset();
+            OpenHall(true);
+            Press("AcrossEffect/JumpNewGuide");
+            Assert.True(File.Exists(Path.Combine(DataFolder, "NewGuide.txt")));
+            foreach (string file in new[] { "2dVideo/a.mp4", "2dVideo/b.mp4", "Game/c.apk" })
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(DataFolder, "tordezo", file)));
+                File.WriteAllText(Path.Combine(DataFolder, "tordezo", file), "");
+            }
             Scenes.OpenScene("hall");
             Engine.RunFrames(3);
             Assert.False(Find("hall").GetComponent<Animator>().enabled);
             Assert.True(Find("hall/sky").GetComponent<MeshRenderer>().enabled);
+            Assert.True(Find("Badges/Video").GetComponent<Image>().enabled);
+            Assert.Equal("2", Label("Badges/Video/Num").text);
+            Assert.True(Label("Badges/Game/Num").enabled);
         }
 
         [Fact]

@@ -95,6 +95,12 @@ namespace Client.Tests
             Assert.Equal(6, MediaRouteProvider.Volume);
             Assert.Equal(6f / 15, Bar("Sound"), 3);
 
+            // The gaze on a side lets it turn with the head again.
+            Pointer.Gaze(Find("demoMenu/RightSide"), true);
+            Engine.Frame();
+            Assert.False(Find("SettingMenu(Clone)").GetComponent<BoxCollider>().enabled);
+            Pointer.Gaze(Find("demoMenu/RightSide"), false);
+
             Press("demoMenu/Close");
             Assert.False(Find("SettingMenu(Clone)").GetComponent<BoxCollider>().enabled);
             Press("UIMain(Clone)/Setting");

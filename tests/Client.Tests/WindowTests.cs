@@ -13,6 +13,16 @@ namespace Client.Tests
             OpenMain();
             Assert.NotNull(Cardboard.SDK);
             Assert.NotNull(Find("ProjectMgr/UILauncherNewGuide(Clone)"));
+            // The guide turns with the head until the gaze rests on it.
+            Transform guide = Find("UILauncherNewGuide(Clone)").transform;
+            Pointer.Gaze(Find("Panel/Bg"), true);
+            Engine.RunSeconds(0.5f);
+            Cardboard.SDK.transform.FindChild("Head").localRotation = Quaternion.Euler(0, 90, 0);
+            Engine.RunFrames(10);
+            Assert.Equal(0, guide.localEulerAngles.y, 1);
+            Pointer.Gaze(Find("Panel/Bg"), false);
+            Engine.RunFrames(10);
+            Assert.True(guide.localEulerAngles.y > 30);
             Pointer.Click(Find("Step_0/Button"));
             Engine.Frame();
             Assert.NotNull(Find("Step_1/Button"));
