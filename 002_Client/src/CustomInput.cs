@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// 手柄键位 On the launcher object: the handle's key for each action of DescriptionString, kept in
+/// On the launcher object: the handle's key for each action of DescriptionString, kept in
 /// prefs by name, "None" while unset. A click on a setting line of HandleCtrl_Wnd clears its key
 /// and the next key pressed is bound to it; the key bound to cancel sends OnHandleCancelClick.
 /// </summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// 输入控制事件 On the launcher object: it applies SwitchInputCtrl to GazeTarget.mInputType.
+/// 输入控制事件: 挂在启动器对象上, 把 SwitchInputCtrl 应用到 GazeTarget.mInputType
 /// </summary>
 public class InputCtrlManager : MonoBehaviour
 {

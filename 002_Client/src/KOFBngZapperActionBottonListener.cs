@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 凝视按钮: its BNG_ZapperAction calls OnActivate, which raises the event named by mEventType.
+/// A gaze button: its BNG_ZapperAction calls OnActivate, which raises the event named by mEventType.
 /// </summary>
 public class KOFBngZapperActionBottonListener : MonoBehaviour
 {

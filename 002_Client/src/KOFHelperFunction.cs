@@ -656,7 +656,7 @@ public static class KOFHelperFunction
 
     #region 提示框
     /// <summary>
-    /// 提示框: the text with an OK button that closes it, under the current scene's MsgRoot
+    /// 提示框: 文字和一个关闭它的确定按钮, 放在当前场景的 MsgRoot 下
     /// </summary>
     public static void ShowMessageBox(string text)
     {
@@ -689,7 +689,7 @@ public static class KOFHelperFunction
     public static void SendButtonClicksSCREEN_DOUBLE() { SendStatistics("button clicks", "SCREEN_DOUBLE"); }
 
     /// <summary>
-    /// 启动器停留时间: whole seconds since the start
+    /// 启动器停留时间: 启动以来的整秒数
     /// </summary>
     public static void SendStayInLauncherTime() { SendStatistics("stay in launcher", ((int)Time.realtimeSinceStartup).ToString()); }
 
@@ -704,7 +704,7 @@ public static class KOFHelperFunction
 
     #region 播放
     /// <summary>
-    /// 当前网络: 1 Wi-Fi, 2 mobile data, 3 none (the launcher's network type "3", another, "0" or none)
+    /// 当前网络: 1 Wi-Fi, 2 移动数据, 3 无网络 (启动器的网络类型为 "3", 其他, "0" 或没有)
     /// </summary>
     public static int GetCurrentNetState()
     {
@@ -717,7 +717,7 @@ public static class KOFHelperFunction
     }
 
     /// <summary>
-    /// 本地播放记录: the play goes into the launcher's open log
+    /// 本地播放记录: 记入启动器的打开记录
     /// </summary>
     public static void SendLocalPlayToService(long id, bool fromStore)
     {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The hall's light: the time of day (the states' 0..5) picks its light set; shadows follow the
-/// light's transform once recalculated.
+/// The hall's light: keeps the time of day (the states' 0..5) and, once recalculated, the shadows'
+/// direction (the light's forward). Nothing is rendered on this machine, so nothing reads them.
 /// </summary>
 public class Lighting : MonoBehaviour
 {

@@ -14,7 +14,7 @@ public enum WND_STYLE
 }
 
 /// <summary>
-/// 模态提示框: the text, one button (OKStyle) or two (OKCancelStyle) with their texts and
+/// A modal message box: the text, one button (OKStyle) or two (OKCancelStyle) with their texts and
 /// callbacks. A button's click (the "MessageBoxStyle_FirstButton" / "_SecondButton" events its
 /// BtnEventHandle raises) calls its callback and closes the box.
 /// </summary>

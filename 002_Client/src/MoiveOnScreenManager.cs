@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 
 /// <summary>
-/// 屏幕模式: a flat screen or all around (panorama)
+/// 屏幕模式: 平面屏幕或环绕 (全景)
 /// </summary>
 public enum SCREEN_MODEL
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 音量亮度设置菜单: opens the settings view under this object on OpenSettingMenu and shows its
+/// The volume and brightness menu: opens the settings view under this object on OpenSettingMenu and shows its
 /// menu (AllS/demoMenu); the menu's hide button hides it again and tells the settings bar.
 /// </summary>
 public class SetingVoiveAndLight : MonoBehaviour

@@ -1,5 +1,5 @@
 /// <summary>
-/// 光标类型 The gaze cursor's images: the filling point, or an arrow up or down.
+/// The gaze cursor's images: the filling point, or an arrow up or down.
 /// </summary>
 public enum TORDEZOReticleType
 {

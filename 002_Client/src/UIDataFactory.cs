@@ -46,7 +46,7 @@ public class UIDataFactory : Singleton<UIDataFactory>
     }
 
     /// <summary>
-    /// 角标: how many media of a type there are
+    /// The badge: how many media of a type there are
     /// </summary>
     public string GetDataNumStr(UIDataType dataType)
     {
@@ -67,7 +67,6 @@ public class UIDataFactory : Singleton<UIDataFactory>
     /// 缩略图的路径
     /// The native side makes a missing one and answers KOFMain's CreateThumbFinished.
     /// </summary>
-    /// </summary>
     public string CreateThumb(string filePath, string title)
     {
         string thumbPath = Path.Combine(Application.persistentDataPath, "thumb", title + ".jpg");
@@ -79,7 +78,7 @@ public class UIDataFactory : Singleton<UIDataFactory>
     }
 
     /// <summary>
-    /// 已有的缩略图: raises CreateThumbFinished for a thumbnail that exists.
+    /// Raises CreateThumbFinished for a thumbnail that exists.
     /// </summary>
     public void NotifyCreateThumbFinished(string thumbPath)
     {
@@ -90,7 +89,7 @@ public class UIDataFactory : Singleton<UIDataFactory>
     }
 
     /// <summary>
-    /// 已读标识: the read marks are kept by id alone, so the id comes from the file's path (the same as files come
+    /// The read marks are kept by id alone, so the id comes from the file's path (the same as files come
     /// and go, apart across types), not from its place in the list.
     /// </summary>
     private static long IdOf(string file)

@@ -35,7 +35,7 @@ public class UIOpenTask
     }
 
     /// <summary>
-    /// 全屏场景任务: the tab's type, category and page to reopen
+    /// 全屏场景任务: 要重新打开的页签类型、分类与页码
     /// </summary>
     public class FullSceneTask : UITask
     {

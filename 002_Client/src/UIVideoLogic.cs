@@ -264,8 +264,6 @@ public class UIVideoLogic: MonoBehaviour
                 mCurrentCategory = item;
                 mVideoModel.actionBool = null;
                 mVideoModel.actionBool += (ctrl_ChildVideo.PageWithLogic);
-                // The page sent is mCurrentPage, not reset to 1 here, though page_index is reset
-                // to 1.
                 mVideoModel.RequestCategoryVideo(mCurrentCategory.category, mCurrentPage);
             }
         }

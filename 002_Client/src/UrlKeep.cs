@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// 服务器地址: the setting KOF_SERVER, by default this machine.
+/// The server's address: the setting KOF_SERVER, by default this machine.
 /// </summary>
 public static class UrlKeep
 {

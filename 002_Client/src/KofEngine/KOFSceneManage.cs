@@ -36,7 +36,7 @@ namespace KofEngine
         }
 
         /// <summary>
-        /// 切换场景状态: the current state exits before the new one enters with the same args.
+        /// 切换场景状态: 当前状态先退出, 新状态再以同样的参数进入
         /// </summary>
         public void ChangeScene(KOFSceneType sceneType, params object[] args)
         {
@@ -78,7 +78,7 @@ namespace KofEngine
         }
 
         /// <summary>
-        /// 异步加载场景, then the callback
+        /// 异步加载场景, 完成后回调
         /// </summary>
         public IEnumerator AsynLoadScene(string sceneName, Callback callback)
         {

@@ -37,7 +37,7 @@ namespace QuaroNo
 namespace QuaroNo.Api
 {
     /// <summary>
-    /// 设备入口 The device client this machine has: the no-device client, as there is no headset.
+    /// The device client this machine has: the no-device client, as there is no headset.
     /// </summary>
     public class TORDEZODevice
     {
