@@ -4,7 +4,7 @@ namespace KofEngine
 {
 	public class ResourcesLoadManage   {
 		
-		public static GameObject  LoadPrefab(string path , Transform parent = null, System.Action<GameObject> action = null)
+		public static GameObject  LoadPrefab(string path , Transform parent , System.Action<GameObject> action = null)
 		{
 			if (string.IsNullOrEmpty (path)) {
 				KOFDebug.LogError(string.Format("The path is null"));

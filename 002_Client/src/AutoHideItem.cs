@@ -19,15 +19,15 @@ public class AutoHideItem : MonoBehaviour
 	/// size is used. If none is open mGridCell stays null and UpdateTableItem throws.
 	/// </summary>
 	void Awake(){
-		VideoFeed_Wnd window= UnitySingleton<KOFWindowManage>.Instance.GetWindow<VideoFeed_Wnd> ();
+		VideoFeed_Wnd window= UnitySingleton<JALTETECWindowManage>.Instance.GetWindow<VideoFeed_Wnd> ();
 		if (window != null) {
 			mGridCell=window.m_gridcell;
 		}
-		GameFeed_Wnd window_1=UnitySingleton<KOFWindowManage>.Instance.GetWindow<GameFeed_Wnd>();
+		GameFeed_Wnd window_1=UnitySingleton<JALTETECWindowManage>.Instance.GetWindow<GameFeed_Wnd>();
 		if(window_1 !=null){
 			mGridCell=window_1.m_gridcell;
 		}
-		PrivateVideoFeed_Wnd window_2=UnitySingleton<KOFWindowManage>.Instance.GetWindow<PrivateVideoFeed_Wnd>();
+		PrivateVideoFeed_Wnd window_2=UnitySingleton<JALTETECWindowManage>.Instance.GetWindow<PrivateVideoFeed_Wnd>();
 		if(window_2 !=null){
 			mGridCell=window_2.m_gridcell;
 		}
