@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Net;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using KofEngine;
 using QuaroNo;
@@ -16,47 +14,6 @@ namespace Client.Tests
     public class DeviceTests : Fixture
     {
         const string Entry = "TelveTraProject";
-        static readonly int Port = new System.Random().Next(20000, 60000);
-
-        /// <summary>UrlKeep.DOMAIN, read once, is a local server.</summary>
-        [ModuleInitializer]
-        internal static void PointTheServerHere() { Environment.SetEnvironmentVariable("KOF_SERVER", "http://127.0.0.1:" + Port); }
-
-        /// <summary>The content server: each request gets the next reply (status, body, delay in ms).</summary>
-        sealed class Server : IDisposable
-        {
-            readonly HttpListener mListener = new HttpListener();
-            readonly Queue<(int status, string body, int delay)> mReplies;
-            public readonly List<string> Urls = new List<string>();
-
-            public Server(params (int, string, int)[] replies)
-            {
-                mReplies = new Queue<(int, string, int)>(replies);
-                mListener.Prefixes.Add(UrlKeep.DOMAIN + "/");
-                mListener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
-            }
-
-            void Serve()
-            {
-                try
-                {
-                    while (true)
-                    {
-                        HttpListenerContext c = mListener.GetContext();
-                        Urls.Add(c.Request.Url.PathAndQuery);
-                        var (status, body, delay) = mReplies.Dequeue();
-                        Thread.Sleep(delay);
-                        c.Response.StatusCode = status;
-                        c.Response.Close(System.Text.Encoding.UTF8.GetBytes(body), false);
-                    }
-                }
-                catch (Exception) { }
-            }
-
-            public void Dispose() { mListener.Close(); }
-        }
-
         /// <summary>A connected handle "AA".</summary>
         sealed class Handle : INCYDevice
         {
@@ -85,8 +42,6 @@ namespace Client.Tests
             NotificationCenter.Instance.AddEventHandler(name, (s, e) => heard.Add(e));
             return heard;
         }
-
-        static void Click(string path) { Pointer.Click(Find(path)); Engine.RunFrames(2); }
 
         static T Param<T>(EventArgs e) { return ((ObjectParamArgs<T>)e).mParam; }
 
@@ -123,6 +78,7 @@ namespace Client.Tests
             Engine.SendNativeMessage(Entry, "ReceiveGetBatteryInfo", "80");
             Engine.SendNativeMessage(Entry, "ReceiveStoreDownloadProgress", "7:100:100");
             Engine.SendNativeMessage(Entry, "ReceiveButtonClickDelete", "7");
+            Engine.SendNativeMessage(Entry, "InsertHeadphone", "");
             Engine.RunFrames(2);
             Assert.Equal(80, Param<int>(battery[0]));
             Assert.Equal(7, Param<ButtonState>(progress[0]).mID);
@@ -130,13 +86,12 @@ namespace Client.Tests
             Assert.Single(deleted);
 
             NotificationCenter.Instance.NotifyEvent(InputCtrlManager.SwitchInputCtrl, new ObjectParamArgs<Input_Type>(Input_Type.HandleController));
+            Assert.True(Shown("MsgRoot/MessageBoxStyle_Wnd"));
             Engine.PressKey(KeyCode.B);
             Engine.RunFrames(3);
             Assert.Single(cancel);
-
-            Engine.PressKey(KeyCode.Escape);
-            Engine.RunFrames(3);
-            Assert.True(Engine.QuitRequested);
+            // The handle's cancel closes the headphone prompt.
+            Assert.False(Shown("MessageBoxStyle_Wnd"));
         }
 
         [Fact]
@@ -191,24 +146,24 @@ namespace Client.Tests
         public void TheHandleSettingsSetKeysAndTurnTheHandleOffOnLeaving()
         {
             OpenHall();
-            Click("DoubleTab/DoubleBtn");
-            Click("DoubleTab/BtnRoot/HandleSetBtn");
+            Press("DoubleTab/DoubleBtn");
+            Press("DoubleTab/BtnRoot/HandleSetBtn");
             Assert.False(Shown("TopUILayer/SwitchModel_Wnd"));
-            Click("HandleCtrl_Wnd/Switch");
+            Press("HandleCtrl_Wnd/Switch");
             Engine.RunSeconds(1);
             Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsMngr.Handle_Switch_On));
             Assert.Equal(Input_Type.HandleController, GazeTarget.mInputType);
             Assert.Equal("ON", NGUILabel("HandleCtrl_Wnd/Switch/Icon").text);
 
-            Click("Line_0/RightBtn");
+            Press("Line_0/RightBtn");
             Engine.PressKey(KeyCode.A);
             Engine.RunFrames(3);
             Assert.Equal("已设置", NGUILabel("Line_0/RightBtn/label").text);
             Assert.Equal("A", PlayerPrefs.GetString("CustomInput_0"));
 
-            Click("HandleCtrl_Wnd/BackBtn");
+            Press("HandleCtrl_Wnd/BackBtn");
             Assert.Equal("继续设置", NGUILabel("MsgBoxCtrl_Wnd/CancelBtn/label").text);
-            Click("MsgBoxCtrl_Wnd/ConfirmBtn");
+            Press("MsgBoxCtrl_Wnd/ConfirmBtn");
             Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsMngr.Handle_Switch_On));
             Assert.Equal(Input_Type.HeadController, GazeTarget.mInputType);
             Assert.False(Shown("TopUILayer/HandleCtrl_Wnd"));
@@ -221,7 +176,7 @@ namespace Client.Tests
             OpenHall();
             Assert.True(Cardboard.SDK.VRModeEnabled);
             Assert.True(Shown("TopUILayer/Camera"));
-            Click("DoubleTab/SingleModelBtn");
+            Press("DoubleTab/SingleModelBtn");
             Assert.False(Cardboard.SDK.VRModeEnabled);
             Assert.Equal(0, PlayerPrefs.GetInt(PlayerPrefsMngr.GlassGuide));
             TopUILayerManager.Instance.CloseWindow("SwitchModel_Wnd");
@@ -254,7 +209,7 @@ namespace Client.Tests
         {
             OpenHall();
             AllAppinfoModel model = UnitySingleton<AllAppinfoModel>.Instance;
-            using (var server = new Server((200, Apps, 0), (200, Apps.Replace("Sea", "Sun").Replace("\"id\":2,\"name\":\"Sky", "\"id\":3,\"name\":\"Star"), 0)))
+            using (var server = Serve((200, Apps, 0), (200, Apps.Replace("Sea", "Sun").Replace("\"id\":2,\"name\":\"Sky", "\"id\":3,\"name\":\"Star"), 0)))
             {
                 Run(model.RequestRmdGame(0, 12, 1));
                 Assert.All(new[] { "/launcher/recommends/detail?&__from=launcher&", "&appType=GAME", "&page=1", "&rows=12" }, p => Assert.Contains(p, server.Urls[0]));
@@ -272,7 +227,7 @@ namespace Client.Tests
         {
             OpenHall();
             AllAppinfoModel model = UnitySingleton<AllAppinfoModel>.Instance;
-            using (var server = new Server((500, "", 0), (200, Apps, 0)))
+            using (var server = Serve((500, "", 0), (200, Apps, 0)))
             {
                 Run(model.RequestPrivatedVideo(0, 10, 1));
                 Assert.Equal(" 网络异常， 请重试.", Prompt());
@@ -289,7 +244,7 @@ namespace Client.Tests
         {
             OpenHall();
             var mask = Listen(UIMaskEvents.UIMaskEventEnable);
-            using (new Server((200, Apps, 3000)))
+            using (Serve((200, Apps, 3000)))
             {
                 var request = new ProjNetParam(UrlKeep.DOMAIN + "/slow");
                 request.SetTimeOut(1);

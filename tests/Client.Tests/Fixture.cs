@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +28,48 @@ namespace Client.Tests
             Environment.SetEnvironmentVariable("KOF_CONTENT", Path.Combine(DataFolder, "content"));
         }
 
+        /// <summary>UrlKeep.DOMAIN, read once, is the address Serve listens at.</summary>
+        [ModuleInitializer]
+        internal static void PointTheServerHere() { Environment.SetEnvironmentVariable("KOF_SERVER", "http://127.0.0.1:" + new System.Random().Next(20000, 60000)); }
+
+        /// <summary>A local HTTP server at UrlKeep.DOMAIN: each request gets the next reply (status, body as
+        /// text or bytes, delay in ms); Urls lists the paths asked.</summary>
+        protected static Server Serve(params (int status, object body, int delay)[] replies) { return new Server(replies); }
+
+        protected sealed class Server : IDisposable
+        {
+            readonly HttpListener mListener = new HttpListener();
+            readonly Queue<(int status, object body, int delay)> mReplies;
+            public readonly List<string> Urls = new List<string>();
+
+            public Server((int, object, int)[] replies)
+            {
+                mReplies = new Queue<(int, object, int)>(replies);
+                mListener.Prefixes.Add(UrlKeep.DOMAIN + "/");
+                mListener.Start();
+                new Thread(Run) { IsBackground = true }.Start();
+            }
+
+            void Run()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext c = mListener.GetContext();
+                        Urls.Add(c.Request.Url.PathAndQuery);
+                        var (status, body, delay) = mReplies.Dequeue();
+                        Thread.Sleep(delay);
+                        c.Response.StatusCode = status;
+                        c.Response.Close(body as byte[] ?? System.Text.Encoding.UTF8.GetBytes((string)body), false);
+                    }
+                }
+                catch (Exception) { }
+            }
+
+            public void Dispose() { mListener.Close(); }
+        }
+
         /// <summary>A file of what the content server would send.</summary>
         protected void Content(string file, string json)
         {
@@ -38,6 +84,14 @@ namespace Client.Tests
             StartFirstScene(launcherTask);
             NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
             Engine.RunFrames(10);
+        }
+
+        /// <summary>The Main scene past the first-run guide: the main menu, its first list loaded.</summary>
+        protected static void OpenMenu()
+        {
+            PlayerPrefs.SetInt("LauncherNewGuide", 1);
+            OpenMain();
+            Engine.RunFrames(15);
         }
 
         protected static GameObject Find(string path) { return Player.Program.Find(path); }

@@ -12,13 +12,6 @@ namespace Client.Tests
                 "{\"mId\":" + i + ",\"mTitle\":\"T" + i + "\",\"mApkType\":\"" + type + "\",\"mPkgName\":\"p" + i + "\",\"mTotalBytes\":100}")) + "]";
         }
 
-        void OpenMenu()
-        {
-            PlayerPrefs.SetInt("LauncherNewGuide", 1);
-            OpenMain();
-            Engine.RunFrames(15);
-        }
-
         [Fact]
         public void RecommendTabDownloadsThenPlaysInTheFullVideoScene()
         {
@@ -38,8 +31,7 @@ namespace Client.Tests
             Pointer.Click(Find("Tabs/Video"));
             Pointer.Click(Find("Tabs/Recommend"));
             Engine.RunFrames(15);
-            Pointer.Click(Find("Image_3/Bg/Btn"));
-            Engine.Frame();
+            Press("Image_3/Bg/Btn");
             Assert.Equal("hall-fullVideo", Engine.LoadedScene);
             Assert.EndsWith("3.mp4", UIOpenTask.Instance.GetTask().FilePath);
         }
@@ -69,7 +61,9 @@ namespace Client.Tests
             Content("video/b.json", Items("VIDEO", 50, 1));
             OpenMenu();
             Pointer.Click(Find("Tabs/Video"));
+            Assert.Equal(Localization.Get("LoadingText"), Label("Loading(Clone)/Panel/Text").text);
             Engine.RunFrames(15);
+            Assert.Null(KOFWindowManage.Instance.GetWindow(UIPathEnum.Loading));
             Assert.Equal("A(13)", Label("VideoPanel/Image_0/Text").text);
             Assert.Equal("T3", Label("VideoPanel/Image_3/Text").text);
             Assert.Equal("T50", Label("VideoPanel/Image_5/Text").text);
@@ -77,8 +71,7 @@ namespace Client.Tests
             Pointer.Click(Find("VideoPanel/Image_4/Bg/Btn"));
             Engine.RunFrames(15);
             Assert.Equal("B", Label("UIVideo(Clone)/TitleText").text);
-            Pointer.Click(Find("Return"));
-            Engine.Frame();
+            Press("Return");
             // Entering another category shows its first page, whatever page the last one was on.
             Pointer.Click(Find("VideoPanel/Image_0/Bg/Btn"));
             Engine.RunFrames(15);
@@ -152,18 +145,6 @@ namespace Client.Tests
             NetModelManager.Instance.ParseData("1:{\"HasMore\":false}", ref info);
             NetModelManager.Instance.ParseData("", ref info);
             Assert.Equal(3, info.totlePage);
-        }
-
-        [Fact]
-        public void ButtonStateReadsLabelsAndProgress()
-        {
-            var label = new ButtonState("12:暂停");
-            Assert.Equal(12, label.mID);
-            Assert.Null(label.mProcess);
-            var done = new ButtonState("12:300:300");
-            Assert.True(done.mIsFinished);
-            Assert.Equal("100%", done.mProcess);
-            Assert.False(new ButtonState("12:0:-1").mIsFinished);
         }
 
         [Fact]

@@ -97,9 +97,7 @@ namespace Client.Tests
         [Fact]
         public void AGazedTabMarksItselfUnlessItIsOpen()
         {
-            PlayerPrefs.SetInt("LauncherNewGuide", 1);
-            OpenMain();
-            Engine.RunFrames(15);
+            OpenMenu();
             Pointer.Gaze(Find("Tabs/Video"), true);
             Assert.True(Find("Tabs/Video/Background/Enter").activeSelf);
             Pointer.Gaze(Find("Tabs/Video"), false);

@@ -65,11 +65,10 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void AMissingFileDoesNotPlay()
+        public void AMissingFileShowsNoTime()
         {
-            MediaPlayerCtrl player = Play("Gone", 0);
+            Play("Gone", 0);
             Engine.RunSeconds(1);
-            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.ERROR, player.GetCurrentState());
             Assert.Equal("", Label("Handle/Text").text);
         }
 

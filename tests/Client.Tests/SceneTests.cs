@@ -97,6 +97,13 @@ namespace Client.Tests
                 Engine.RunFrames(3);
                 Transform box = Find("CinemaScene/MsgRoot/MessageBoxStyle_Wnd").transform;
                 Assert.Equal("重试", box.FindChild("SecondButton/Text").GetComponent<Text>().text);
+
+                // Retry, still offline, closes the box and opens it again; cancel closes it.
+                Pointer.Click(Find("MessageBoxStyle_Wnd/SecondButton"));
+                Engine.RunFrames(4);
+                Assert.NotSame(box, Find("MsgRoot/MessageBoxStyle_Wnd").transform);
+                Press("MessageBoxStyle_Wnd/FirstButton");
+                Assert.Null(Window<MessageBoxStyle_Wnd>());
             }
             finally { Environment.SetEnvironmentVariable("KOF_NETWORK_TYPE", null); }
         }
@@ -109,8 +116,7 @@ namespace Client.Tests
             Engine.Frame();
             Pointer.Gaze(Find("Table/CinemaScene/Setting"), true);
             Engine.Frame();
-            Pointer.Click(Find("CinemaScene/Pause/Pause"));
-            Engine.Frame();
+            Press("CinemaScene/Pause/Pause");
             Assert.NotNull(Find("CinemaScene/Pause/Continue"));
 
             bool returned = false;
@@ -119,8 +125,7 @@ namespace Client.Tests
             Assert.True(returned);
 
             int recenters = Cardboard.SDK.Recenters;
-            Pointer.Click(Find("Table/CinemaScene/Reset"));
-            Engine.Frame();
+            Press("Table/CinemaScene/Reset");
             Text label = Find("ScreenUI_Wnd/Panel/Destripe/Text").GetComponent<Text>();
             Assert.Equal("1", label.text);
             Engine.RunSeconds(1.5f);

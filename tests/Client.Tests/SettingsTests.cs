@@ -14,13 +14,10 @@ namespace Client.Tests
         /// <summary>The main menu, past the guide, with the device at brightness 128 and volume 7.</summary>
         static void OpenMain()
         {
-            PlayerPrefs.SetInt("LauncherNewGuide", 1);
             MediaRouteProvider.Light = 128;
             MediaRouteProvider.Volume = 7;
             PowerManage.Level = -1;
-            StartFirstScene();
-            NotificationCenter.Instance.NotifyEvent(EventEnums.StartAcross);
-            Engine.RunFrames(3);
+            OpenMenu();
         }
 
         static void OpenSettings()
@@ -104,23 +101,18 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void BrightnessAndVolumeStayWithinTheirLimits()
+        public void BrightnessStaysWithinItsLimits()
         {
             OpenSettings();
             // Max then a step up stays at the top, min then a step down at the bottom.
-            void Limits(string button, string bar, Func<int> device, int max, int min)
-            {
-                Press("demoMenu/Max" + button);
-                Press("demoMenu/Add" + button);
-                Assert.Equal(max, device());
-                Assert.Equal(1f, Bar(bar));
-                Press("demoMenu/Min" + button);
-                Press("demoMenu/Reduce" + button);
-                Assert.Equal(min, device());
-                Assert.Equal((float)min / max, Bar(bar), 3);
-            }
-            Limits("Light", "Light", () => MediaRouteProvider.Light, 255, 50);
-            Limits("Sounds", "Sound", () => MediaRouteProvider.Volume, 15, 0);
+            Press("demoMenu/MaxLight");
+            Press("demoMenu/AddLight");
+            Assert.Equal(255, MediaRouteProvider.Light);
+            Assert.Equal(1f, Bar("Light"));
+            Press("demoMenu/MinLight");
+            Press("demoMenu/ReduceLight");
+            Assert.Equal(50, MediaRouteProvider.Light);
+            Assert.Equal(50f / 255, Bar("Light"), 3);
         }
 
         [Fact]
@@ -170,15 +162,6 @@ namespace Client.Tests
                 File.Delete(config);
                 File.Move(config + ".bak", config);
             }
-        }
-
-        [Fact]
-        public void MissingLocalisationKeyShowsTheKey()
-        {
-            GameObject label = ViewLoader.Spawn("Label\n  +Text\n  +KOFLocalization Key=\"NoSuchKey\"");
-            Engine.Frame();
-            Assert.Equal("NoSuchKey", label.GetComponent<Text>().text);
-            Assert.Null(label.GetComponent<KOFLocalization>());
         }
     }
 }

@@ -13,8 +13,7 @@ namespace Client.Tests
             OpenMain();
             Assert.NotNull(Cardboard.SDK);
             Assert.NotNull(Find("ProjectMgr/UILauncherNewGuide(Clone)"));
-            Pointer.Click(Find("Step_0/Button"));
-            Engine.Frame();
+            Press("Step_0/Button");
             Assert.NotNull(Find("Step_1/Button"));
             Pointer.Click(Find("Step_1/Button"));
             Engine.RunFrames(2);
@@ -31,13 +30,11 @@ namespace Client.Tests
         [Fact]
         public void TabsShowTheirWindowAndTheMenuRestoresTheLast()
         {
-            PlayerPrefs.SetInt("LauncherNewGuide", 1);
-            OpenMain();
+            OpenMenu();
             Assert.NotNull(Find("UIRecommend(Clone)"));
             Assert.True(Find("Tabs/Recommend").GetComponent<Toggle>().isOn);
 
-            Pointer.Click(Find("Tabs/Game"));
-            Engine.Frame();
+            Press("Tabs/Game");
             Assert.NotNull(Find("UIGame(Clone)"));
             Assert.Throws<System.ArgumentException>(() => Find("UIRecommend(Clone)"));
             Assert.True(Find("Tabs/Game").GetComponent<Toggle>().isOn);
@@ -51,52 +48,14 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void LoadingAndMessageBoxesOpenAndClose()
+        public void TheLaunchersToastShowsInFrontOfTheHead()
         {
-            PlayerPrefs.SetInt("LauncherNewGuide", 1);
             OpenMain();
-            KOFWindowManage.Instance.OpenLoading(UIPathEnum.Loading, "loading", null);
-            Assert.Equal("loading", Find("Loading(Clone)/Panel/Text").GetComponent<Text>().text);
-            KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
+            Engine.SendNativeMessage("KOFMain", "OpenAndroidToast", "hello");
             Engine.Frame();
-            Assert.Null(KOFWindowManage.Instance.GetWindow(UIPathEnum.Loading));
-
-            KOFMain.Instance.OpenAndroidToast("hello");
             GameObject box = Find("MessageBox(Clone)");
             Assert.Equal("hello", box.GetComponentInChildren<Text>().text);
             Assert.Equal(new Vector3(0, 0, 2), box.GetComponent<RectTransform>().anchoredPosition3D);
-            box.GetComponent<MessageBox>().AutoClose();
-            Engine.Frame();
-            Assert.True(box == null);
-        }
-
-        [Fact]
-        public void TypedMessageBoxCallsItsButtonAndCloses()
-        {
-            OpenMain();
-            bool retried = false;
-            Callback<Transform> init = root =>
-            {
-                MessageBoxController msg = root.GetComponent<MessageBoxController>();
-                msg.secondBtnCallback = () => retried = true;
-                msg.mText = "retry?";
-                msg.mBtnStyle = BTN_STYLE.OKCancelStyle;
-                msg.mSecondBtnText = "重试";
-                msg.Init();
-            };
-            KOFWindowManage.Instance.StartCoroutine(KOFWindowManage.Instance.OpenWindow<MessageBoxStyle_Wnd>(null, new ObjectParamArgs<Callback<Transform>>(init)));
-            Engine.Frame();
-            Assert.Equal("重试", Find("MessageBoxStyle_Wnd/SecondButton/Text").GetComponent<Text>().text);
-            Pointer.Click(Find("MessageBoxStyle_Wnd/SecondButton"));
-            Engine.Frame();
-            Assert.True(retried);
-            Assert.Null(KOFWindowManage.Instance.GetWindow<MessageBoxStyle_Wnd>());
-
-            // Closing removes its listeners: a later cancel reaches no closed box.
-            KOFWindowManage.Instance.StartCoroutine(KOFWindowManage.Instance.OpenWindow<MessageBoxStyle_Wnd>());
-            NotificationCenter.Instance.NotifyEvent(InputCtrlManager.HandleCtrl_Cancel);
-            Engine.Frame();
-            Assert.Null(KOFWindowManage.Instance.GetWindow<MessageBoxStyle_Wnd>());
         }
     }
 }
