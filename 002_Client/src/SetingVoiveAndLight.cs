@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The volume and brightness menu: opens the settings view under this object on OpenSettingMenu and shows its
-/// menu (AllS/demoMenu); the menu's hide button hides it again and tells the settings bar.
+/// The volume and brightness menu: opens the settings view under this object on OpenSettingMenu
+/// and shows its menu (AllS/demoMenu); the menu's hide button hides it again and tells the
+/// settings bar.
 /// </summary>
 public class SetingVoiveAndLight : MonoBehaviour
 {
