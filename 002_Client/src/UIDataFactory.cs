@@ -40,6 +40,10 @@ public class UIDataFactory : Singleton<UIDataFactory>
             info.id = IdOf(file);
             info.title = Path.GetFileNameWithoutExtension(file);
             info.filePath = file;
+            if (type == UIDataType.Type3dVideo)
+            {
+                info.thumbPath = CreateThumb(file, info.title);
+            }
             list.Add(info);
         }
         return list;
@@ -66,7 +70,6 @@ public class UIDataFactory : Singleton<UIDataFactory>
     /// <summary>
     /// 缩略图的路径
     /// The native side makes a missing one and answers KOFMain's CreateThumbFinished.
-    /// </summary>
     /// </summary>
     public string CreateThumb(string filePath, string title)
     {

@@ -101,8 +101,8 @@ namespace Player
                 else if (c is Cardboard cardboard) parts.Add("Cardboard " + (cardboard.VRModeEnabled ? "stereo" : "mono"));
                 else if (c is MediaPlayerCtrl player) parts.Add("MediaPlayerCtrl " + player.GetCurrentState());
                 else if (c is Slider slider) parts.Add("Slider " + slider.value.ToString(CultureInfo.InvariantCulture));
-                else if (c is Behaviour b && !b.enabled) parts.Add(c.GetType().Name + " (disabled)");
                 else parts.Add(c.GetType().Name);
+                if (c is Behaviour b && !b.enabled) parts[parts.Count - 1] += " (disabled)";
             }
             // A scale other than 1 is a value too: a bar's fill (the settings menu's PLSlider) is its x scale.
             Vector3 s = t.localScale;

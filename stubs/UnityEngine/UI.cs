@@ -151,7 +151,8 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        public virtual string text { get; set; } = "";
+        public virtual string text { get { return mText; } set { mText = value ?? ""; } }
+        string mText = "";
         public int fontSize { get; set; } = 14;
         public Font font { get; set; }
         public FontStyle fontStyle { get; set; }

@@ -43,7 +43,8 @@ namespace Client.Tests
         public void AnEmptyFolderOrNoTypeHasNothing()
         {
             Media("Game");
-            OpenMain();
+            Start("Game");
+            Assert.True(Label("MediaList/DefaultText").enabled);
             Assert.Empty(UIDataFactory.Instance.GetData(Type.TypeGame));
             Assert.Equal("0", UIDataFactory.Instance.GetDataNumStr(Type.TypeGame));
             Assert.Empty(UIDataFactory.Instance.GetData(Type.TypeNone));
@@ -56,6 +57,7 @@ namespace Client.Tests
         {
             Media("3dVideo", Enumerable.Range(1, 7).Select(i => "film" + i + ".mp4").ToArray());
             Start("3dVideo");
+            Assert.True(File.Exists(Path.Combine(DataFolder, "thumb", "film7.jpg")));
             Assert.Equal(6, Find("Grid/Page_0").transform.childCount - 1);
             Assert.Equal("<color=red>【新】</color>film7", Label("Page_1/VideoRawImage_6/TextTitle").text);
             Assert.Equal(2, Find("MediaList/Points").transform.childCount - 1);
