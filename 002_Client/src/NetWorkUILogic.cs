@@ -57,6 +57,11 @@ public class NetWorkUILogic : MonoBehaviour {
         if (tNetInfo == null)
             return;
         ChangeSimcardState();
+        // A battery reported before the bar opened shows at once.
+        if (tNetInfo.battery != null) {
+            ReceiveBatteryChange(null, null);
+            ChangeBatteryState();
+        }
     }
 
     void ChangeSimcardState() {

@@ -50,7 +50,9 @@ namespace com.example.com.renmelia.kyo
         public static int Level = -1;
         public static bool Charging;
 
-        public void RegisterReceiver(Activity activity) { Registered = true; }
+        /// <summary>Registering delivers the current state at once, as the phone's battery broadcast does; the model's
+        /// object comes later (the Main scene makes it), so the state goes on the first frame it is there.</summary>
+        public void RegisterReceiver(Activity activity) { Registered = true; ReportWhenHeard(); }
         public void UnRegisterReceiver(Activity activity) { Registered = false; }
 
         /// <summary>The host's part: a battery change, sent to the model while the receiver is registered.</summary>
@@ -72,6 +74,11 @@ namespace com.example.com.renmelia.kyo
             int level;
             if (bat == null || !int.TryParse(Read(Path.Combine(bat, "capacity")), out level)) { ReportBattery(100, true); return; }
             ReportBattery(level, Read(Path.Combine(bat, "status")) != "Discharging");
+        }
+
+        static void ReportWhenHeard()
+        {
+            UnityEngine.Engine.Later(() => { if (UnityEngine.GameObject.Find(ObjectName) == null) ReportWhenHeard(); else ReportMachineBattery(); });
         }
 
         static string Read(string file) { return File.Exists(file) ? File.ReadAllText(file).Trim() : ""; }
@@ -103,12 +110,6 @@ namespace com.example.com.renmelia.kyo
         public string unityGetOperators(Activity activity)
         {
             return Settings.Get("KOF_OPERATOR", "");
-        }
-
-        /// <summary>The host's part: a SIM signal change (0..100), sent to the NetWorkModel object.</summary>
-        public static void ReportSignal(int strength)
-        {
-            UnityPlayer.UnitySendMessage(PowerManage.ObjectName, "ReceiveSingalStrengths", strength.ToString());
         }
 
         /// <summary>This machine's first Wi-Fi interface line of /proc/net/wireless, or null.</summary>

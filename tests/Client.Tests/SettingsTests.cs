@@ -44,6 +44,7 @@ namespace Client.Tests
                 Assert.Equal("3", Find("operator1/NetStrength").GetComponent<Text>().text);
                 Assert.Equal(Color.white, Find("Wifi/wifi3").GetComponent<Image>().color);
                 Assert.Equal(Color.gray, Find("Wifi/wifi4").GetComponent<Image>().color);
+                Assert.Equal(PowerManage.Level + "%", Find("Battery/Image/Text").GetComponent<Text>().text);
 
                 PowerManage.ReportBattery(57, false);
                 Engine.Frame();
