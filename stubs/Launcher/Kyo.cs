@@ -124,18 +124,16 @@ namespace com.example.com.renmelia.kyo
     public class MediaRouteProvider
     {
         public const int MaxLight = 255, MaxVolume = 15;
-        public static bool AutoLight;
         public static int Light = Clamp(Settings.GetInt("KOF_BRIGHTNESS", 128), MaxLight);
         public static int Volume = Clamp(Settings.GetInt("KOF_VOLUME", 7), MaxVolume);
 
         static int Clamp(int v, int max) { return Math.Max(0, Math.Min(max, v)); }
 
         public void setUnityActivity(Activity activity) { }
-        public void OpenAutoLightMode() { AutoLight = true; }
+        public void OpenAutoLightMode() { }
 
         public int GetLightValue() { return Light; }
-        /// <summary>Sets the brightness by hand, which ends the automatic mode.</summary>
-        public void SetLightValue(int value) { Light = Clamp(value, MaxLight); AutoLight = false; }
+        public void SetLightValue(int value) { Light = Clamp(value, MaxLight); }
 
         public int GetMaxSounds() { return MaxVolume; }
         public int GetCurrentSounds() { return Volume; }

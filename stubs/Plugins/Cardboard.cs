@@ -60,7 +60,6 @@ public class Cardboard : MonoBehaviour
 public class CardboardHead : MonoBehaviour
 {
     public bool trackRotation = true;
-    public bool trackPosition = true;
 }
 
 public class CardboardEye : MonoBehaviour

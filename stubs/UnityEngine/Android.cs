@@ -82,7 +82,6 @@ namespace UnityEngine
         public T Get<T>(string fieldName) { return Wrap<T>(Member(fieldName, false)); }
         public T GetStatic<T>(string fieldName) { return Wrap<T>(Member(fieldName, true)); }
 
-        public IntPtr GetRawObject() { return IntPtr.Zero; }
         public void Dispose() { }
     }
 

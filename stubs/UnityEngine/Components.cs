@@ -58,8 +58,6 @@ namespace UnityEngine
         }
         public byte[] EncodeToPNG() { return bytes ?? new byte[0]; }
         public void Apply() { }
-        public void SetPixel(int x, int y, Color color) { }
-        public Color GetPixel(int x, int y) { return Color.white; }
     }
 
     public class RenderTexture : Texture { }
@@ -131,7 +129,6 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
@@ -170,9 +167,6 @@ namespace UnityEngine
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
 
     public enum LightType { Spot, Directional, Point }
@@ -231,34 +225,18 @@ namespace UnityEngine
         float mStartTime;
         public void Play() { mPlaying = clip != null; mStartTime = Time.time; }
         public void Play(ulong delay) { Play(); }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { mPlaying = false; }
         public void Pause() { mPlaying = false; }
-        public void UnPause() { mPlaying = clip != null; }
-    }
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1;
     }
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> mParams = new Dictionary<string, object>();
         public float speed { get; set; } = 1;
         /// <summary>The last state played, for the host and tests.</summary>
         public string playing { get; private set; }
         public void Play(string stateName) { playing = stateName; }
         public void Play(string stateName, int layer) { playing = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { playing = stateName; }
-        public void SetTrigger(string name) { mParams[name] = true; }
-        public void ResetTrigger(string name) { mParams.Remove(name); }
-        public void SetBool(string name, bool value) { mParams[name] = value; }
-        public bool GetBool(string name) { return mParams.TryGetValue(name, out object v) && (bool)v; }
-        public void SetFloat(string name, float value) { mParams[name] = value; }
-        public float GetFloat(string name) { return mParams.TryGetValue(name, out object v) ? (float)v : 0; }
-        public void SetInteger(string name, int value) { mParams[name] = value; }
-        public int GetInteger(string name) { return mParams.TryGetValue(name, out object v) ? (int)v : 0; }
     }
     public class Animation : Behaviour
     {
@@ -301,9 +279,7 @@ namespace UnityEngine
         public Vector3 center { get; set; }
     }
     public class MeshCollider : Collider { }
-    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
     public class Collider2D : Behaviour { }
-    public class Rigidbody : Component { public bool isKinematic { get; set; } public bool useGravity { get; set; } = true; }
     public class Rigidbody2D : Component { }
     public class HingeJoint : Component { }
     public class ConstantForce : Component { }
@@ -345,7 +321,6 @@ namespace UnityEngine
         byte[] mBytes;
 
         public WWW(string url) : this(url, (byte[])null) { }
-        public WWW(string url, WWWForm form) : this(url, form?.data) { }
         public WWW(string url, byte[] postData)
         {
             this.url = url;
@@ -379,14 +354,6 @@ namespace UnityEngine
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
         public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace("+", " ")); }
         public void Dispose() { }
-    }
-
-    public class WWWForm
-    {
-        readonly List<string> mFields = new List<string>();
-        public void AddField(string name, string value) { mFields.Add(WWW.EscapeURL(name) + "=" + WWW.EscapeURL(value)); }
-        public void AddField(string name, int value) { AddField(name, value.ToString()); }
-        public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(string.Join("&", mFields)); } }
     }
 }
 

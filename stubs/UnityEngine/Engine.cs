@@ -499,7 +499,7 @@ namespace UnityEngine
         /// <summary>The object the gaze rests on, which the head's ray hits (Physics.Raycast).</summary>
         public static GameObject Gazed { get; internal set; }
 
-        /// <summary>A trigger press or tap: pointer down, up and click on the nearest object at or above that
+        /// <summary>A trigger press or tap: a pointer click on the nearest object at or above that
         /// handles clicks (Button onClick, EventTrigger entries); where none does, NGUI's OnClick message.</summary>
         public static void Click(GameObject go)
         {
@@ -510,8 +510,6 @@ namespace UnityEngine
                 go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 return;
             }
-            foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
-            foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
             foreach (var h in target.GetComponents<IPointerClickHandler>()) if (((Behaviour)h).isActiveAndEnabled) h.OnPointerClick(data);
         }
 

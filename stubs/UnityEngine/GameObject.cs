@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool mActiveSelf = true;
         internal bool mKeep;        // DontDestroyOnLoad
         internal bool mAsset;       // a loaded view not yet instantiated: no life cycle, not found
-        internal bool mSceneRoot;   // made by Engine while a scene loads
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
@@ -103,13 +102,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Transform t in mTransform.SelfAndDescendants().ToList())
-            {
-                if (t.gameObject.activeInHierarchy) Engine.Message(t.gameObject, methodName, value);
-            }
-        }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             for (Transform t = mTransform; t != null; t = t.mParent) Engine.Message(t.gameObject, methodName, value);
@@ -133,8 +125,7 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -167,7 +158,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
         public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.BroadcastMessage(methodName, value, options); }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.SendMessageUpwards(methodName, value, options); }
     }
 

@@ -7,20 +7,12 @@ using System.Linq;
 namespace UnityEngine
 {
     public class YieldInstruction { }
-    public class CustomYieldInstruction : IEnumerator
-    {
-        public virtual bool keepWaiting { get { return false; } }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float mSeconds;
         public WaitForSeconds(float seconds) { mSeconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
@@ -56,7 +48,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { mStack.Push(nested); continue; }
+                if (y is IEnumerator nested) { mStack.Push(nested); continue; }
                 mWait = y;
                 if (y is WaitForSeconds w) mWakeTime = Time.time + w.mSeconds;
                 return true;
@@ -72,7 +64,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return !endOfFrame && Time.time >= mWakeTime - 1e-4f;
                 case Coroutine c: return c.mDone;
                 case AsyncOperation op: return op.isDone;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
                 case WWW www: return www.isDone;
                 default: return !endOfFrame;
             }
@@ -104,7 +95,6 @@ namespace UnityEngine
             if (co != null) co.mMethodName = methodName;
             return co;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in mCoroutines.Where(c => c.mStack.Last() == routine)) c.mDone = true; }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.mDone = true; }
         public void StopCoroutine(string methodName) { foreach (Coroutine c in mCoroutines.Where(c => c.mMethodName == methodName)) c.mDone = true; }

@@ -6,7 +6,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded { get { return name == Engine.LoadedScene; } }
     }
 
     public static class SceneManager

@@ -44,10 +44,8 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, message?.ToString() ?? "Null"); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { Write(LogType.Exception, e?.ToString()); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -67,14 +65,11 @@ namespace UnityEngine
         }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/'); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        public static string version { get { return "1.0"; } }
         public static string loadedLevelName { get { return Engine.LoadedScene; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static void Quit() { Engine.QuitRequested = true; }
@@ -114,15 +109,6 @@ namespace UnityEngine
         JoystickButton18, JoystickButton19
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-    }
-
     /// <summary>Keys come from the host (Engine.PressKey); there is no mouse or touch screen.</summary>
     public static class Input
     {
@@ -134,15 +120,10 @@ namespace UnityEngine
         public static bool GetKeyUp(string key) { return Enum.TryParse(key, true, out KeyCode k) && GetKeyUp(k); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static bool GetButtonDown(string name) { return false; }
-        public static float GetAxis(string name) { return 0; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool anyKeyDown { get { return Engine.sKeysDown.Count > 0; } }
         public static bool anyKey { get { return Engine.sKeysHeld.Count > 0; } }
         public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
-        public static Touch[] touches { get { return new Touch[0]; } }
         public static string inputString { get { return ""; } }
     }
 
@@ -189,7 +170,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Prefs.ContainsKey(key ?? ""); }
         public static void DeleteKey(string key) { Prefs.Remove(key ?? ""); Save(); }
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
         public static void Save() { File.WriteAllText(sFile, JsonSerializer.Serialize(sPrefs)); }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
@@ -205,7 +185,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-        public static string deviceModel { get { return "Linux"; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public bool overrideSorting { get; set; }
         public float planeDistance { get; set; } = 100;
         public float scaleFactor { get; set; } = 1;
-        public static void ForceUpdateCanvases() { }
     }
 
     public class CanvasGroup : Component
@@ -72,24 +71,16 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-        public bool IsPointerOverGameObject() { return false; }
     }
 
     public class BaseRaycaster : UIBehaviour { }
-    public class PhysicsRaycaster : BaseRaycaster { }
 
-    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4, Select = 9 }
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerClick = 4 }
 
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IPointerExitHandler
     {
         public class TriggerEvent : UnityEvent<BaseEventData> { }
         public class Entry
@@ -103,8 +94,6 @@ namespace UnityEngine.EventSystems
         // In a view: +EventTrigger PointerClick=@.#T.M PointerEnter=@.#T.N
         TriggerEvent PointerEnter { get { return EntryFor(EventTriggerType.PointerEnter); } }
         TriggerEvent PointerExit { get { return EntryFor(EventTriggerType.PointerExit); } }
-        TriggerEvent PointerDown { get { return EntryFor(EventTriggerType.PointerDown); } }
-        TriggerEvent PointerUp { get { return EntryFor(EventTriggerType.PointerUp); } }
         TriggerEvent PointerClick { get { return EntryFor(EventTriggerType.PointerClick); } }
         TriggerEvent EntryFor(EventTriggerType id)
         {
@@ -119,8 +108,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
         public virtual void OnPointerEnter(PointerEventData eventData) { Execute(EventTriggerType.PointerEnter, eventData); }
         public virtual void OnPointerExit(PointerEventData eventData) { Execute(EventTriggerType.PointerExit, eventData); }
-        public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
-        public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
     }
 }
 
@@ -135,10 +122,8 @@ namespace UnityEngine.UI
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
         public virtual Texture mainTexture { get { return null; } }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
         public virtual void SetAllDirty() { }
         public virtual void SetVerticesDirty() { }
-        public virtual void SetNativeSize() { }
     }
     public abstract class MaskableGraphic : Graphic { }
 
@@ -207,7 +192,7 @@ namespace UnityEngine.UI
         public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, disabledColor = Color.gray, colorMultiplier = 1, fadeDuration = 0.1f }; } }
     }
 
-    public class Selectable : UIBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler
+    public class Selectable : UIBehaviour, IPointerEnterHandler, IPointerExitHandler
     {
         public bool interactable { get; set; } = true;
         public Graphic targetGraphic { get; set; }
@@ -217,11 +202,8 @@ namespace UnityEngine.UI
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public bool IsInteractable() { return interactable; }
         public Animator animator { get { return GetComponent<Animator>(); } }
-        public virtual void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
-        public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -268,8 +250,6 @@ namespace UnityEngine.UI
             foreach (Toggle t in FindObjectsOfType<Toggle>().Where(t => t.group == this && t != on)) t.isOn = false;
         }
         public void RegisterToggle(Toggle t) { if (!mToggles.Contains(t)) mToggles.Add(t); }
-        public void SetAllTogglesOff() { foreach (Toggle t in FindObjectsOfType<Toggle>().Where(t => t.group == this)) t.isOn = false; }
-        public bool AnyTogglesOn() { return FindObjectsOfType<Toggle>().Any(t => t.group == this && t.isOn); }
     }
 
     public class Slider : Selectable
@@ -312,26 +292,7 @@ namespace UnityEngine.UI
         public int numberOfSteps { get; set; }
     }
 
-    public class ScrollRect : UIBehaviour
-    {
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
-        public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
-        public Vector2 normalizedPosition { get; set; }
-        public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; }
-        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-    }
-
-    public class InputField : Selectable
-    {
-        public string text { get; set; } = "";
-    }
-
     public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
-    public class RectMask2D : UIBehaviour { }
 
     public abstract class LayoutGroup : UIBehaviour
     {
@@ -364,34 +325,6 @@ namespace UnityEngine.UI
         public bool childForceExpandHeight { get; set; } = true;
     }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class LayoutElement : UIBehaviour
-    {
-        public float minWidth { get; set; } = -1;
-        public float minHeight { get; set; } = -1;
-        public float preferredWidth { get; set; } = -1;
-        public float preferredHeight { get; set; } = -1;
-        public bool ignoreLayout { get; set; }
-    }
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        public FitMode horizontalFit { get; set; }
-        public FitMode verticalFit { get; set; }
-    }
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-    }
-    public class CanvasScaler : UIBehaviour
-    {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode { get; set; }
-        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-        public float dynamicPixelsPerUnit { get; set; } = 1;
-        public float scaleFactor { get; set; } = 1;
-        public float matchWidthOrHeight { get; set; }
-    }
     public class GraphicRaycaster : BaseRaycaster
     {
         public bool ignoreReversedGraphics { get; set; } = true;
@@ -449,11 +382,4 @@ namespace UnityEngine.UI
         public abstract void ModifyMesh(Mesh mesh);
         protected Graphic graphic { get { return GetComponent<Graphic>(); } }
     }
-    public class Shadow : BaseMeshEffect
-    {
-        public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
-        public override void ModifyMesh(Mesh mesh) { }
-    }
-    public class Outline : Shadow { }
 }
