@@ -13,11 +13,7 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture2D : Texture
@@ -28,7 +24,6 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         internal Texture2D() { }
         public static Texture2D blackTexture { get { return new Texture2D(4, 4) { name = "blackTexture" }; } }
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4) { name = "whiteTexture" }; } }
 
         /// <summary>Keeps the bytes and takes the size from a PNG or JPEG header; false for anything else.</summary>
         public bool LoadImage(byte[] data)
@@ -57,10 +52,7 @@ namespace UnityEngine
             return false;
         }
         public byte[] EncodeToPNG() { return bytes ?? new byte[0]; }
-        public void Apply() { }
     }
-
-    public class RenderTexture : Texture { }
 
     public class Sprite : Object
     {
@@ -78,7 +70,6 @@ namespace UnityEngine
         public static Shader Find(string name) { return new Shader { name = name }; }
         public static void EnableKeyword(string keyword) { sKeywords.Add(keyword); }
         public static void DisableKeyword(string keyword) { sKeywords.Remove(keyword); }
-        public static bool IsKeywordEnabled(string keyword) { return sKeywords.Contains(keyword); }
     }
 
     public class Material : Object
@@ -92,7 +83,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public Vector2 mainTextureOffset { get; set; }
-        public int renderQueue { get; set; }
         public void SetTexture(string name, Texture t) { if (name == "_MainTex") mainTexture = t; else mValues[name] = t; }
         public Texture GetTexture(string name) { return name == "_MainTex" ? mainTexture : mValues.TryGetValue(name, out object v) ? v as Texture : null; }
         public void SetColor(string name, Color c) { if (name == "_Color") color = c; else mValues[name] = c; }
@@ -109,10 +99,7 @@ namespace UnityEngine
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public Color[] colors { get; set; } = new Color[0];
         public int[] triangles { get; set; } = new int[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
         public void Clear() { vertices = new Vector3[0]; colors = new Color[0]; triangles = new int[0]; }
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
     }
 
     public class Renderer : Component
@@ -122,7 +109,6 @@ namespace UnityEngine
         public Material material { get { return mMaterial ?? (mMaterial = new Material()); } set { mMaterial = value; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
-        public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
         public int lightmapIndex { get; set; } = -1;
         public Vector4 lightmapScaleOffset { get; set; }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
@@ -140,11 +126,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
     }
-    public class MeshFilter : Component
-    {
-        public Mesh mesh { get; set; } = new Mesh();
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
-    }
 
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
@@ -153,20 +134,14 @@ namespace UnityEngine
     {
         public static Camera main { get { return Engine.SceneObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
         public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
         public float fieldOfView { get; set; } = 60;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; }
-        public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5;
         public float aspect { get; set; } = 16f / 9f;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public DepthTextureMode depthTextureMode { get; set; }
-        public RenderTexture targetTexture { get; set; }
     }
 
     public enum LightType { Spot, Directional, Point }
@@ -178,7 +153,6 @@ namespace UnityEngine
         public float range { get; set; } = 10;
         public LightType type { get; set; } = LightType.Point;
         public LightShadows shadows { get; set; }
-        public float shadowStrength { get; set; } = 1;
     }
 
     public enum LightmapsMode { NonDirectional = 0, CombinedDirectional = 1, SeparateDirectional = 2 }
@@ -186,8 +160,6 @@ namespace UnityEngine
     {
         public Texture2D lightmapFar { get; set; }
         public Texture2D lightmapNear { get; set; }
-        public Texture2D lightmapColor { get { return lightmapFar; } set { lightmapFar = value; } }
-        public Texture2D lightmapDir { get { return lightmapNear; } set { lightmapNear = value; } }
     }
     public static class LightmapSettings
     {
@@ -196,7 +168,6 @@ namespace UnityEngine
     }
     public static class RenderSettings
     {
-        public static Color ambientLight { get; set; }
         public static Material skybox { get; set; }
         public static bool fog { get; set; }
         public static Color fogColor { get; set; }
@@ -214,10 +185,7 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
-        public float pitch { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         /// <summary>A clip plays for its length in game time, or on and on when looping.</summary>
         public bool isPlaying { get { return mPlaying && clip != null && (loop || Time.time - mStartTime < clip.length); } }
         public float time { get; set; }
@@ -247,19 +215,10 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Clear() { }
-    }
-
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
     public struct RaycastHit
     {
@@ -271,7 +230,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
     }
     public class BoxCollider : Collider
     {
@@ -279,10 +237,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
     }
     public class MeshCollider : Collider { }
-    public class Collider2D : Behaviour { }
-    public class Rigidbody2D : Component { }
-    public class HingeJoint : Component { }
-    public class ConstantForce : Component { }
 
     public struct LayerMask
     {
@@ -293,7 +247,6 @@ namespace UnityEngine
             string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Top", "left", "right" };
             return Array.IndexOf(names, layerName);
         }
-        public static int GetMask(params string[] layerNames) { return layerNames.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i); }
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
@@ -352,7 +305,6 @@ namespace UnityEngine
             }
         }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace("+", " ")); }
         public void Dispose() { }
     }
 }

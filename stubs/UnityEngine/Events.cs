@@ -22,7 +22,6 @@ namespace UnityEngine.Events
             if (paren >= 0) { call = call.Substring(0, paren); }
             mPersistent.Add((target, call.Substring(0, dot), call.Substring(dot + 1), arg));
         }
-        public string GetPersistentMethodName(int index) { return mPersistent[index].method; }
 
         protected void InvokePersistent(object[] args)
         {

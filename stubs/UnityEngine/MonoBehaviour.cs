@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
     }
 
@@ -76,7 +75,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
         internal readonly List<Engine.Invocation> mInvokes = new List<Engine.Invocation>();
 
-        public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -39,13 +39,11 @@ namespace UnityEngine
         }
         public static void Log(object message) { Write(LogType.Log, message?.ToString() ?? "Null"); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message?.ToString() ?? "Null"); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, message?.ToString() ?? "Null"); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception e) { Write(LogType.Exception, e?.ToString()); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -67,13 +65,9 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string loadedLevelName { get { return Engine.LoadedScene; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static void Quit() { Engine.QuitRequested = true; }
-        public static void LoadLevel(string name) { Engine.LoadScene(name); }
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadSceneAsync(name); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
@@ -84,12 +78,9 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         internal static void Advance(float dt) { time += dt * timeScale; realtimeSinceStartup += dt; frameCount++; }
@@ -118,11 +109,7 @@ namespace UnityEngine
         public static bool GetKeyDown(string key) { return Enum.TryParse(key, true, out KeyCode k) && GetKeyDown(k); }
         public static bool GetKey(string key) { return Enum.TryParse(key, true, out KeyCode k) && GetKey(k); }
         public static bool GetKeyUp(string key) { return Enum.TryParse(key, true, out KeyCode k) && GetKeyUp(k); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool anyKeyDown { get { return Engine.sKeysDown.Count > 0; } }
-        public static bool anyKey { get { return Engine.sKeysHeld.Count > 0; } }
         public static int touchCount { get { return 0; } }
         public static string inputString { get { return ""; } }
     }
@@ -139,10 +126,8 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static float dpi { get { return 440; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool fullScreen { get; set; } = true;
     }
 
     /// <summary>Kept in PlayerPrefs.json in the data folder, written on each change.</summary>
@@ -185,6 +170,5 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 }

@@ -8,25 +8,16 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; } = RenderMode.WorldSpace;
-        public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
         public float planeDistance { get; set; } = 100;
-        public float scaleFactor { get; set; } = 1;
     }
 
     public class CanvasGroup : Component
     {
         public float alpha { get; set; } = 1;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public class CanvasRenderer : Component
@@ -35,7 +26,6 @@ namespace UnityEngine
         public int absoluteDepth { get { Canvas c = GetComponentInParent<Canvas>(); return c == null ? -1 : System.Array.IndexOf(c.GetComponentsInChildren<CanvasRenderer>(), this); } }
         public int relativeDepth { get { return absoluteDepth; } }
         public void SetAlpha(float alpha) { this.alpha = alpha; }
-        public float GetAlpha() { return alpha; }
         float alpha = 1;
     }
 }
@@ -50,7 +40,6 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject { get; set; }
         public bool used { get; private set; }
         public void Use() { used = true; }
     }
@@ -61,8 +50,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public int clickCount { get; set; } = 1;
         public InputButton button { get; set; }
         public enum InputButton { Left, Right, Middle }
     }
@@ -89,7 +76,6 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
         public List<Entry> triggers { get; set; } = new List<Entry>();
-        public List<Entry> delegates { get { return triggers; } set { triggers = value; } }
 
         // In a view: +EventTrigger PointerClick=@.#T.M PointerEnter=@.#T.N
         TriggerEvent PointerEnter { get { return EntryFor(EventTriggerType.PointerEnter); } }
@@ -117,20 +103,14 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public virtual Material material { get; set; }
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
         public virtual Texture mainTexture { get { return null; } }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
-        public virtual void SetAllDirty() { }
         public virtual void SetVerticesDirty() { }
     }
     public abstract class MaskableGraphic : Graphic { }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
 
     public class Font : Object { }
 
@@ -140,37 +120,23 @@ namespace UnityEngine.UI
         string mText = "";
         public int fontSize { get; set; } = 14;
         public Font font { get; set; }
-        public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public float lineSpacing { get; set; } = 1;
-        public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
         public float preferredWidth { get { return text.Length * fontSize * 0.6f; } }
-        public float preferredHeight { get { return fontSize * 1.2f; } }
     }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return mOverride ?? sprite; } set { mOverride = value; } }
-        Sprite mOverride;
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
         float mFill = 1;
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public bool preserveAspect { get; set; }
         public override Texture mainTexture { get { return sprite?.texture; } }
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
         public override Texture mainTexture { get { return texture; } }
     }
 
@@ -200,7 +166,6 @@ namespace UnityEngine.UI
         public Transition transition { get; set; } = Transition.ColorTint;
         public SpriteState spriteState { get; set; }
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public bool IsInteractable() { return interactable; }
         public Animator animator { get { return GetComponent<Animator>(); } }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
@@ -243,13 +208,11 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        readonly List<Toggle> mToggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
         internal void NotifyToggleOn(Toggle on)
         {
             foreach (Toggle t in FindObjectsOfType<Toggle>().Where(t => t.group == this && t != on)) t.isOn = false;
         }
-        public void RegisterToggle(Toggle t) { if (!mToggles.Contains(t)) mToggles.Add(t); }
     }
 
     public class Slider : Selectable
@@ -261,8 +224,6 @@ namespace UnityEngine.UI
         public float maxValue { get; set; } = 1;
         public bool wholeNumbers { get; set; }
         public Direction direction { get; set; }
-        public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
         float mValue;
         public float value
         {
@@ -289,54 +250,27 @@ namespace UnityEngine.UI
         float mValue;
         public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); onValueChanged.Invoke(mValue); } }
         public float size { get; set; } = 0.2f;
-        public int numberOfSteps { get; set; }
     }
 
     public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
 
-    public abstract class LayoutGroup : UIBehaviour
-    {
-        public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
-    }
-    public class RectOffset
-    {
-        public int left { get; set; }
-        public int right { get; set; }
-        public int top { get; set; }
-        public int bottom { get; set; }
-    }
+    public abstract class LayoutGroup : UIBehaviour { }
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-        public enum Axis { Horizontal, Vertical }
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
-        public Corner startCorner { get; set; }
-        public Axis startAxis { get; set; }
-        public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
     }
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing { get; set; }
-        public bool childForceExpandWidth { get; set; } = true;
-        public bool childForceExpandHeight { get; set; } = true;
     }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GraphicRaycaster : BaseRaycaster
-    {
-        public bool ignoreReversedGraphics { get; set; } = true;
-    }
+    public class GraphicRaycaster : BaseRaycaster { }
 
     public struct UIVertex
     {
         public Vector3 position;
         public Color32 color;
-        public Vector2 uv0;
         public Vector3 normal;
-        public static UIVertex simpleVert { get { return new UIVertex { color = Color.white }; } }
     }
 
     /// <summary>A mesh under construction; nothing renders it.</summary>
@@ -350,8 +284,6 @@ namespace UnityEngine.UI
             foreach (Vector3 v in m.vertices) mVerts.Add(new UIVertex { position = v, color = Color.white });
             mIndices.AddRange(m.triangles);
         }
-        public int currentVertCount { get { return mVerts.Count; } }
-        public int currentIndexCount { get { return mIndices.Count; } }
         public void GetUIVertexStream(List<UIVertex> stream)
         {
             stream.Clear();
@@ -363,10 +295,6 @@ namespace UnityEngine.UI
             mVerts.AddRange(verts);
             for (int i = 0; i < verts.Count; i++) mIndices.Add(start + i);
         }
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = mVerts[i]; }
-        public void SetUIVertex(UIVertex vertex, int i) { mVerts[i] = vertex; }
-        public void AddVert(UIVertex v) { mVerts.Add(v); }
-        public void AddTriangle(int a, int b, int c) { mIndices.Add(a); mIndices.Add(b); mIndices.Add(c); }
         public void Clear() { mVerts.Clear(); mIndices.Clear(); }
         public void FillMesh(Mesh mesh)
         {
