@@ -40,6 +40,10 @@ public class UIDataFactory : Singleton<UIDataFactory>
             info.id = IdOf(file);
             info.title = Path.GetFileNameWithoutExtension(file);
             info.filePath = file;
+            if (type == UIDataType.Type3dVideo)
+            {
+                info.thumbPath = CreateThumb(file, info.title);
+            }
             list.Add(info);
         }
         return list;
