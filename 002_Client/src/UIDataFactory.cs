@@ -42,7 +42,7 @@ public class UIDataFactory : Singleton<UIDataFactory>
             info.filePath = file;
             if (type == UIDataType.Type3dVideo)
             {
-                info.thumbPath = CreateThumb(file, info.title);
+                info.thumbPath = string.Format("file://{0}", CreateThumb(file, info.title));
             }
             list.Add(info);
         }

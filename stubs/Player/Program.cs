@@ -100,6 +100,7 @@ namespace Player
                 else if (c is UILabel label) parts.Add("UILabel \"" + label.text + "\"");
                 else if (c is Cardboard cardboard) parts.Add("Cardboard " + (cardboard.VRModeEnabled ? "stereo" : "mono"));
                 else if (c is MediaPlayerCtrl player) parts.Add("MediaPlayerCtrl " + player.GetCurrentState());
+                else if (c is RawImage raw && raw.texture != null) parts.Add("RawImage " + raw.texture.width + "x" + raw.texture.height);
                 else if (c is Slider slider) parts.Add("Slider " + slider.value.ToString(CultureInfo.InvariantCulture));
                 else parts.Add(c.GetType().Name);
                 if (c is Behaviour b && !b.enabled) parts[parts.Count - 1] += " (disabled)";

@@ -176,12 +176,13 @@ NewGuide
         };
 
         /// <summary>The hall: its start effects (the tutorial's skip button writes the guide marker), the camera rig
-        /// with its stereo camera and middle line, the objects the handle settings hide, the light and the states,
-        /// each with the roots of its windows (WindowRoot) and boxes (MsgRoot).</summary>
+        /// with its stereo camera, its crosshair (which the settings menu follows) and middle line, the objects the
+        /// handle settings hide, the light and the states, each with the roots of its windows (WindowRoot) and boxes
+        /// (MsgRoot).</summary>
         const string Hall = @"
 hall
   +Animator enabled=false
-  +AcrossAnimationListener AcrossEffect=@AcrossEffect DragEffect=@DragEffect CrossHair=@CardboardMain/Head/CrossHair
+  +AcrossAnimationListener AcrossEffect=@AcrossEffect DragEffect=@DragEffect CrossHair=@""CardboardMain/Head/Main Camera/CrossHair""
   +HallEffect
   CardboardMain
     +Cardboard
@@ -195,7 +196,10 @@ hall
         Main Camera Right
           +Camera
           +CardboardEye
-      CrossHair
+        CrossHair
+          Panel
+            BngZapper
+              Image
       ReticleCanvas
         +TORDEZOReticle
         Circle

@@ -161,6 +161,11 @@ namespace Client.Tests
             // The bar's menu button opens the volume and brightness menu in its place; closing it brings the bar back.
             Press("Table/CinemaScene/SetingVoiceAndLight");
             Assert.Throws<ArgumentException>(() => Find("All/Table"));
+            // It follows the hall rig's pointer: the gaze on a side lets it turn with the head.
+            Pointer.Gaze(Find("demoMenu/RightSide"), true);
+            Engine.Frame();
+            Assert.False(Find("SetingVoiveAndLight/SettingMenu(Clone)").GetComponent<BoxCollider>().enabled);
+            Pointer.Gaze(Find("demoMenu/RightSide"), false);
             Press("SetingVoiveAndLight/SettingMenu(Clone)/AllS/demoMenu/Close");
             Pointer.Gaze(Find("All/Table"), false);
             Engine.RunSeconds(2.1f);
