@@ -57,7 +57,7 @@ namespace Client.Tests
             using (var server = Serve((404, "", 0)))
             {
                 OpenDetail(UrlKeep.DOMAIN + "/missing.png");
-                for (int i = 0; i < 100 && server.Urls.Count == 0; i++) Thread.Sleep(10);
+                for (int i = 0; i < 100 && server.Urls.Count == 0; i++) { Thread.Sleep(10); Engine.Frame(); }
                 Assert.Equal(new[] { "/missing.png" }, server.Urls);
                 Engine.RunFrames(3);
                 Assert.Null(Find("DetailInfoImage_8/Panel/Middle/RawImage").GetComponent<RawImage>().texture);
