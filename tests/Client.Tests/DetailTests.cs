@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,15 +18,7 @@ namespace Client.Tests
             Engine.RunFrames(5);
         }
 
-        static Texture IconOnPage()
-        {
-            for (int i = 0; i < 200 && Find("DetailInfoImage_8/Panel/Middle/RawImage").GetComponent<RawImage>().texture == null; i++)
-            {
-                Thread.Sleep(10);
-                Engine.Frame();
-            }
-            return Find("DetailInfoImage_8/Panel/Middle/RawImage").GetComponent<RawImage>().texture;
-        }
+        static Texture IconOnPage() { return TextureOf("DetailInfoImage_8/Panel/Middle/RawImage"); }
 
         [Fact]
         public void DetailShowsTheItemAndItsIconOnceFetched()
@@ -57,7 +48,7 @@ namespace Client.Tests
             using (var server = Serve((404, "", 0)))
             {
                 OpenDetail(UrlKeep.DOMAIN + "/missing.png");
-                for (int i = 0; i < 100 && server.Urls.Count == 0; i++) { Thread.Sleep(10); Engine.Frame(); }
+                Until(() => server.Urls.Count > 0);
                 Assert.Equal(new[] { "/missing.png" }, server.Urls);
                 Engine.RunFrames(3);
                 Assert.Null(Find("DetailInfoImage_8/Panel/Middle/RawImage").GetComponent<RawImage>().texture);

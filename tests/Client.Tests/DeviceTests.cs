@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Threading;
 using KofEngine;
 using QuaroNo;
 using QuaroNo.Api;
@@ -36,7 +35,7 @@ namespace Client.Tests
         {
             bool done = false;
             UnitySingleton<AllAppinfoModel>.Instance.StartCoroutine(Then(job, () => done = true));
-            for (int i = 0; i < 3000 && !done; i++) { Engine.Frame(); Thread.Sleep(1); }
+            Until(() => done);
             Assert.True(done);
         }
 

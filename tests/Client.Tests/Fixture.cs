@@ -101,6 +101,20 @@ namespace Client.Tests
 
         protected static UnityEngine.UI.Text Label(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>(); }
 
+        /// <summary>Runs frames until done holds, for up to 3 s: for work off the main thread (a WWW, a request).</summary>
+        protected static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) { Thread.Sleep(10); Engine.Frame(); }
+        }
+
+        /// <summary>The texture a RawImage has loaded, once it has.</summary>
+        protected static Texture TextureOf(string path)
+        {
+            var image = Find(path).GetComponent<UnityEngine.UI.RawImage>();
+            Until(() => image.texture != null);
+            return image.texture;
+        }
+
         /// <summary>Creates the first scene, with the launcher's start task (KOF_LAUNCHER_TASK) when one is given.</summary>
         protected static GameObject StartFirstScene(string launcherTask = null)
         {

@@ -18,14 +18,6 @@ namespace Client.Tests
             return dir;
         }
 
-        /// <summary>A tile's thumbnail, read by a WWW off the main thread.</summary>
-        static Texture Thumbnail(string tile)
-        {
-            var image = Find(tile).GetComponent<UnityEngine.UI.RawImage>();
-            for (int i = 0; i < 200 && image.texture == null; i++) { System.Threading.Thread.Sleep(5); Engine.Frame(); }
-            return image.texture;
-        }
-
         /// <summary>Starts the program with the launcher's start task naming a scene.</summary>
         static void Start(string scene)
         {
@@ -66,8 +58,8 @@ namespace Client.Tests
             Media("3dVideo", Enumerable.Range(1, 7).Select(i => "film" + i + ".mp4").ToArray());
             Start("3dVideo");
             Assert.True(File.Exists(Path.Combine(DataFolder, "thumb", "film7.jpg")));
-            Assert.NotNull(Thumbnail("VideoRawImage_0"));
-            Assert.NotNull(Thumbnail("VideoRawImage_5"));
+            Assert.NotNull(TextureOf("VideoRawImage_0"));
+            Assert.NotNull(TextureOf("VideoRawImage_5"));
             Assert.Equal(6, Find("Grid/Page_0").transform.childCount - 1);
             Assert.Equal("<color=red>【新】</color>film7", Label("Page_1/VideoRawImage_6/TextTitle").text);
             Assert.Equal(2, Find("MediaList/Points").transform.childCount - 1);
@@ -96,7 +88,7 @@ namespace Client.Tests
             string dir = Media("App", "com.a.apk", "com.b.apk");
             Start("App");
             Assert.True(File.Exists(Path.Combine(DataFolder, "thumb", "com.a.jpg")));
-            Assert.NotNull(Thumbnail("VideoRawImage_1"));
+            Assert.NotNull(TextureOf("VideoRawImage_1"));
             Press("Page_0/VideoRawImage_1");
             Assert.Equal(Path.Combine(dir, "com.b.apk"), com.landelia.TEST.ApkUtils.Opened.Last());
             Assert.True(KOFMain.PreferencePlugin.Call<bool>("GetIsRead", UIDataFactory.Instance.GetVideoInfo(1).id));
