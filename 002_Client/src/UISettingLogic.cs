@@ -62,9 +62,8 @@ public class UISettingLogic : MonoBehaviour
 	{
 		if (this.CurrentLight < this.MaxLight)
 		{
-			// Steps of 5 can overshoot the limits, e.g. 253 becomes 258; the guard only blocks the
-			// next call.
-			this.CurrentLight += StepAddLight;
+			// A step past the limit stops at it, e.g. 253 becomes 255.
+			this.CurrentLight = Mathf.Min(this.CurrentLight + StepAddLight, this.MaxLight);
 			this.GetJavaObject().Call("SetLightValue",CurrentLight);
 			// Example: 128 / 255 gives a slider value of about 0.50.
 			float value = (float)CurrentLight / (float)MaxLight;
@@ -76,8 +75,8 @@ public class UISettingLogic : MonoBehaviour
 	{
 		if (this.CurrentLight > this.MinLight)
 		{
-			// CurrentLight may end below MinLight, as AddLight may pass MaxLight.
-			this.CurrentLight -= StepAddLight;
+			// As in AddLight, a step past MinLight stops at it, e.g. 53 becomes 50.
+			this.CurrentLight = Mathf.Max(this.CurrentLight - StepAddLight, this.MinLight);
 			this.GetJavaObject().Call("SetLightValue",this.CurrentLight);
 			float value = (float)CurrentLight / (float)this.MaxLight;
 			NotificationCenter.Instance.NotifyEvent(EventEnums.SetLightValue,new SliderArgs(value),true);

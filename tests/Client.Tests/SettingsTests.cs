@@ -120,6 +120,16 @@ namespace Client.Tests
             Press("demoMenu/ReduceLight");
             Assert.Equal(50, MediaRouteProvider.Light);
             Assert.Equal(50f / 255, Bar("Light"), 3);
+
+            // From the device's 128, 26 steps up would pass 255 and 16 down fall below 50: they stop at the limits.
+            Engine.Reset();
+            OpenSettings();
+            for (int i = 0; i < 26; i++) Press("demoMenu/AddLight");
+            Assert.Equal(1f, Bar("Light"));
+            Engine.Reset();
+            OpenSettings();
+            for (int i = 0; i < 16; i++) Press("demoMenu/ReduceLight");
+            Assert.Equal(50, MediaRouteProvider.Light);
         }
 
         [Fact]
