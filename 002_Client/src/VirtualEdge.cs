@@ -34,7 +34,7 @@ public class VirtualEdge : MonoBehaviour {
     
     void Update () {
         JudgeCanRotation();
-        if (mLockRotation)
+        if (mLockRotation && Cardboard.SDK != null)
         {
             Quaternion q = Cardboard.SDK.HeadPose.Orientation;
             Vector3 euler = q.eulerAngles;

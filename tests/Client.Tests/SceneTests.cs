@@ -211,6 +211,22 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void TheGuideWithoutTheCardboardRigStaysPut()
+        {
+            var exceptions = new System.Collections.Generic.List<string>();
+            Action<LogType, string> log = (type, text) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Debug.Logged += log;
+            try
+            {
+                Transform guide = UnityEngine.Object.Instantiate(Resources.Load("UILauncherNewGuide") as GameObject).transform;
+                Engine.RunFrames(3);
+                Assert.Empty(exceptions);
+                Assert.Equal(Quaternion.identity, guide.localRotation);
+            }
+            finally { Debug.Logged -= log; }
+        }
+
+        [Fact]
         public void SlowOpenSceneFadesToWhiteFirst()
         {
             OpenHall();
