@@ -107,7 +107,7 @@ public class MusicManager : UnitySingleton<MusicManager>
 
         // Without this coroutine the source would never leave the map, and IsPlaying would stay
         // true after the clip ends.
-        StartCoroutine(DestroyAudio(source));
+        StartCoroutine(DestroyAudio(music, source));
 
         return true;
     }
@@ -212,7 +212,7 @@ public class MusicManager : UnitySingleton<MusicManager>
     /// Polls every 0.1 s until the source stops or is destroyed, then drops it from the map and
     /// removes the entry once it holds no sources.
     /// </summary>
-    IEnumerator DestroyAudio(AudioSource source)
+    IEnumerator DestroyAudio(string music, AudioSource source)
     {
         while (source != null && source.isPlaying)
         {
@@ -222,16 +222,16 @@ public class MusicManager : UnitySingleton<MusicManager>
         if (source != null && source.clip != null 
             && source.clip.name != null)
         {
-            // This looks up the clip's own asset name, which only matches the key when the name
-            // passed to Play had no folder part.
-            if (m_playing_hash.ContainsKey(source.clip.name))
+            // This looks up the name passed to Play, which may hold a folder part the clip's own
+            // asset name lacks.
+            if (m_playing_hash.ContainsKey(music))
             {
-                List<AudioSource> source_list = m_playing_hash[source.clip.name];
+                List<AudioSource> source_list = m_playing_hash[music];
                 source_list.Remove(source);
 
                 if (source_list.Count == 0)
                 {
-                    m_playing_hash.Remove(source.clip.name);
+                    m_playing_hash.Remove(music);
                 }
 
                 Destroy(source);
