@@ -43,7 +43,7 @@ public class ScreenUI_Wnd : KOFWindowBase {
 
         init();
 
-        UnitySingleton<KOFWindowManage>.Instance.StartCoroutine(DecreaseTimer());
+        StartCoroutine(DecreaseTimer());
     }
 
     public override void OnDestroy()
