@@ -29,11 +29,6 @@ public class TopUILayerManager : UnitySingleton<TopUILayerManager>
     public void OpenWindow(string wndName, Callback<WindowBase> initFunc = null)
     {
 
-        if (mWndCount == 0)
-        {
-            mTopUIMainCamera.gameObject.SetActive(true);
-        }
-        mWndCount++;
         if (!wndName.EndsWith(WND_END))
         {
             return;
@@ -43,6 +38,11 @@ public class TopUILayerManager : UnitySingleton<TopUILayerManager>
         {
             return;
         }
+        if (mWndCount == 0)
+        {
+            mTopUIMainCamera.gameObject.SetActive(true);
+        }
+        mWndCount++;
         trWnd.gameObject.SetActive(true);
 
         WindowBase mBase = trWnd.GetComponent<WindowBase>();
