@@ -139,7 +139,7 @@ public class TelveTraProject : MonoBehaviour
 
     private void ReciveDetailAppinfo(string data)
     {
-        if (string.IsNullOrEmpty(data))
+        if (string.IsNullOrEmpty(data) || data.Length < 2)
         {
             return;
         }
