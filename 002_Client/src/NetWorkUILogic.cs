@@ -158,6 +158,7 @@ public class NetWorkUILogic : MonoBehaviour {
         KOFHelperFunction.SetVisible(mCacheTransform, "NetWorkPanel/Battery", true);
         NetWorkInfo tNetInfo = mNetWorkModel.GetNetWorkInfo();
         batteryText.text = string.Format("{0}%", tNetInfo.battery);
+        ChangeBatteryState();
     }
     void ReceiveCharge(object obj, System.EventArgs args) {
         if (this == null)
