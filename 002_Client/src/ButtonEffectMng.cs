@@ -12,9 +12,13 @@ public class ButtonEffectMng : MonoBehaviour
     private string receviType;
     void Awake()
     {
-        // The handler is never removed, so the notification center keeps a reference to this
-        // component after it is destroyed.
+        // OnDestroy removes the handler again.
         NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveButtonIsShow, ReceviceIsSelectGoByType);
+    }
+
+    void OnDestroy()
+    {
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveButtonIsShow, ReceviceIsSelectGoByType);
     }
 
     private void ReceviceIsSelectGoByType(object sender,EventArgs e)

@@ -18,9 +18,10 @@ public class ChangedScene : MonoBehaviour
     void ReceiveWhiteScreenFinished(object obj, EventArgs args)
     {
         // Unity reports a destroyed component as null; nothing is opened if this one is destroyed
-        // before the fade ends.
+        // before the fade ends, but the handler is still removed.
         if (this == null)
         {
+            NotificationCenter.Instance.RemoveEventHandler(EventEnums.WhiteScreenEffectFinished, ReceiveWhiteScreenFinished);
             return;
         }
         KOFSceneManage.Instance.OpenScene(aimSceneName);
