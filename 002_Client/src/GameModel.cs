@@ -55,11 +55,16 @@ public class GameModel : MonoBehaviour {
 	/// </summary>
 	public void RequestGame()
 	{
-		// Only the Receive methods close this loading window.
+		// The Receive methods close this loading window, or the request itself when there is no
+		// plugin to reply.
 		KOFWindowManage.Instance.OpenLoading(UIPathEnum.Loading, Localization.Get("LoadingText"), null);
 		if (null != KOFMain.NetDataManagerPlugin)
 		{
 			KOFMain.NetDataManagerPlugin.Call("requestGame", name, "ReceiveRequestGame");
+		}
+		else
+		{
+			KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
 		}
 	}
 
@@ -77,6 +82,10 @@ public class GameModel : MonoBehaviour {
 			mCurrentRequestCategory.category = category;
 			mCurrentRequestCategory.page = page;
 			KOFMain.NetDataManagerPlugin.Call("requestGame", category, page, name, "ReceiveRequestCategoryGame");
+		}
+		else
+		{
+			KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
 		}
 	}
 

@@ -63,6 +63,8 @@ public class NewWorldModel : MonoBehaviour
 		video_end = end;
 		if (KOFMain.LocalDataManagerPlugin != null) {
 			KOFMain.LocalDataManagerPlugin.Call ("getVideo", new object[]{ this.name, "ReceiveDownloadVideo" });
+		} else {
+			KOFWindowManage.Instance.CloseWindow (UIPathEnum.Loading);
 		}
 	}
 
@@ -101,6 +103,8 @@ public class NewWorldModel : MonoBehaviour
 		game_end = end;
 		if ( KOFMain.LocalDataManagerPlugin != null) { 
 			KOFMain.LocalDataManagerPlugin.Call("getGame", new object[] { this.name, "ReceiveDownloadGame" });
+		} else {
+			KOFWindowManage.Instance.CloseWindow (UIPathEnum.Loading);
 		}
 	}
 
@@ -277,8 +281,10 @@ public class NewWorldModel : MonoBehaviour
 
 	public void ReceiveDownloadVideo( string data ){
 
-		if (string.IsNullOrEmpty (data))
-						return;
+		if (string.IsNullOrEmpty (data)) {
+			KOFWindowManage.Instance.CloseWindow (UIPathEnum.Loading);
+			return;
+		}
 
 		NetModelManager.JasonData jison = new NetModelManager.JasonData ();
 		// Entries are cloned on insert and existing ids are kept, so repeated callbacks do not
@@ -305,8 +311,10 @@ public class NewWorldModel : MonoBehaviour
 	}
 
 	public void ReceiveDownloadGame( string data ){
-		if (string.IsNullOrEmpty (data))
+		if (string.IsNullOrEmpty (data)) {
+			KOFWindowManage.Instance.CloseWindow (UIPathEnum.Loading);
 			return;
+		}
 			
 				NetModelManager.JasonData jison = new NetModelManager.JasonData ();
 				NetModelManager.Instance.ParseDownlaodData (data, ref jison);

@@ -95,6 +95,11 @@ public class RecommendModel : MonoBehaviour
             // so the method name string must match.
             KOFMain.NetDataManagerPlugin.Call("requestRmdVideo", page, name, "ReceiveRmVideo");
         }
+        else
+        {
+            //没有插件就没有回复，关闭Loading
+            KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
+        }
     }
 
     /// <summary>
@@ -132,6 +137,11 @@ public class RecommendModel : MonoBehaviour
             game_page = page_index;
             // The reply goes to ReceiveRmGame by name on this GameObject.
             KOFMain.NetDataManagerPlugin.Call("requestRmdGame", game_page, name, "ReceiveRmGame");
+        }
+        else
+        {
+            //没有插件就没有回复，关闭Loading
+            KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
         }
     }
 

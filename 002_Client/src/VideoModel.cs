@@ -46,6 +46,11 @@ public class VideoModel : MonoBehaviour
         {
             KOFMain.NetDataManagerPlugin.Call("requestVideo", name, "ReceiveRequestVideo");
         }
+        else
+        {
+            //没有插件就没有回复，关闭Loading
+            KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
+        }
     }
 
     /// <summary>
@@ -64,6 +69,11 @@ public class VideoModel : MonoBehaviour
             mCurrentRequestCategory.category = category;
             mCurrentRequestCategory.page = page;
             KOFMain.NetDataManagerPlugin.Call("requestVideo", category, page, name, "ReceiveRequestCategoryVideo");
+        }
+        else
+        {
+            //没有插件就没有回复，关闭Loading
+            KOFWindowManage.Instance.CloseWindow(UIPathEnum.Loading);
         }
     }
 
