@@ -72,11 +72,12 @@ public class NewWorldModel : MonoBehaviour
 		localvideo_Start = start;
 		localvideo_end = end;
 		List<UIData2dVideoList.VideoInfo> list = UIDataFactory.Instance.GetData (UIDataFactory.UIDataType.Type2dVideo);
+		mAllLocalVideo.Clear ();
 		if (list != null) {
 			for(int i=0; i<list.Count; i++){
 				UIData2dVideoList.VideoInfo info = list[i];
-				// Local videos are keyed by their list index, so an index already present keeps
-				// its old entry even when the list at that position has changed.
+				// Local videos are keyed by their list index, refilled from the current list on
+				// each request.
 				if( !  mAllLocalVideo.ContainsKey( i ) ){
 					DownloadInfo downInfo = new DownloadInfo();
 					downInfo.mTitle = info.title;
@@ -154,6 +155,7 @@ public class NewWorldModel : MonoBehaviour
 		if (fileInfos == null) {
 						return;		
 				}
+		mAllPersonalVideo.Clear ();
 		for (int i = 0; i<fileInfos.Length; i++) {
 						DownloadInfo downInfo = new DownloadInfo();
 						downInfo.mTitle = fileInfos [i].Name;
@@ -165,8 +167,7 @@ public class NewWorldModel : MonoBehaviour
 						downInfo.mStatus = 5;
 						downInfo.mDeleted = true;
 
-			// Entries are only added, never removed, so deleted files stay listed until this
-			// object is rebuilt.
+			// The list is refilled from the folder on each search, so deleted files drop out.
 			if( ! mAllPersonalVideo.ContainsKey( downInfo.mId  ) ){
 				mAllPersonalVideo.Add( downInfo.mId, downInfo );
 			}

@@ -782,9 +782,8 @@ public class UINewWorldLogic : MonoBehaviour
 
         if (allKeys == null) yield break;
 
-        // An empty private list returns before the panel is cleared, so the previous tiles stay
-        // shown. The other tabs clear even when they are empty.
-        if (allKeys.Length == 0) yield break;
+        // An empty private list clears the panel too, as the other tabs do.
+        if (allKeys.Length == 0) { KOFHelperFunction.ClearChildObj(mPersonVideoClone.parent); yield break; }
 
         DownloadInfo info = null;
 

@@ -127,6 +127,30 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void NewWorldLocalVideosFollowTheirFolder()
+        {
+            string local = System.IO.Path.Combine(DataFolder, "tordezo", "2dVideo");
+            System.IO.Directory.CreateDirectory(local);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(local, "a.mp4"), "1");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(local, "b.mp4"), "2");
+            OpenMenu();
+            Pointer.Click(Find("Tabs/NewWorld"));
+            Engine.RunFrames(5);
+            Pointer.Click(Find("TableGroup/ToggleLocalVideo"));
+            Engine.RunFrames(5);
+            Assert.Equal("a", Label("LocalVideoPanel/Image_0/Bg/Text").text);
+
+            // A removed file is gone from the list shown next.
+            System.IO.File.Delete(System.IO.Path.Combine(local, "a.mp4"));
+            Pointer.Click(Find("TableGroup/ToggleVideo"));
+            Engine.RunFrames(5);
+            Pointer.Click(Find("TableGroup/ToggleLocalVideo"));
+            Engine.RunFrames(5);
+            Assert.Equal("b", Label("LocalVideoPanel/Image_0/Bg/Text").text);
+            Assert.Throws<System.ArgumentException>(() => Find("LocalVideoPanel/Image_1"));
+        }
+
+        [Fact]
         public void EmptyContentShowsEmptyListsAndClosesLoading()
         {
             OpenMenu();
