@@ -28,6 +28,8 @@ public class TestUI : MonoBehaviour
 
     private Transform mCurrentClickButton;
 
+    private Coroutine mGamePageBuilding; // the game page being built, stopped when a newer page starts
+
     private RecommendModel mRecommendModel;
 
     public Ctrl_Pagination ctrl_Game;
@@ -100,7 +102,8 @@ public class TestUI : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(CreateOneRmGamePage(args));
+        if (mGamePageBuilding != null) StopCoroutine(mGamePageBuilding);
+        mGamePageBuilding = StartCoroutine(CreateOneRmGamePage(args));
     }
 
     void ReceiveClickButton(object obj, EventArgs args)

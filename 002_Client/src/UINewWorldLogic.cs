@@ -27,6 +27,9 @@ public class UINewWorldLogic : MonoBehaviour
 
     private Transform mCurrentClickButton;
 
+    // The page being built, stopped when a newer page starts.
+    private Coroutine mPageBuilding;
+
     private bool mHasMore = false;
 
     //返回给服务器的hasFlag字典
@@ -178,7 +181,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_Video.count = tmp.count;
         }
-        StartCoroutine(CreateOneDownloadVideoPage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneDownloadVideoPage(args));
     }
     /// <summary>
     /// Receives the download game.
@@ -193,7 +197,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_Game.count = tmp.count;
         }
-        StartCoroutine(CreateOneDownloadGamePage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneDownloadGamePage(args));
     }
 
     /// <summary>
@@ -210,7 +215,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_LocalVideo.count = tmp.count;
         }
-        StartCoroutine(CreateOneLocalVideoPage(tmp));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneLocalVideoPage(tmp));
     }
     /// <summary>
     /// Receives the personal video.
@@ -226,7 +232,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_PersonVideo.count = tmp.count;
         }
-        StartCoroutine(CreateOnePersonalVideoPage(tmp));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOnePersonalVideoPage(tmp));
     }
 
     public void OnButtonIKnow()
@@ -629,9 +636,8 @@ public class UINewWorldLogic : MonoBehaviour
 				}
 			#endregion
 				
-			// Yields once per item, so a page is built across several frames. A new request for
-			// the same tab can start a second coroutine while this one still runs. The name check
-			// above skips ids that already exist.
+			// Yields once per item, so a page is built across several frames. A newer page
+			// stops this coroutine before it starts its own.
 			yield return 0;
         }
 

@@ -29,6 +29,10 @@ public class UIRecommendLogic : MonoBehaviour
     /// Last button clicked. State change events write their text to this button.
     /// </summary>
     private Transform mCurrentClickButton;
+    /// <summary>
+    /// The page being built, stopped when a newer page starts.
+    /// </summary>
+    private Coroutine mPageBuilding;
 
     private RecommendModel mRecommendModel;
 
@@ -118,13 +122,15 @@ public class UIRecommendLogic : MonoBehaviour
         // Unity's overloaded == is true for a destroyed component, so events delivered after
         // destruction are dropped.
         if (this == null) return;
-        StartCoroutine(CreateOneRmVideoPage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneRmVideoPage(args));
     }
 
     private void ReceiveRequestRmGame(object obj, System.EventArgs args)
     {
         if (this == null) return;
-        StartCoroutine(CreateOneRmGamePage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneRmGamePage(args));
     }
 
     private void ReceiveClickButton(object obj, System.EventArgs args)
@@ -518,8 +524,8 @@ public class UIRecommendLogic : MonoBehaviour
             StartCoroutine(KOFCacheTexture.Instance.LoadTexture(tmpDownloadInfo.mIconUrl,
                 tmpClone));
             tmpClone.gameObject.SetActive(true);
-            // Builds one item per frame. The next page event can therefore clear the panel while
-            // this loop is still adding items from the earlier page.
+            // Builds one item per frame. The next page event stops this loop before it clears the
+            // panel.
             yield return 0;
         }
     }
