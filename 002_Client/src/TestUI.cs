@@ -188,10 +188,10 @@ public class TestUI : MonoBehaviour
             return;
         }
 
-        if (mCurrentClickButton != null)
+        if (mCurrentClickButton != null && KOFHelperFunction.GetStringLongNumBySymble(mCurrentClickButton.name, '_') == downloadButtonState.mID)
         {
-            // The state text is expected as "key:label"; only the part after the colon is shown,
-            // and any other shape is ignored.
+            // The state text is expected as "id:label"; only the part after the colon is shown,
+            // on the clicked button's own item, and any other shape is ignored.
             string[] content = downloadButtonState.mButtonState.Split(':');
             if (content.Length == 2)
             {

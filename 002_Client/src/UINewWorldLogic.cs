@@ -907,10 +907,10 @@ public class UINewWorldLogic : MonoBehaviour
 
         if (state == null) return;
 
-        if (mCurrentClickButton != null)
+        if (mCurrentClickButton != null && KOFHelperFunction.GetStringLongNumBySymble(mCurrentClickButton.name, '_') == state.mID)
         {
-            // The state text is expected to be "prefix:label". Only a value with exactly one colon
-            // changes the clicked button's text.
+            // The state text is expected to be "id:label". Only a value with exactly one colon
+            // changes the clicked button's text, and only for the clicked button's own item.
             string[] tmp = state.mButtonState.Split(':');
 
             if (tmp.Length == 2)

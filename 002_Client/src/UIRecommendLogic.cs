@@ -220,9 +220,8 @@ public class UIRecommendLogic : MonoBehaviour
         ButtonState state = args as ButtonState;
         if (state == null) return;
 
-        // Updates only the button clicked last. A state change that arrives after another click
-        // lands on the newer button.
-        if (mCurrentClickButton != null)
+        // Updates only the button clicked last, and only with its own item's state.
+        if (mCurrentClickButton != null && KOFHelperFunction.GetStringLongNumBySymble(mCurrentClickButton.name, '_') == state.mID)
         {
             // Expects a "key:text" value and shows only the part after the colon. Values without
             // exactly one colon are ignored.
