@@ -234,7 +234,9 @@ public class TestUI : MonoBehaviour
                         // 状态描述
                         string tmp = KOFMain.StoreDownloadPlugin.Call<string>("getStateDes", new object[] { 5, state.mTotalBytes });
                         KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", tmp);
+                        KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn/Text", tmp);
                         KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", tmpInfo.mStatus);
+                        KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn", tmpInfo.mStatus);
                     }
                     catch (AndroidJavaException ex)
                     {
@@ -262,17 +264,17 @@ public class TestUI : MonoBehaviour
         {
             if (KOFMain.StoreDownloadPlugin != null)
             {
-                // Only the video panel path is updated even on the game table; the table decides
-                // between the "open" label in blue and the "install" label in green.
-                if (mCurrentTable == TableType.VideoType)
+                // The item's own list decides between the "open" label in blue on the video panel
+                // and the "install" label in green on the game panel.
+                if (mRecommendModel.GetRmVideoDownloadInfoByID(state.mID) != null)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", "打开");
                     KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", new Color(0 / 255.0f, 183 / 255.0f, 238 / 255.0f, 255 / 255.0f));
                 }
                 else
                 {
-                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", "安装");
-                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", new Color(20 / 255.0f, 182 / 255.0f, 0 / 255.0f, 255 / 255.0f));
+                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn/Text", "安装");
+                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn", new Color(20 / 255.0f, 182 / 255.0f, 0 / 255.0f, 255 / 255.0f));
                 }
             }
         }

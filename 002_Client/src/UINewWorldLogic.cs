@@ -377,8 +377,8 @@ public class UINewWorldLogic : MonoBehaviour
 
 
 	/// <summary>
-	/// Marks the active table before requesting. Click handling and download-finished labels read
-	/// mCurrentTable to choose which data set and text to use.
+	/// Marks the active table before requesting. Click handling reads mCurrentTable to choose which
+	/// data set to use.
 	/// </summary>
 	public void SwitchVideo(int start,int end)
     {
@@ -875,8 +875,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             if (KOFMain.StoreDownloadPlugin != null)
             {
-                // The tab decides the label: "打开" on the video tab, "安装" otherwise.
-                if (mCurrentTable == TableType.VideoType)
+                // The item's own list decides the label: "打开" for a video, "安装" for a game.
+                if (mNewWorldModel.GetDownloadVideoInfoByID(process.mID) != null)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "VideoPanel/Image_" + process.mID + "/Bg/Btn/Text", "打开");
                     KOFHelperFunction.ChangeButtonColor(mCacheTransform, "VideoPanel/Image_" + process.mID + "/Bg/Btn", "打开");

@@ -17,8 +17,7 @@ public class UIRecommendLogic : MonoBehaviour
     };
 
     /// <summary>
-    /// Set by the range overloads of SwitchVideo and SwitchGame. ReceiveDownloadFinished reads it
-    /// to choose the finished label.
+    /// Set by the range overloads of SwitchVideo and SwitchGame.
     /// </summary>
     private TableType mCurrentTable = TableType.NoneType;
 
@@ -276,9 +275,11 @@ public class UIRecommendLogic : MonoBehaviour
                             state.mTotalBytes);
 
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", text);
-                    // On finish, only the video panel path gets the final label and color. The
-                    // plugin is asked for the description using status 5 and the total size.
+                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn/Text", text);
+                    // On finish, both paths get the final label and color. The plugin is asked for
+                    // the description using status 5 and the total size.
                     KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", tmpDownloadInfo.mStatus);
+                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn", tmpDownloadInfo.mStatus);
                     
                 }
                 catch (AndroidJavaException e)
@@ -299,9 +300,8 @@ public class UIRecommendLogic : MonoBehaviour
         {
             if (KOFMain.StoreDownloadPlugin != null)
             {
-                // The label and color depend on which tab is active now, not on the item's own
-                // type.
-                if (mCurrentTable == TableType.VideoType)
+                // The label and color depend on the item's own list, video or game.
+                if (mRecommendModel.GetRmVideoDownloadInfoByID(state.mID) != null)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text",
                         "打开");
