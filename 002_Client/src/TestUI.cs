@@ -28,6 +28,8 @@ public class TestUI : MonoBehaviour
 
     private Transform mCurrentClickButton;
 
+    private Coroutine mGamePageBuilding; // the game page being built, stopped when a newer page starts
+
     private RecommendModel mRecommendModel;
 
     public Ctrl_Pagination ctrl_Game;
@@ -100,7 +102,8 @@ public class TestUI : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(CreateOneRmGamePage(args));
+        if (mGamePageBuilding != null) StopCoroutine(mGamePageBuilding);
+        mGamePageBuilding = StartCoroutine(CreateOneRmGamePage(args));
     }
 
     void ReceiveClickButton(object obj, EventArgs args)
@@ -185,10 +188,10 @@ public class TestUI : MonoBehaviour
             return;
         }
 
-        if (mCurrentClickButton != null)
+        if (mCurrentClickButton != null && KOFHelperFunction.GetStringLongNumBySymble(mCurrentClickButton.name, '_') == downloadButtonState.mID)
         {
-            // The state text is expected as "key:label"; only the part after the colon is shown,
-            // and any other shape is ignored.
+            // The state text is expected as "id:label"; only the part after the colon is shown,
+            // on the clicked button's own item, and any other shape is ignored.
             string[] content = downloadButtonState.mButtonState.Split(':');
             if (content.Length == 2)
             {
@@ -231,7 +234,9 @@ public class TestUI : MonoBehaviour
                         // 状态描述
                         string tmp = KOFMain.StoreDownloadPlugin.Call<string>("getStateDes", new object[] { 5, state.mTotalBytes });
                         KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", tmp);
+                        KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn/Text", tmp);
                         KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", tmpInfo.mStatus);
+                        KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn", tmpInfo.mStatus);
                     }
                     catch (AndroidJavaException ex)
                     {
@@ -259,17 +264,17 @@ public class TestUI : MonoBehaviour
         {
             if (KOFMain.StoreDownloadPlugin != null)
             {
-                // Only the video panel path is updated even on the game table; the table decides
-                // between the "open" label in blue and the "install" label in green.
-                if (mCurrentTable == TableType.VideoType)
+                // The item's own list decides between the "open" label in blue on the video panel
+                // and the "install" label in green on the game panel.
+                if (mRecommendModel.GetRmVideoDownloadInfoByID(state.mID) != null)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", "打开");
                     KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", new Color(0 / 255.0f, 183 / 255.0f, 238 / 255.0f, 255 / 255.0f));
                 }
                 else
                 {
-                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", "安装");
-                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", new Color(20 / 255.0f, 182 / 255.0f, 0 / 255.0f, 255 / 255.0f));
+                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn/Text", "安装");
+                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn", new Color(20 / 255.0f, 182 / 255.0f, 0 / 255.0f, 255 / 255.0f));
                 }
             }
         }

@@ -27,6 +27,9 @@ public class UINewWorldLogic : MonoBehaviour
 
     private Transform mCurrentClickButton;
 
+    // The page being built, stopped when a newer page starts.
+    private Coroutine mPageBuilding;
+
     private bool mHasMore = false;
 
     //返回给服务器的hasFlag字典
@@ -178,7 +181,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_Video.count = tmp.count;
         }
-        StartCoroutine(CreateOneDownloadVideoPage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneDownloadVideoPage(args));
     }
     /// <summary>
     /// Receives the download game.
@@ -193,7 +197,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_Game.count = tmp.count;
         }
-        StartCoroutine(CreateOneDownloadGamePage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneDownloadGamePage(args));
     }
 
     /// <summary>
@@ -210,7 +215,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_LocalVideo.count = tmp.count;
         }
-        StartCoroutine(CreateOneLocalVideoPage(tmp));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneLocalVideoPage(tmp));
     }
     /// <summary>
     /// Receives the personal video.
@@ -226,7 +232,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             ctrl_PersonVideo.count = tmp.count;
         }
-        StartCoroutine(CreateOnePersonalVideoPage(tmp));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOnePersonalVideoPage(tmp));
     }
 
     public void OnButtonIKnow()
@@ -370,8 +377,8 @@ public class UINewWorldLogic : MonoBehaviour
 
 
 	/// <summary>
-	/// Marks the active table before requesting. Click handling and download-finished labels read
-	/// mCurrentTable to choose which data set and text to use.
+	/// Marks the active table before requesting. Click handling reads mCurrentTable to choose which
+	/// data set to use.
 	/// </summary>
 	public void SwitchVideo(int start,int end)
     {
@@ -629,9 +636,8 @@ public class UINewWorldLogic : MonoBehaviour
 				}
 			#endregion
 				
-			// Yields once per item, so a page is built across several frames. A new request for
-			// the same tab can start a second coroutine while this one still runs. The name check
-			// above skips ids that already exist.
+			// Yields once per item, so a page is built across several frames. A newer page
+			// stops this coroutine before it starts its own.
 			yield return 0;
         }
 
@@ -782,9 +788,8 @@ public class UINewWorldLogic : MonoBehaviour
 
         if (allKeys == null) yield break;
 
-        // An empty private list returns before the panel is cleared, so the previous tiles stay
-        // shown. The other tabs clear even when they are empty.
-        if (allKeys.Length == 0) yield break;
+        // An empty private list clears the panel too, as the other tabs do.
+        if (allKeys.Length == 0) { KOFHelperFunction.ClearChildObj(mPersonVideoClone.parent); yield break; }
 
         DownloadInfo info = null;
 
@@ -870,8 +875,8 @@ public class UINewWorldLogic : MonoBehaviour
         {
             if (KOFMain.StoreDownloadPlugin != null)
             {
-                // The tab decides the label: "打开" on the video tab, "安装" otherwise.
-                if (mCurrentTable == TableType.VideoType)
+                // The item's own list decides the label: "打开" for a video, "安装" for a game.
+                if (mNewWorldModel.GetDownloadVideoInfoByID(process.mID) != null)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "VideoPanel/Image_" + process.mID + "/Bg/Btn/Text", "打开");
                     KOFHelperFunction.ChangeButtonColor(mCacheTransform, "VideoPanel/Image_" + process.mID + "/Bg/Btn", "打开");
@@ -902,10 +907,10 @@ public class UINewWorldLogic : MonoBehaviour
 
         if (state == null) return;
 
-        if (mCurrentClickButton != null)
+        if (mCurrentClickButton != null && KOFHelperFunction.GetStringLongNumBySymble(mCurrentClickButton.name, '_') == state.mID)
         {
-            // The state text is expected to be "prefix:label". Only a value with exactly one colon
-            // changes the clicked button's text.
+            // The state text is expected to be "id:label". Only a value with exactly one colon
+            // changes the clicked button's text, and only for the clicked button's own item.
             string[] tmp = state.mButtonState.Split(':');
 
             if (tmp.Length == 2)

@@ -17,8 +17,7 @@ public class UIRecommendLogic : MonoBehaviour
     };
 
     /// <summary>
-    /// Set by the range overloads of SwitchVideo and SwitchGame. ReceiveDownloadFinished reads it
-    /// to choose the finished label.
+    /// Set by the range overloads of SwitchVideo and SwitchGame.
     /// </summary>
     private TableType mCurrentTable = TableType.NoneType;
 
@@ -29,6 +28,10 @@ public class UIRecommendLogic : MonoBehaviour
     /// Last button clicked. State change events write their text to this button.
     /// </summary>
     private Transform mCurrentClickButton;
+    /// <summary>
+    /// The page being built, stopped when a newer page starts.
+    /// </summary>
+    private Coroutine mPageBuilding;
 
     private RecommendModel mRecommendModel;
 
@@ -118,13 +121,15 @@ public class UIRecommendLogic : MonoBehaviour
         // Unity's overloaded == is true for a destroyed component, so events delivered after
         // destruction are dropped.
         if (this == null) return;
-        StartCoroutine(CreateOneRmVideoPage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneRmVideoPage(args));
     }
 
     private void ReceiveRequestRmGame(object obj, System.EventArgs args)
     {
         if (this == null) return;
-        StartCoroutine(CreateOneRmGamePage(args));
+        if (mPageBuilding != null) StopCoroutine(mPageBuilding);
+        mPageBuilding = StartCoroutine(CreateOneRmGamePage(args));
     }
 
     private void ReceiveClickButton(object obj, System.EventArgs args)
@@ -214,9 +219,8 @@ public class UIRecommendLogic : MonoBehaviour
         ButtonState state = args as ButtonState;
         if (state == null) return;
 
-        // Updates only the button clicked last. A state change that arrives after another click
-        // lands on the newer button.
-        if (mCurrentClickButton != null)
+        // Updates only the button clicked last, and only with its own item's state.
+        if (mCurrentClickButton != null && KOFHelperFunction.GetStringLongNumBySymble(mCurrentClickButton.name, '_') == state.mID)
         {
             // Expects a "key:text" value and shows only the part after the colon. Values without
             // exactly one colon are ignored.
@@ -271,9 +275,11 @@ public class UIRecommendLogic : MonoBehaviour
                             state.mTotalBytes);
 
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text", text);
-                    // On finish, only the video panel path gets the final label and color. The
-                    // plugin is asked for the description using status 5 and the total size.
+                    KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn/Text", text);
+                    // On finish, both paths get the final label and color. The plugin is asked for
+                    // the description using status 5 and the total size.
                     KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn", tmpDownloadInfo.mStatus);
+                    KOFHelperFunction.ChangeButtonColor(mCacheTransform, "RMGamePanel/Image_" + state.mID + "/Bg/Btn", tmpDownloadInfo.mStatus);
                     
                 }
                 catch (AndroidJavaException e)
@@ -294,9 +300,8 @@ public class UIRecommendLogic : MonoBehaviour
         {
             if (KOFMain.StoreDownloadPlugin != null)
             {
-                // The label and color depend on which tab is active now, not on the item's own
-                // type.
-                if (mCurrentTable == TableType.VideoType)
+                // The label and color depend on the item's own list, video or game.
+                if (mRecommendModel.GetRmVideoDownloadInfoByID(state.mID) != null)
                 {
                     KOFHelperFunction.ChangeTextContent(mCacheTransform, "RMVideoPanel/Image_" + state.mID + "/Bg/Btn/Text",
                         "打开");
@@ -518,8 +523,8 @@ public class UIRecommendLogic : MonoBehaviour
             StartCoroutine(KOFCacheTexture.Instance.LoadTexture(tmpDownloadInfo.mIconUrl,
                 tmpClone));
             tmpClone.gameObject.SetActive(true);
-            // Builds one item per frame. The next page event can therefore clear the panel while
-            // this loop is still adding items from the earlier page.
+            // Builds one item per frame. The next page event stops this loop before it clears the
+            // panel.
             yield return 0;
         }
     }
