@@ -195,26 +195,26 @@ public class PLScrollPage : MonoBehaviour
     private void ReceiveMoveLeftPage(object obj , System.EventArgs args)
     {
         // Wraps around: left from page 0 goes to the last page. With TotalPageNum 0, the index
-        // stays -1 and nothing scrolls.
-        mCurrentPage--;
-        if(mCurrentPage < 0 )
+        // stays -1 and nothing scrolls. ScrollToPage moves mCurrentPage itself.
+        int page = mCurrentPage - 1;
+        if(page < 0 )
         {
-            mCurrentPage += TotalPageNum;
+            page += TotalPageNum;
         }
 
-        ScrollToPage(mCurrentPage);
+        ScrollToPage(page);
     }
 
     private void ReceiveMoveRightPage(object obj , System.EventArgs args)
     {
         // Right from the last page wraps back to page 0.
-        mCurrentPage++;
-        if(mCurrentPage >= TotalPageNum)
+        int page = mCurrentPage + 1;
+        if(page >= TotalPageNum)
         {
-            mCurrentPage -= TotalPageNum;
+            page -= TotalPageNum;
         }
 
-        ScrollToPage(mCurrentPage);
+        ScrollToPage(page);
     }
 
 

@@ -83,6 +83,27 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void MovingAPageRightOrLeftScrollsTheListAndWraps()
+        {
+            Media("3dVideo", Enumerable.Range(1, 7).Select(i => "film" + i + ".mp4").ToArray());
+            Start("3dVideo");
+            RectTransform grid = Find("MediaList/Grid").GetComponent<RectTransform>();
+            float first = grid.anchoredPosition3D.x;
+            NotificationCenter.Instance.NotifyEvent(EventEnums.MoveRightPage);
+            Assert.True(Find("Points/Point_1").GetComponent<UnityEngine.UI.Toggle>().isOn);
+            Assert.Throws<ArgumentException>(() => Find("Grid/Page_0"));
+            Assert.True(grid.anchoredPosition3D.x < first);
+
+            // Right from the last page and left from the first wrap around.
+            NotificationCenter.Instance.NotifyEvent(EventEnums.MoveRightPage);
+            Assert.Equal(first, grid.anchoredPosition3D.x);
+            Assert.True(Find("Points/Point_0").GetComponent<UnityEngine.UI.Toggle>().isOn);
+            NotificationCenter.Instance.NotifyEvent(EventEnums.MoveLeftPage);
+            Assert.True(Find("Grid/Page_1").activeSelf);
+            Assert.Throws<ArgumentException>(() => Find("Grid/Page_0"));
+        }
+
+        [Fact]
         public void AnAppTileHasAThumbnailAndOpensItsApp()
         {
             string dir = Media("App", "com.a.apk", "com.b.apk");
