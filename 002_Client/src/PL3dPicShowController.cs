@@ -11,6 +11,10 @@ public class PL3dPicShowController : MonoBehaviour{
 	private Material mMaterial;
 	private AndroidJavaObject myjavaObj;
 	private Texture2D mTexture2D;
+	/// <summary>
+	/// The address of the latest load; an earlier load, or one that return cleared, shows nothing.
+	/// </summary>
+	private string mLoadingUrl;
 	
 	void Awake ()
 	{
@@ -51,16 +55,22 @@ public class PL3dPicShowController : MonoBehaviour{
 			yield break;
 		}
 		
+		mLoadingUrl = url;
 		WWW www = new WWW(url);
 		yield return www;
 		
-		if (www.isDone && www.error == null)
+		if (www.isDone && www.error == null && url == mLoadingUrl)
 		{
-			// On error the previous texture stays in place.
-			mMaterial.mainTexture = www.texture;
-			www.Dispose();
-			www = null;
-		}			
+			// On error the previous texture stays in place; a new one replaces and releases it.
+			if (mTexture2D != null)
+			{
+				Destroy(mTexture2D);
+			}
+			mTexture2D = www.texture;
+			mMaterial.mainTexture = mTexture2D;
+		}
+		www.Dispose();
+		www = null;
 	}
 	
 	void ReceiveOnTriggerEnter (object obj, System.EventArgs args)
@@ -101,9 +111,10 @@ public class PL3dPicShowController : MonoBehaviour{
 		}
 		
 		if (mMaterial != null){
-			// Clearing the texture on return or when the list is shown leaves no stale picture
-			// behind the list.
+			// Clearing the texture on return or when the list is shown, and dropping the running
+			// load, leaves no stale picture behind the list.
 			mMaterial.mainTexture = null;
 		}
+		mLoadingUrl = null;
 	}
 }

@@ -104,6 +104,21 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void EachChosenPictureReleasesTheOneBefore()
+        {
+            Media("3dPic", "a.jpg", "b.jpg");
+            Start("3dPic");
+            Material picture = Find("Pic3d/Picture").GetComponent<MeshRenderer>().material;
+            Press("Page_0/VideoRawImage_0");
+            Until(() => picture.mainTexture != null);
+            Texture first = picture.mainTexture;
+            Press("Pic3d/Menu");
+            Press("Page_0/VideoRawImage_1");
+            Until(() => picture.mainTexture != null);
+            Assert.True(first == null);
+        }
+
+        [Fact]
         public void AnAppTileHasAThumbnailAndOpensItsApp()
         {
             string dir = Media("App", "com.a.apk", "com.b.apk");
