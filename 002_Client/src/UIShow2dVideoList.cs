@@ -121,9 +121,9 @@ public class UIShow2dVideoList : MonoBehaviour {
 		{
 			mTexture2DList[index] = www.texture;
 			SetRawImageTexture(index);
-			www.Dispose();
-			www = null;
 		}
+		www.Dispose();
+		www = null;
 	}
 	
 	void ClearAllPage()
