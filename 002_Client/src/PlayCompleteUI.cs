@@ -42,6 +42,10 @@ public class PlayCompleteUI : MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.PlayCompleteShowHide.ToString(), ReceivePlayComPletShowHide);
         NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.ReplayAgainVideo.ToString(), ReceiveReplayAgainVideo);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveVideoPlayOver, ReceiveVideoPlayOver);
+        if (mMediaPlayerCtrl != null)
+        {
+            mMediaPlayerCtrl.OnEnd -= FullVideoPlayEnd;
+        }
     }
 
     //首次播放结束
