@@ -123,7 +123,9 @@ public class ProcessBarController : MonoBehaviour {
     //开启计时器
     private void StartTimer()
     {
-        // While paused no new countdown starts, so the bar stays shown.
+        // Each activity restarts the countdown. While paused no new countdown starts, so the bar
+        // stays shown.
+        mCurrentTime = TOTALTILTIME;
         if (!IsInvoking("DecreaseTimer") && !mPause )
         {
             InvokeRepeating("DecreaseTimer", 0f, 1f);
@@ -134,13 +136,13 @@ public class ProcessBarController : MonoBehaviour {
     //减少计时器
     private void DecreaseTimer()
     {
-        // From 5 the timer counts down about six ticks, one a second, reaches zero, resets to 5,
-        // then drops to 4 on that same tick.
+        // From 5 the timer ticks once a second; the sixth tick finds zero, stops the timer and
+        // resets it to 5.
         if (mCurrentTime <= 0)
         {
             CancelInvoke("DecreaseTimer");
             EndTimer();
-
+            return;
         }
         mCurrentTime--;
     }
