@@ -185,13 +185,17 @@ public class UiSeting_Wnd : KOFWindowBase
 
 	/// <summary>
 	/// Clearing isShow before waitToHide lets the coroutine hide the row; a gaze enter within the
-	/// two seconds sets isShow again and cancels the hide.
+	/// two seconds sets isShow again and cancels the hide. An earlier countdown is stopped, so the
+	/// row hides two seconds after the last exit.
 	/// </summary>
 	private void OnTableBtn_OnGazeExit(object obj, EventArgs args,ref bool isIntercept){
 		isShow = false;
 		// Coroutines run on the window manager so they keep running even if this window's own
 		// object is disabled.
-		UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (waitToHide ());
+		if (mHideCoroutine != null) {
+			UnitySingleton<KOFWindowManage>.Instance.StopCoroutine (mHideCoroutine);
+		}
+		mHideCoroutine=UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (waitToHide ());
 	}
 	private void OnPanel_OnGazeEnter(object obj, EventArgs args,ref bool isIntercept){
 		Transform parent=this.transform.Find("All/VoiceAndLightSeting/SetingVoiveAndLight");
@@ -238,6 +242,7 @@ public class UiSeting_Wnd : KOFWindowBase
 
 	bool isShowReturn;
 	bool isShow;
+	Coroutine mHideCoroutine;
 	private void OnReturnBtnShow(object obj, EventArgs args,ref bool isIntercept){
 		isShowReturn=true;
 		// The return button is toggled only while the FullSceneEnter row is shown, using Reset as
@@ -267,7 +272,10 @@ public class UiSeting_Wnd : KOFWindowBase
 	private void OnSetingVoiceAndLightBtnClick(object obj, EventArgs args,ref bool isIntercept){
 		EnableSetingVoiceAndLight = true;
 		isShow = false;
-		UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (waitToHide ());
+		if (mHideCoroutine != null) {
+			UnitySingleton<KOFWindowManage>.Instance.StopCoroutine (mHideCoroutine);
+		}
+		mHideCoroutine=UnitySingleton<KOFWindowManage>.Instance.StartCoroutine (waitToHide ());
 		mContainer.root.active=false;
 		NotificationCenter.Instance.NotifyEvent (EventEnums.OpenSettingMenu, null, true);
 	}
@@ -288,14 +296,17 @@ public class UiSeting_Wnd : KOFWindowBase
 		// The mode must be stored before SetTab, because later show and hide calls find the row by
 		// this value.
 		mCurrentUiSeting=CurrenUiSeting.CinemaScene360;
+		isShowReturn=true;
 		mContainer ["CinemaScene360"].SetTab ();
 	}
 	private void OnFullSceneEnterClick(object obj, EventArgs args,ref bool isIntercept){
 		mCurrentUiSeting=CurrenUiSeting.FullSceneEnter;
+		isShowReturn=false;
 		mContainer ["FullSceneEnter"].SetTab ();
 	}
 	private void OnCinemaSceneClick(object obj, EventArgs args,ref bool isIntercept){
 		mCurrentUiSeting=CurrenUiSeting.CinemaScene;
+		isShowReturn=true;
 		mContainer ["CinemaScene"].SetTab ();
 	}
 

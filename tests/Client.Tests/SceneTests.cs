@@ -173,6 +173,24 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void TheSettingsBarHidesTwoSecondsAfterTheLastExit()
+        {
+            OpenHall();
+            Scenes.ChangeScene(KOFSceneManage.KOFSceneType.CinemaScene, new VideoTask("none", 1));
+            Engine.Frame();
+            for (int i = 0; i < 2; i++)
+            {
+                Pointer.Gaze(Find("Table/CinemaScene/Setting"), true);
+                Engine.Frame();
+                Pointer.Gaze(Find("All/Table"), false);
+                Engine.RunSeconds(1);
+            }
+            Assert.NotNull(Find("Table/CinemaScene/Reset"));
+            Engine.RunSeconds(1.1f);
+            Assert.Throws<ArgumentException>(() => Find("Table/CinemaScene/Reset"));
+        }
+
+        [Fact]
         public void TheTutorialPlaysOnlyOnTheFirstEntry()
         {
             OpenHall(true);
