@@ -196,7 +196,7 @@ public class VideoSeting_Wnd : KOFWindowBase
 
         if (mUitask != null)
         {
-            mMediaPlayerCtrl.title = mUitask.Title;
+            mMediaPlayerCtrl.title = mUitask.Title ?? string.Empty;
             // The "_OnLine" suffix marks the title as streamed; CheckHistoryRecord skips such
             // titles and OnReceviceAllow4G only acts on titles ending with it.
             if (!mMediaPlayerCtrl.title.Contains("_OnLine"))
@@ -223,11 +223,10 @@ public class VideoSeting_Wnd : KOFWindowBase
                     {
                         fromstore = "&from=store";
                     }
-                    // The path is sent as the key. The UTF-8 round trip below returns the same
-                    // string, so no escaping is applied to it.
+                    // The path is sent as the key, escaped for the query.
                     string format=UrlKeep.DOMAIN + "/play?__from=launcher&key={0}&appId={1}&dt={2}&version={3}&lc=10000001" + fromstore;
                 byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(mUitask.FilePath);
-                string text = System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
+                string text = System.Uri.EscapeDataString(System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length));
 
                 Url = string.Format(format, text, mUitask.ID, SystemInfo.deviceUniqueIdentifier, ConfigUtil.GetStringField(ConfigType.VERSION));
 
@@ -279,7 +278,7 @@ public class VideoSeting_Wnd : KOFWindowBase
                     }
                     string format=UrlKeep.DOMAIN + "/play?__from=launcher&key={0}&appId={1}&dt={2}&version={3}&lc=10000001" + fromstore;
                 byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(mUitask.FilePath);
-                string text = System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
+                string text = System.Uri.EscapeDataString(System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length));
 
                 Url = string.Format(format, text, mUitask.ID, SystemInfo.deviceUniqueIdentifier, ConfigUtil.GetStringField(ConfigType.VERSION));
 
@@ -467,9 +466,10 @@ public class VideoSeting_Wnd : KOFWindowBase
                     left.gameObject.layer = LayerMask.NameToLayer("left");
 
                     // The right-eye object is inserted at index 1 so the player feeds its texture
-                    // to both meshes. Each call inserts again, so calling this twice adds the
-                    // object twice.
+                    // to both meshes. An earlier insert is removed first, so a second call keeps
+                    // one.
                     List<GameObject> list = new List<GameObject>(mMediaPlayerCtrl.m_TargetMaterial);
+                    list.Remove(obj);
                     list.Insert(1, obj);
                     mMediaPlayerCtrl.m_TargetMaterial = list.ToArray();
                     // Each eye's mesh is put on its own layer before the cameras are set to render
@@ -501,6 +501,7 @@ public class VideoSeting_Wnd : KOFWindowBase
                     left.gameObject.layer = LayerMask.NameToLayer("left");
 
                     List<GameObject> list = new List<GameObject>(mMediaPlayerCtrl.m_TargetMaterial);
+                    list.Remove(obj);
                     list.Insert(1, obj);
                     mMediaPlayerCtrl.m_TargetMaterial = list.ToArray();
                     this.SetPlayerCameraMode(true);
@@ -531,6 +532,7 @@ public class VideoSeting_Wnd : KOFWindowBase
                     left.gameObject.layer = LayerMask.NameToLayer("left");
 
                     List<GameObject> list = new List<GameObject>(mMediaPlayerCtrl.m_TargetMaterial);
+                    list.Remove(obj);
                     list.Insert(1, obj);
                     mMediaPlayerCtrl.m_TargetMaterial = list.ToArray();
                     this.SetPlayerCameraMode(true);
@@ -559,6 +561,7 @@ public class VideoSeting_Wnd : KOFWindowBase
                     left.gameObject.layer = LayerMask.NameToLayer("left");
 
                     List<GameObject> list = new List<GameObject>(mMediaPlayerCtrl.m_TargetMaterial);
+                    list.Remove(obj);
                     list.Insert(1, obj);
                     mMediaPlayerCtrl.m_TargetMaterial = list.ToArray();
                     this.SetPlayerCameraMode(true);

@@ -132,6 +132,28 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void OnMobileDataTheCinemaStreamsOnceTheUserAllowsIt()
+        {
+            Environment.SetEnvironmentVariable("KOF_NETWORK_TYPE", "1");
+            try
+            {
+                using (Server server = Serve((200, "{\"body\":\"{\\\"url\\\":\\\"http://127.0.0.1/film.m3u8\\\"}\"}", 0)))
+                {
+                    OpenHall();
+                    Scenes.ChangeScene(KOFSceneManage.KOFSceneType.CinemaScene, new VideoTask("remote/film", 8, "Remote"));
+                    Engine.RunFrames(3);
+                    Assert.Empty(server.Urls);
+                    Press("VideoSeting_Wnd/Canvas/Panel/Allow4G");
+                    MediaPlayerCtrl player = Find("VideoSeting_Wnd/Canvas/Box009").GetComponent<MediaPlayerCtrl>();
+                    Until(() => player.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING);
+                    Assert.StartsWith("/play?", Assert.Single(server.Urls));
+                    Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, player.GetCurrentState());
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("KOF_NETWORK_TYPE", null); }
+        }
+
+        [Fact]
         public void SettingsBarShowsOnGazeHidesLaterAndResetCountsDownToTheRecentre()
         {
             OpenHall();
