@@ -365,6 +365,9 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         string data = Singleton<DataManager>.Instance.GetNetParamReceive(pp);
 
+        if (string.IsNullOrEmpty(data))
+            yield break;
+
         JsonObject jasonObj = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
         if (jasonObj == null || (!jasonObj.ContainsKey("apps")))
             yield break;
@@ -378,6 +381,9 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         AppInfo[] appinfo = null;
 
         Singleton<NetModelManager>.Instance.ParseAppInfoListData(subString, ref appinfo);
+
+        if (appinfo == null)
+            yield break;
 
         for (int i = 0; i < appinfo.Length; i++)
         {
@@ -891,6 +897,9 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         Singleton<NetModelManager>.Instance.ParseAppInfoListData(subString, ref appinfo);
 
+        if (appinfo == null)
+            yield break;
+
         for (int i = 0; i < appinfo.Length; i++)
         {
             if (!mAllPrivateideoDataAppinfo.ContainsKey(appinfo[i].id))
@@ -950,13 +959,14 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
             for (int k = 0; k < jasonData.AllAppInfo.Length; k++)
             {
-                // Only ids that were not cached before are added to the private list; an app first
-                // loaded from another list does not appear in it.
+                // An app first loaded from another list joins the private list with its cached
+                // AppInfo.
                 if (!mAllAppInfo.ContainsKey(jasonData.AllAppInfo[k].id))
                 {
                     mAllAppInfo.Add(jasonData.AllAppInfo[k].id, jasonData.AllAppInfo[k].Clone());
-                    mAllPrivateideoDataAppinfo.Add(jasonData.AllAppInfo[k].id, mAllAppInfo[jasonData.AllAppInfo[k].id]);
                 }            
+                if (!mAllPrivateideoDataAppinfo.ContainsKey(jasonData.AllAppInfo[k].id))
+                    mAllPrivateideoDataAppinfo.Add(jasonData.AllAppInfo[k].id, mAllAppInfo[jasonData.AllAppInfo[k].id]);
 
                 onePageInfo.Add(mAllAppInfo[jasonData.AllAppInfo[k].id]);
             }
@@ -971,6 +981,9 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
       
 
 
+
+        if (mAllPage[page].Count == 0)
+            yield break;
 
         UIDebug.Log(mAllPage[page][0]);
         UIDebug.Log(mAllPage[page][0].id);
@@ -996,6 +1009,9 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
      
         AppInfo[] mAppinfo = null;
         Singleton<NetModelManager>.Instance.ParseAppInfoListData(data, ref mAppinfo);
+
+        if (mAppinfo == null)
+            yield break;
 
         // At most five ids are copied; slots not written this time keep their ids from the
         // previous detail.

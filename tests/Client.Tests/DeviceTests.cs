@@ -129,6 +129,20 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void ProgressForAnUnknownDownloadLeavesTheOthersCounted()
+        {
+            OpenHall();
+            DownloadInfo info = new AppInfo { id = 42, name = "Sky" }.ConverToDownLoadInfo();
+            info.mStatus = 2;
+            UnitySingleton<AllAppinfoModel>.Instance.SaveDownloadInfo(info);
+            Engine.Frame();
+            Engine.SendNativeMessage(Entry, "ReceiveStoreDownloadProgress", "99:10:100");
+            Engine.SendNativeMessage(Entry, "ReceiveStoreDownloadProgress", "42:30:100");
+            Engine.RunSeconds(3);
+            Assert.Equal(30, info.mCurrentBytes);
+        }
+
+        [Fact]
         public void TheHandleSettingsSetKeysAndTurnTheHandleOffOnLeaving()
         {
             OpenHall();
@@ -223,6 +237,19 @@ namespace Client.Tests
                 Run(model.RequestPrivatedVideo(0, 10, 1));
                 Assert.Contains("appType=VIDEO_2D", server.Urls[1]);
                 Assert.Equal("Sky", model.GetPrivateVideoAppinfoByID(2).name);
+            }
+        }
+
+        [Fact]
+        public void AFailedOrEmptyReplyEndsTheRequest()
+        {
+            OpenHall();
+            AllAppinfoModel model = UnitySingleton<AllAppinfoModel>.Instance;
+            using (Serve((500, "", 0), (200, "{\"err\":0,\"body\":{\"AllAppInfo\":[]}}", 0)))
+            {
+                // Run asserts that each request comes to its end.
+                Run(model.RequestRmdGame(0, 12, 1));
+                Run(model.RequestPrivatedChildVideo("Sea", 1));
             }
         }
 
