@@ -52,6 +52,7 @@ public class KofHttpHelper
 			Stream stream = response.GetResponseStream();
 			byte[] allByte = null;
 			allByte = ReadToEnd(stream);
+			response.Close();
 		    Loom.QueueOnMainThread( ()=>{
 		        
 		           // The size is only initial; LoadImage resizes the texture to the decoded image.

@@ -124,7 +124,8 @@ public class Net {
 
 			while(!www.isDone && !is_time_out){
 				curr_time = Time.realtimeSinceStartup;
-				// Timing out only stops the wait; the WWW is not disposed or aborted.
+				// Timing out stops the wait; the WWW is disposed, which aborts it, once the
+				// callback has run.
 				if(curr_time - begin_time > param.m_time_out){
 					Debug.logger.LogError("mylog", "async request time out, cost: " + (curr_time - begin_time));
 					is_time_out = true;
@@ -160,6 +161,9 @@ public class Net {
 		// finish http request, set the callback;
 		if (param.m_over_callback != null) {
 			param.m_over_callback(param);
+		}
+		if (www != null) {
+			www.Dispose();
 		}
 		SetCanRequest(param);
 		if(www != null && param.m_sync){
