@@ -225,8 +225,8 @@ public class CFileUtil
     {
         # region 修改部分
 
-        // Starts null; with an empty list the concatenation never runs and GetBytes receives null.
-        string contentStr = null;
+        // Starts empty, so an empty list writes an empty file.
+        string contentStr = string.Empty;
         for (int i = 0; i < str_list.Count; i++)
         {
             // Every line, including the last, ends with a newline, e.g. ["a","b"] gives "a\nb\n".
@@ -394,8 +394,8 @@ public class CFileUtil
     }
 
     /// <summary>
-    /// Writes to m_name, not inside m_directory. OpenWrite does not truncate, so a shorter payload
-    /// leaves old trailing bytes.
+    /// Writes to m_name, not inside m_directory. Create truncates, so a shorter payload leaves no
+    /// old trailing bytes.
     /// </summary>
     public static void SaveObject(byte[] m_byte, string m_name, string m_directory)
     {
@@ -405,7 +405,7 @@ public class CFileUtil
 
         }
         FileInfo thefile = new FileInfo(m_name);
-        FileStream thewrite = thefile.OpenWrite();
+        FileStream thewrite = thefile.Create();
         thewrite.Write(m_byte, 0, m_byte.Length);
         thewrite.Close();
     }

@@ -82,7 +82,7 @@ public class ConfigUtil
         string key = GetConfigKey(type);
         string userPath = GetUserPath();
         object output;
-        // Reads the Resources asset "Config/config" rather than the file at userPath.
+        // Reads the file at userPath when it exists, else the Resources asset "Config/config".
         string str = LoadConfig();
         if (SimpleJson.SimpleJson.TryDeserializeObject(str, out output))
         {
@@ -144,8 +144,10 @@ public class ConfigUtil
     }
     private static string LoadConfig()
     {
-        // The asset must exist in a Resources folder; otherwise Resources.Load returns null and
-        // reading text throws.
+        // The file that ModifyField writes is read first. Without it the asset must exist in a
+        // Resources folder; otherwise Resources.Load returns null and reading text throws.
+        if (File.Exists(GetUserPath()))
+            return CFileUtil.LoadFile(GetUserPath());
         TextAsset dialog = (TextAsset)Resources.Load("Config/config");
         string str = dialog.text;
         return str;

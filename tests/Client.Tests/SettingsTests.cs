@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using com.example.com.renmelia.kyo;
 using UnityEngine;
@@ -151,6 +152,18 @@ namespace Client.Tests
             Assert.True(CFileUtil.Save("saved.bytes", new byte[] { 1, 2 }));
             Assert.True(File.Exists(Path.Combine(DataFolder, "saved.bytes")));
             Assert.Equal(new byte[] { 1, 2 }, CFileUtil.Load("saved.bytes"));
+        }
+
+        [Fact]
+        public void AnEmptyListWritesAnEmptyFileAndAShorterObjectReplacesTheSavedOne()
+        {
+            CFileUtil.WriteByteFile(new List<string>(), DataFolder, "lines.txt");
+            Assert.Equal("", File.ReadAllText(Path.Combine(DataFolder, "lines.txt")));
+
+            string saved = Path.Combine(DataFolder, "object.bytes");
+            CFileUtil.SaveObject(new byte[] { 1, 2, 3 }, saved, DataFolder);
+            CFileUtil.SaveObject(new byte[] { 4 }, saved, DataFolder);
+            Assert.Equal(new byte[] { 4 }, File.ReadAllBytes(saved));
         }
 
         [Fact]
