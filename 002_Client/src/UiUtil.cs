@@ -298,8 +298,12 @@ public static class UiUtil
         RectTransform rect = GetOneWidget<RectTransform>(trans);
         if (rect != null)
         {
-            // Only reassigns the local variable; the node's RectTransform is left unchanged.
-            rect = rectTrans;
+            // The node's own RectTransform takes the given one's anchors, pivot, size and position.
+            rect.anchorMin = rectTrans.anchorMin;
+            rect.anchorMax = rectTrans.anchorMax;
+            rect.pivot = rectTrans.pivot;
+            rect.sizeDelta = rectTrans.sizeDelta;
+            rect.anchoredPosition3D = rectTrans.anchoredPosition3D;
         }
         else
         {

@@ -24,12 +24,13 @@ public class UnitySingleton<T> : MonoBehaviour where T : Component
 
     virtual public void Awake()
     {
-        // The first instance to wake is kept. Any later duplicate destroys its whole GameObject.
+        // The first instance to wake, or the one Instance already found, is kept. Any other
+        // duplicate destroys its whole GameObject.
         if (_instance == null)
         {
             _instance = this as T;
         }
-        else
+        else if (_instance != this)
         {
             Destroy(gameObject);
         }

@@ -58,6 +58,28 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void ASingletonFoundBeforeItsAwakeKeepsItsObject()
+        {
+            // The launcher's Awake reads the music manager before the manager's own Awake has run.
+            ViewLoader.Spawn("Scene\n  Launcher\n    +TelveTraProject\n  Music\n    +MusicManager\n");
+            Engine.Frame();
+            Assert.Same(Find("Scene/Music").GetComponent<MusicManager>(), MusicManager.Instance);
+        }
+
+        [Fact]
+        public void SettingANodesRectGivesItTheRectsPlacement()
+        {
+            GameObject panel = ViewLoader.Spawn("Panel\n  +RectTransform\n  Icon\n    +RectTransform\n");
+            RectTransform rect = new GameObject("Rect").AddComponent<RectTransform>();
+            rect.sizeDelta = new Vector2(40, 20);
+            rect.anchoredPosition = new Vector2(5, -5);
+            new TransContainer(panel.transform)["Icon"].rectTransform = rect;
+            RectTransform icon = Find("Panel/Icon").GetComponent<RectTransform>();
+            Assert.Equal(rect.sizeDelta, icon.sizeDelta);
+            Assert.Equal(rect.anchoredPosition, icon.anchoredPosition);
+        }
+
+        [Fact]
         public void TheLaunchersToastShowsInFrontOfTheHead()
         {
             OpenMain();
