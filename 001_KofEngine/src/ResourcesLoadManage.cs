@@ -13,7 +13,7 @@ namespace KofEngine
 			}
 			
 			ResourceRequest map = Resources.LoadAsync (path);
-			if (map == null) {
+			if (map.asset == null) {
 				KOFDebug.LogError(string.Format("Cannot find the Resources at path {0}" , path));
 			}
 			GameObject r = null;
@@ -36,8 +36,8 @@ namespace KofEngine
 				
 				RectTransform trans = r.GetComponent<RectTransform>();
 				
-				// For UI objects this reads anchoredPosition3D, but the value is later written
-				// back into localPosition.
+				// For UI objects this reads anchoredPosition3D, and the value is written back the
+				// same way.
 				pos = trans != null ? trans.anchoredPosition3D : r.transform.localPosition; 
 				scale = r.transform.localScale;
 				euler = r.transform.localEulerAngles;
@@ -46,7 +46,10 @@ namespace KofEngine
 				{
 					r.transform.SetParent(parent);
 					
-					r.transform.localPosition = pos;
+					if(trans != null)
+						trans.anchoredPosition3D = pos;
+					else
+						r.transform.localPosition = pos;
 					r.transform.localScale = scale;
 					r.transform.localEulerAngles = euler;
 				}

@@ -45,6 +45,11 @@ namespace KofEngine
 			
 			mStarEnable = false;
 		}
+
+		void OnDestroy(){
+			// The renderer's own material instance goes with this component.
+			Destroy(mMaterial);
+		}
 		
 	}
 }
