@@ -134,7 +134,9 @@ public class UIWindowCtrl
         this.currentWindow = window;
         //窗口显示
         window.OnResume();
-        // The list keeps first-display order. Resuming an open window does not move it to the end.
+        // Resuming moves the window to the end, so the list keeps the order the windows were last
+        // shown in.
+        CurrentWindow_List.Remove(window);
         if (!CurrentWindow_List.Contains(window))
         {
             CurrentWindow_List.Add(window);
@@ -142,8 +144,8 @@ public class UIWindowCtrl
         //设置界面深度问题
         int curDepth = _GetPanelDepth(window.WinParent);
         // Example with depthDegree 10: a canvas at order 5 and CurrentLayerNum 5 gives 5 <= 5, so
-        // CurrentLayerNum becomes 15 and the canvas becomes 20. Resuming that window later reads
-        // 20 > 15 and sets CurrentLayerNum to 20.
+        // CurrentLayerNum becomes 15 and the canvas becomes 15. Resuming that window later, after
+        // another went above it at 25, reads 15 <= 25 and raises it to 35.
         if (curDepth <= CurrentLayerNum)
         {
             CurrentLayerNum += depthDegree;
@@ -219,9 +221,9 @@ public class UIWindowCtrl
         Canvas canvas = gObj.GetComponent<Canvas>();
         if (null != canvas && canvas.overrideSorting)
         {
-            // The already-raised CurrentLayerNum is added to every overriding canvas in the whole
-            // subtree, recursively.
-            canvas.sortingOrder += CurrentLayerNum;
+            // Every overriding canvas in the whole subtree, recursively, takes the already-raised
+            // CurrentLayerNum.
+            canvas.sortingOrder = CurrentLayerNum;
         }
         for (int i = 0; i < gObj.transform.childCount; i++)
         {
@@ -253,8 +255,7 @@ public class UIWindowCtrl
         {
             HistoryWindow_List.Remove(window);
         }
-        // The new current window is the last entry in first-display order, or null when none
-        // remain.
+        // The new current window is the last one shown, or null when none remain.
         currentWindow = CurrentWindow_List.Count > 0 ? CurrentWindow_List[CurrentWindow_List.Count - 1] : null;
     }
 
