@@ -159,7 +159,8 @@ public class UIGameLogic : MonoBehaviour
 
     void ReceiveButtonClick(object obj,EventArgs args)
     {
-        if(this ==null)
+        // The hidden tabs stay alive and get the same presses; only the tab on screen acts.
+        if(this ==null || !gameObject.activeInHierarchy)
         {
             return;
         }
@@ -229,7 +230,7 @@ public class UIGameLogic : MonoBehaviour
 
     void ReceiveOnEnterCategory(object obj,EventArgs args)
     {
-        if(this ==null || args ==null)
+        if(this ==null || !gameObject.activeInHierarchy || args ==null)
         {
             return;
         }
@@ -427,7 +428,7 @@ public class UIGameLogic : MonoBehaviour
 
     void ReceiveOnEnterDetailButton(object obj ,EventArgs args)
     {
-        if(this  ==null || args == null)
+        if(this  ==null || !gameObject.activeInHierarchy || args == null)
         {
             return;
         }

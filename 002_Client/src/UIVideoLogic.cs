@@ -173,7 +173,8 @@ public class UIVideoLogic: MonoBehaviour
 
     private void ReceiveOnButtonClick(object obj, EventArgs args)
     {
-        if (this == null)
+        // The hidden tabs stay alive and get the same presses; only the tab on screen acts.
+        if (this == null || !gameObject.activeInHierarchy)
         {
             return;
         }
@@ -238,7 +239,7 @@ public class UIVideoLogic: MonoBehaviour
 
     private void ReceiveOnEnterCategory(object obj, EventArgs args)
     {
-        if (this == null || args == null)
+        if (this == null || !gameObject.activeInHierarchy || args == null)
         {
             return;
         }
@@ -421,7 +422,7 @@ public class UIVideoLogic: MonoBehaviour
 
     private void ReceiveOnEnterDetailButton(object obj, EventArgs args)
     {
-        if (this == null || args == null)
+        if (this == null || !gameObject.activeInHierarchy || args == null)
         {
             return;
         }
