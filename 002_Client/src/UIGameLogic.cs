@@ -20,6 +20,9 @@ public class UIGameLogic : MonoBehaviour
 
     private Category   mCurrentCategory    = null;
     private Transform  mCurrentClickButton = null;
+    // The page builds running; a newer page stops the older build before its own starts.
+    private Coroutine  mCategoryPageBuild  = null;
+    private Coroutine  mChildPageBuild     = null;
 
 #region 游戏分类
     //记录当前的类型
@@ -397,11 +400,15 @@ public class UIGameLogic : MonoBehaviour
         {
             return;
         }
-        // The child panel is shown only after the model reports page data, and the current page
-        // number is redrawn.
+        // The child panel is shown only after the model reports page data, and the pager's page is
+        // built; a build still running for an earlier page stops first.
         KOFHelperFunction.SetVisible(mCacheTransfrom,"GamePanel",false);
         KOFHelperFunction.SetVisible(mCacheTransfrom,"ChildPanel",true);
-        StartCoroutine(CreateChildOnePage(mCurrentPage));
+        if(mChildPageBuild!=null)
+        {
+            StopCoroutine(mChildPageBuild);
+        }
+        mChildPageBuild = StartCoroutine(CreateChildOnePage(ctrl_ChildGame.page_index));
         ctrl_Game.thisGameObject.SetActive(false);
         //第一页
         ctrl_ChildGame.thisGameObject.SetActive(true);
@@ -474,12 +481,11 @@ public class UIGameLogic : MonoBehaviour
 	{
 		if(mGameModel!=null)
 		{
-		    // The page index chosen in the pager becomes the current page before the request, so
-		    // the later rebuild and lookups use it.
-		    mCurrentPage = index;
+		    // The page index chosen in the pager is requested; it becomes the current page only
+		    // when CreateChildOnePage builds it, so the lookups keep the page on screen until then.
             mGameModel.actionBool = null;
             mGameModel.actionBool += ctrl_ChildGame.PageWithLogic;
-            mGameModel.RequestCategoryGame(mCurrentCategory.category ,mCurrentPage);
+            mGameModel.RequestCategoryGame(mCurrentCategory.category ,index);
 		}
 	}
 
@@ -510,7 +516,11 @@ public class UIGameLogic : MonoBehaviour
 
     void CreateGameCategoryGamePage(int start ,int end)
     {
-        StartCoroutine(AsynCreateGameCategoryGamePage(start ,end));
+        if(mCategoryPageBuild!=null)
+        {
+            StopCoroutine(mCategoryPageBuild);
+        }
+        mCategoryPageBuild = StartCoroutine(AsynCreateGameCategoryGamePage(start ,end));
     }
 
     IEnumerator AsynCreateGameCategoryGamePage(int start ,int end)

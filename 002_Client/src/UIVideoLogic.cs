@@ -18,6 +18,9 @@ public class UIVideoLogic: MonoBehaviour
     private Transform mChildClone;
     private Category mCurrentCategory;
     private Transform mCurrentClickButton;
+    // The page builds running; a newer page stops the older build before its own starts.
+    private Coroutine mCategoryPageBuild;
+    private Coroutine mChildPageBuild;
     /// <summary>
     /// Slot stride per category. Category i's header is named Image_{i*4} and its videos
     /// Image_{i*4+1} to Image_{i*4+3}, so name/4 gives the category and name%4-1 gives the video.
@@ -381,7 +384,7 @@ public class UIVideoLogic: MonoBehaviour
     }
 
     /// <summary>
-    /// Called when the model has a category page. It builds the child page for mCurrentPage and
+    /// Called when the model has a category page. It builds the child page the pager asked for and
     /// switches all handlers to ChildType.
     /// </summary>
     private void ReceiveCategoryPageVideo(object obj, EventArgs args)
@@ -396,9 +399,12 @@ public class UIVideoLogic: MonoBehaviour
         ctrl_Video.thisGameObject.SetActive(false);
         ctrl_ChildVideo.thisGameObject.SetActive(true);
 
-        // The coroutine keeps mCurrentCategory, so entering another category while a build is
-        // running can mix pages.
-        StartCoroutine(CreateChildOnePage(mCurrentPage));
+        // The pager's page is built; a build still running for an earlier page stops first.
+        if (mChildPageBuild != null)
+        {
+            StopCoroutine(mChildPageBuild);
+        }
+        mChildPageBuild = StartCoroutine(CreateChildOnePage(ctrl_ChildVideo.page_index));
         mCurrentType = TableType.ChildType;
 		NotificationCenter.Instance.NotifyEvent(EventEnums.EnableSettingReturnButton, null, false);
         NotificationCenter.Instance.SendTableInfoToServer(string.Format("进入视频分类：{0}子页面", mCurrentCategory.label));
@@ -462,23 +468,26 @@ public class UIVideoLogic: MonoBehaviour
     }
 
     /// <summary>
-    /// Page-turn callback for the child table. The index becomes mCurrentPage before the request,
-    /// and CreateChildOnePage later uses the same value.
+    /// Page-turn callback for the child table. The index is requested; mCurrentPage takes it only
+    /// when CreateChildOnePage builds that page, so the slots on screen keep their own page.
     /// </summary>
     public void ReceiveCategoryPageChildVideo(int index)
     {
         if (mVideoModel != null)
         {
-            mCurrentPage = index;
             mVideoModel.actionBool = null;
 			mVideoModel.actionBool += (ctrl_ChildVideo.PageWithLogic);
-            mVideoModel.RequestCategoryVideo(mCurrentCategory.category, mCurrentPage);
+            mVideoModel.RequestCategoryVideo(mCurrentCategory.category, index);
         }
     }
 
     private void CreateVideoCategoryGamePage(int start,int end)
     {
-        StartCoroutine(AsynCreateVideoCategoryGamePage(start,end));
+        if (mCategoryPageBuild != null)
+        {
+            StopCoroutine(mCategoryPageBuild);
+        }
+        mCategoryPageBuild = StartCoroutine(AsynCreateVideoCategoryGamePage(start,end));
     }
 
     /// <summary>

@@ -12,6 +12,16 @@ namespace Client.Tests
                 "{\"mId\":" + i + ",\"mTitle\":\"T" + i + "\",\"mApkType\":\"" + type + "\",\"mPkgName\":\"p" + i + "\",\"mTotalBytes\":100}")) + "]";
         }
 
+        /// <summary>Turns the open category to its next page, goes back and presses another category's button.</summary>
+        static void NextPageThenEnter(string category)
+        {
+            Pointer.Click(Find("PageCtrlPanel(Clone)/Next"));
+            Engine.RunFrames(15);
+            Press("Return");
+            Pointer.Click(Find(category));
+            Engine.RunFrames(15);
+        }
+
         [Fact]
         public void RecommendTabDownloadsThenPlaysInTheFullVideoScene()
         {
@@ -56,9 +66,10 @@ namespace Client.Tests
         [Fact]
         public void VideoTabEntersACategoryAndReturns()
         {
-            Content("video.json", "[{\"category\":\"a\",\"label\":\"A\"},{\"category\":\"b\",\"label\":\"B\"}]");
+            Content("video.json", "[{\"category\":\"a\",\"label\":\"A\"},{\"category\":\"b\",\"label\":\"B\"},{\"category\":\"c\"}]");
             Content("video/a.json", Items("VIDEO", 1, 13));
             Content("video/b.json", Items("VIDEO", 50, 1));
+            Content("video/c.json", Items("VIDEO", 60, 1));
             OpenMenu();
             Pointer.Click(Find("Tabs/Video"));
             Assert.Equal(Localization.Get("LoadingText"), Label("Loading(Clone)/Panel/Text").text);
@@ -72,10 +83,40 @@ namespace Client.Tests
             Engine.RunFrames(15);
             Assert.Equal("B", Label("UIVideo(Clone)/TitleText").text);
             Press("Return");
-            // Entering another category shows its first page, whatever page the last one was on.
             Pointer.Click(Find("VideoPanel/Image_0/Bg/Btn"));
             Engine.RunFrames(15);
             Assert.Equal("T12", Label("ChildPanel/Image_11/Text").text);
+
+            // Entering another category shows its first page, whatever page the last one was on.
+            NextPageThenEnter("VideoPanel/Image_8/Bg/Btn");
+            Assert.Equal("T60", Label("ChildPanel/Image_0/Text").text);
+        }
+
+        [Fact]
+        public void VideoPagesTurnedQuicklyShowOnlyTheLastOne()
+        {
+            Content("video.json", "[{\"category\":\"a\"},{\"category\":\"b\"},{\"category\":\"c\"},{\"category\":\"d\"}]");
+            Content("video/c.json", Items("VIDEO", 1, 3));
+            Content("video/a.json", Items("VIDEO", 20, 13));
+            OpenMenu();
+            Pointer.Click(Find("Tabs/Video"));
+            Engine.RunFrames(3);
+            Pointer.Click(Find("UIVideo(Clone)/PageCtrlGameObject/PageCtrlPanel(Clone)/Next"));
+            Engine.RunFrames(15);
+            Assert.Throws<System.ArgumentException>(() => Find("VideoPanel/Image_9"));
+
+            // A download that ends (its 100 frames) as the next page of a category arrives is marked on its own page.
+            Pointer.Click(Find("PageCtrlPanel(Clone)/Previou"));
+            Engine.RunFrames(15);
+            Pointer.Click(Find("VideoPanel/Image_0/Bg/Btn"));
+            Engine.RunFrames(15);
+            Pointer.Click(Find("ChildPanel/Image_0/Bg/Btn"));
+            Engine.RunFrames(100);
+            Pointer.Click(Find("PageCtrlPanel(Clone)/Next"));
+            Engine.RunFrames(15);
+            Pointer.Click(Find("PageCtrlPanel(Clone)/Previou"));
+            Engine.RunFrames(15);
+            Assert.Equal(Localization.Get("ButtonState_3"), Label("ChildPanel/Image_0/Bg/Btn/Text").text);
         }
 
         [Fact]
@@ -98,6 +139,30 @@ namespace Client.Tests
             Engine.RunFrames(10);
             Pointer.Click(Find("GamePanel/Image_1/Bg/Btn"));
             Assert.Contains("p7", com.landelia.TEST.ApkUtils.Opened);
+        }
+
+        [Fact]
+        public void GameTabActsAloneAndEntersACategoryOnItsFirstPage()
+        {
+            Content("video.json", "[{\"category\":\"a\"}]");
+            Content("video/a.json", Items("VIDEO", 1, 1));
+            Content("game.json", "[{\"category\":\"g\"},{\"category\":\"h\"}]");
+            Content("game/g.json", Items("GAME", 20, 13));
+            Content("game/h.json", Items("GAME", 50, 1));
+            OpenMenu();
+            Pointer.Click(Find("Tabs/Video"));
+            Engine.RunFrames(5);
+            Pointer.Click(Find("Tabs/Game"));
+            Engine.RunFrames(15);
+            // A press in the Game tab leaves the hidden Video tab's items alone.
+            Pointer.Click(Find("GamePanel/Image_1/Bg/Btn"));
+            Engine.RunFrames(110);
+            Assert.False(System.IO.File.Exists(System.IO.Path.Combine(DataFolder, "downloads", "1.mp4")));
+
+            Pointer.Click(Find("GamePanel/Image_0/Bg/Btn"));
+            Engine.RunFrames(15);
+            NextPageThenEnter("GamePanel/Image_4/Bg/Btn");
+            Assert.Equal("T50", Label("ChildPanel/Image_0/Text").text);
         }
 
         [Fact]
