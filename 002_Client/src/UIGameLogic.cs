@@ -174,8 +174,6 @@ public class UIGameLogic : MonoBehaviour
         }
         if(mGameModel!=null)
         {
-            // The clicked button is remembered so that a later ButtonStateChange event can rewrite
-            // this same button's label.
             mCurrentClickButton = _args.mClickButton;
 			// A button whose root object is named with "DetailInfo" belongs to the details window,
 			// and this choice selects which open-log tag is recorded below.
@@ -285,14 +283,15 @@ public class UIGameLogic : MonoBehaviour
         {
             return;
         }
-        if(mCurrentClickButton!=null)
+        Dictionary<long, Transform> buttons = (mCurrentTable == TableType.CategoryType) ? mCurrentPageTransform : mCurrentChildPageTransform;
+        if(buttons.ContainsKey(_args.mID))
         {
             // The state string is expected as "prefix:text". Only the part after the colon is
-            // shown, and any other shape is ignored.
+            // shown, on the button of that id, and any other shape is ignored.
             string [] strs = _args.mButtonState.Split(':');
             if(strs.Length ==2)
             {
-                KOFHelperFunction.ChangeTextContent(mCurrentClickButton,"Bg/Btn/Text",strs[1]);
+                KOFHelperFunction.ChangeTextContent(buttons[_args.mID],"Bg/Btn/Text",strs[1]);
             }
         }
     }

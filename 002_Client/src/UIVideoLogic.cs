@@ -80,9 +80,6 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwithcChildGamePageNext);
     }
 
-    /// <summary>
-    /// The detail-button handler is not removed here, unlike the others.
-    /// </summary>
     private void OnDestroy()
     {
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveCategoryVideo, ReceiveCategoryVideo);
@@ -93,6 +90,7 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterCategory, ReceiveOnEnterCategory);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwithcGamePageNext);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwithcChildGamePageNext);
     }
@@ -331,14 +329,15 @@ public class UIVideoLogic: MonoBehaviour
         {
             return;
         }
-        if (mCurrentClickButton != null)
+        Dictionary<long, Transform> slots = mCurrentType == TableType.CategoryType ? mCurrentPageTransform : mCurrentChildPageTransform;
+        if (slots.ContainsKey(bs.mID))
         {
             // The state string is expected to look like "x:text". Any other shape is ignored.
             string[] head = bs.mButtonState.Split(new char[] { ':' });
             if (head.Length == 2)
             {
-                // Updates the last clicked button, not the button that belongs to bs.mID.
-                KOFHelperFunction.ChangeTextContent(mCurrentClickButton, "Bg/Btn/Text", head[1]);
+                // Updates the button that belongs to bs.mID.
+                KOFHelperFunction.ChangeTextContent(slots[bs.mID], "Bg/Btn/Text", head[1]);
             }
         }
     }
