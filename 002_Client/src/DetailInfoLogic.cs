@@ -46,7 +46,7 @@ public class DetailInfoLogic : MonoBehaviour
     {
         mCacheTransform = transform;
         // The window name carries the clicked button's name; ReceiveDownloadProcess matches
-        // progress events by substring of this name.
+        // the list pages' progress events by substring of this name.
         if (mClickButtonTrans != null)
             mCacheTransform.name = "DetailInfo" + mClickButtonTrans.name;
         mNewWorldModel = NetModelManager.Instance.GetOneModel<NewWorldModel>();
@@ -168,7 +168,7 @@ public class DetailInfoLogic : MonoBehaviour
         }
         else
         {
-            KOFHelperFunction.ChangeButtonColor(mCacheTransform, "Panel/ButtonDownload/Text", "继续");
+            KOFHelperFunction.ChangeTextContent(mCacheTransform, "Panel/ButtonDownload/Text", "继续");
         }
     }
 
@@ -187,9 +187,8 @@ public class DetailInfoLogic : MonoBehaviour
 
         if (!mButtonState.mIsFinished)
         {
-            // Matches by substring, so an id like 12 also matches a window whose name contains
-            // 123.
-            if (transform.name.Contains(mButtonState.mID.ToString()))
+            // Matches the id of the app this page shows.
+            if (mButtonState.mID == RequestDetailInfoId)
             {
                 KOFHelperFunction.ChangeTextContent(mCacheTransform, "Panel/ButtonDownload/Text", mButtonState.mProcess); 
             }
