@@ -174,7 +174,7 @@ public class IconCtrl :Singleton<IconCtrl>{
 		return (t_tex as Texture);
 	}
 	/// <summary>
-	/// Prunes destroyed entries and inactive users, clearing their UITexture. Eviction is refused
+	/// Prunes destroyed entries and inactive users, clearing their RawImage. Eviction is refused
 	/// while any user is still active.
 	/// </summary>
 	private static bool CanRemoveIconTexture(string cur_key, Texture obj)		
@@ -201,9 +201,9 @@ public class IconCtrl :Singleton<IconCtrl>{
 				}
 				else
 				{
-					UITexture tex = belst[i].GetComponent<UITexture>();
+					RawImage tex = belst[i].GetComponent<RawImage>();
 					if (tex != null)
-						tex.mainTexture = null;
+						tex.texture = null;
 					belst.RemoveAt(i);
 					i--;
 					continue;

@@ -81,12 +81,6 @@ public class UISprite : MonoBehaviour
     public string spriteName { get; set; }
 }
 
-/// <summary>A widget showing a texture.</summary>
-public class UITexture : MonoBehaviour
-{
-    public Texture mainTexture { get; set; }
-}
-
 /// <summary>
 /// NGUI's event camera. It sends OnClick and OnHover to the object under the pointer; here the host's pointer
 /// (the start program's click and gaze) does that, so it holds nothing.
