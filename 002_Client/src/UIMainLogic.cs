@@ -128,9 +128,9 @@ public class UIMainLogic : MonoBehaviour
             return;
         for (int i = 0; i < mAllToggle.Length; i++)
         {
-            var enterGo = mAllToggle[i].gameObject.transform.FindChild("Background/Enter").gameObject;
+            var enterGo = mAllToggle[i].gameObject.transform.FindChild("Background/Enter");
             if (enterGo != null)
-                enterGo.SetActive(false);
+                enterGo.gameObject.SetActive(false);
            
             if (i == index)
                 mAllToggle[i].isOn = true;
