@@ -20,6 +20,9 @@ public class UIGameLogic : MonoBehaviour
 
     private Category   mCurrentCategory    = null;
     private Transform  mCurrentClickButton = null;
+    // The page builds running; a newer page stops the older build before its own starts.
+    private Coroutine  mCategoryPageBuild  = null;
+    private Coroutine  mChildPageBuild     = null;
 
 #region 游戏分类
     //记录当前的类型
@@ -159,7 +162,8 @@ public class UIGameLogic : MonoBehaviour
 
     void ReceiveButtonClick(object obj,EventArgs args)
     {
-        if(this ==null)
+        // The hidden tabs stay alive and get the same presses; only the tab on screen acts.
+        if(this ==null || !gameObject.activeInHierarchy)
         {
             return;
         }
@@ -170,8 +174,6 @@ public class UIGameLogic : MonoBehaviour
         }
         if(mGameModel!=null)
         {
-            // The clicked button is remembered so that a later ButtonStateChange event can rewrite
-            // this same button's label.
             mCurrentClickButton = _args.mClickButton;
 			// A button whose root object is named with "DetailInfo" belongs to the details window,
 			// and this choice selects which open-log tag is recorded below.
@@ -229,7 +231,7 @@ public class UIGameLogic : MonoBehaviour
 
     void ReceiveOnEnterCategory(object obj,EventArgs args)
     {
-        if(this ==null || args ==null)
+        if(this ==null || !gameObject.activeInHierarchy || args ==null)
         {
             return;
         }
@@ -281,14 +283,15 @@ public class UIGameLogic : MonoBehaviour
         {
             return;
         }
-        if(mCurrentClickButton!=null)
+        Dictionary<long, Transform> buttons = (mCurrentTable == TableType.CategoryType) ? mCurrentPageTransform : mCurrentChildPageTransform;
+        if(buttons.ContainsKey(_args.mID))
         {
             // The state string is expected as "prefix:text". Only the part after the colon is
-            // shown, and any other shape is ignored.
+            // shown, on the button of that id, and any other shape is ignored.
             string [] strs = _args.mButtonState.Split(':');
             if(strs.Length ==2)
             {
-                KOFHelperFunction.ChangeTextContent(mCurrentClickButton,"Bg/Btn/Text",strs[1]);
+                KOFHelperFunction.ChangeTextContent(buttons[_args.mID],"Bg/Btn/Text",strs[1]);
             }
         }
     }
@@ -396,11 +399,15 @@ public class UIGameLogic : MonoBehaviour
         {
             return;
         }
-        // The child panel is shown only after the model reports page data, and the current page
-        // number is redrawn.
+        // The child panel is shown only after the model reports page data, and the pager's page is
+        // built; a build still running for an earlier page stops first.
         KOFHelperFunction.SetVisible(mCacheTransfrom,"GamePanel",false);
         KOFHelperFunction.SetVisible(mCacheTransfrom,"ChildPanel",true);
-        StartCoroutine(CreateChildOnePage(mCurrentPage));
+        if(mChildPageBuild!=null)
+        {
+            StopCoroutine(mChildPageBuild);
+        }
+        mChildPageBuild = StartCoroutine(CreateChildOnePage(ctrl_ChildGame.page_index));
         ctrl_Game.thisGameObject.SetActive(false);
         //第一页
         ctrl_ChildGame.thisGameObject.SetActive(true);
@@ -427,7 +434,7 @@ public class UIGameLogic : MonoBehaviour
 
     void ReceiveOnEnterDetailButton(object obj ,EventArgs args)
     {
-        if(this  ==null || args == null)
+        if(this  ==null || !gameObject.activeInHierarchy || args == null)
         {
             return;
         }
@@ -473,12 +480,11 @@ public class UIGameLogic : MonoBehaviour
 	{
 		if(mGameModel!=null)
 		{
-		    // The page index chosen in the pager becomes the current page before the request, so
-		    // the later rebuild and lookups use it.
-		    mCurrentPage = index;
+		    // The page index chosen in the pager is requested; it becomes the current page only
+		    // when CreateChildOnePage builds it, so the lookups keep the page on screen until then.
             mGameModel.actionBool = null;
             mGameModel.actionBool += ctrl_ChildGame.PageWithLogic;
-            mGameModel.RequestCategoryGame(mCurrentCategory.category ,mCurrentPage);
+            mGameModel.RequestCategoryGame(mCurrentCategory.category ,index);
 		}
 	}
 
@@ -509,7 +515,11 @@ public class UIGameLogic : MonoBehaviour
 
     void CreateGameCategoryGamePage(int start ,int end)
     {
-        StartCoroutine(AsynCreateGameCategoryGamePage(start ,end));
+        if(mCategoryPageBuild!=null)
+        {
+            StopCoroutine(mCategoryPageBuild);
+        }
+        mCategoryPageBuild = StartCoroutine(AsynCreateGameCategoryGamePage(start ,end));
     }
 
     IEnumerator AsynCreateGameCategoryGamePage(int start ,int end)

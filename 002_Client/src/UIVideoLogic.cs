@@ -18,6 +18,9 @@ public class UIVideoLogic: MonoBehaviour
     private Transform mChildClone;
     private Category mCurrentCategory;
     private Transform mCurrentClickButton;
+    // The page builds running; a newer page stops the older build before its own starts.
+    private Coroutine mCategoryPageBuild;
+    private Coroutine mChildPageBuild;
     /// <summary>
     /// Slot stride per category. Category i's header is named Image_{i*4} and its videos
     /// Image_{i*4+1} to Image_{i*4+3}, so name/4 gives the category and name%4-1 gives the video.
@@ -77,9 +80,6 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwithcChildGamePageNext);
     }
 
-    /// <summary>
-    /// The detail-button handler is not removed here, unlike the others.
-    /// </summary>
     private void OnDestroy()
     {
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveCategoryVideo, ReceiveCategoryVideo);
@@ -90,6 +90,7 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterCategory, ReceiveOnEnterCategory);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwithcGamePageNext);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwithcChildGamePageNext);
     }
@@ -173,7 +174,8 @@ public class UIVideoLogic: MonoBehaviour
 
     private void ReceiveOnButtonClick(object obj, EventArgs args)
     {
-        if (this == null)
+        // The hidden tabs stay alive and get the same presses; only the tab on screen acts.
+        if (this == null || !gameObject.activeInHierarchy)
         {
             return;
         }
@@ -238,7 +240,7 @@ public class UIVideoLogic: MonoBehaviour
 
     private void ReceiveOnEnterCategory(object obj, EventArgs args)
     {
-        if (this == null || args == null)
+        if (this == null || !gameObject.activeInHierarchy || args == null)
         {
             return;
         }
@@ -327,14 +329,15 @@ public class UIVideoLogic: MonoBehaviour
         {
             return;
         }
-        if (mCurrentClickButton != null)
+        Dictionary<long, Transform> slots = mCurrentType == TableType.CategoryType ? mCurrentPageTransform : mCurrentChildPageTransform;
+        if (slots.ContainsKey(bs.mID))
         {
             // The state string is expected to look like "x:text". Any other shape is ignored.
             string[] head = bs.mButtonState.Split(new char[] { ':' });
             if (head.Length == 2)
             {
-                // Updates the last clicked button, not the button that belongs to bs.mID.
-                KOFHelperFunction.ChangeTextContent(mCurrentClickButton, "Bg/Btn/Text", head[1]);
+                // Updates the button that belongs to bs.mID.
+                KOFHelperFunction.ChangeTextContent(slots[bs.mID], "Bg/Btn/Text", head[1]);
             }
         }
     }
@@ -380,7 +383,7 @@ public class UIVideoLogic: MonoBehaviour
     }
 
     /// <summary>
-    /// Called when the model has a category page. It builds the child page for mCurrentPage and
+    /// Called when the model has a category page. It builds the child page the pager asked for and
     /// switches all handlers to ChildType.
     /// </summary>
     private void ReceiveCategoryPageVideo(object obj, EventArgs args)
@@ -395,9 +398,12 @@ public class UIVideoLogic: MonoBehaviour
         ctrl_Video.thisGameObject.SetActive(false);
         ctrl_ChildVideo.thisGameObject.SetActive(true);
 
-        // The coroutine keeps mCurrentCategory, so entering another category while a build is
-        // running can mix pages.
-        StartCoroutine(CreateChildOnePage(mCurrentPage));
+        // The pager's page is built; a build still running for an earlier page stops first.
+        if (mChildPageBuild != null)
+        {
+            StopCoroutine(mChildPageBuild);
+        }
+        mChildPageBuild = StartCoroutine(CreateChildOnePage(ctrl_ChildVideo.page_index));
         mCurrentType = TableType.ChildType;
 		NotificationCenter.Instance.NotifyEvent(EventEnums.EnableSettingReturnButton, null, false);
         NotificationCenter.Instance.SendTableInfoToServer(string.Format("进入视频分类：{0}子页面", mCurrentCategory.label));
@@ -421,7 +427,7 @@ public class UIVideoLogic: MonoBehaviour
 
     private void ReceiveOnEnterDetailButton(object obj, EventArgs args)
     {
-        if (this == null || args == null)
+        if (this == null || !gameObject.activeInHierarchy || args == null)
         {
             return;
         }
@@ -461,23 +467,26 @@ public class UIVideoLogic: MonoBehaviour
     }
 
     /// <summary>
-    /// Page-turn callback for the child table. The index becomes mCurrentPage before the request,
-    /// and CreateChildOnePage later uses the same value.
+    /// Page-turn callback for the child table. The index is requested; mCurrentPage takes it only
+    /// when CreateChildOnePage builds that page, so the slots on screen keep their own page.
     /// </summary>
     public void ReceiveCategoryPageChildVideo(int index)
     {
         if (mVideoModel != null)
         {
-            mCurrentPage = index;
             mVideoModel.actionBool = null;
 			mVideoModel.actionBool += (ctrl_ChildVideo.PageWithLogic);
-            mVideoModel.RequestCategoryVideo(mCurrentCategory.category, mCurrentPage);
+            mVideoModel.RequestCategoryVideo(mCurrentCategory.category, index);
         }
     }
 
     private void CreateVideoCategoryGamePage(int start,int end)
     {
-        StartCoroutine(AsynCreateVideoCategoryGamePage(start,end));
+        if (mCategoryPageBuild != null)
+        {
+            StopCoroutine(mCategoryPageBuild);
+        }
+        mCategoryPageBuild = StartCoroutine(AsynCreateVideoCategoryGamePage(start,end));
     }
 
     /// <summary>
