@@ -953,7 +953,8 @@ public class UINewWorldLogic : MonoBehaviour
 
     void ReceiveClickButton(object obj, EventArgs args)
     {
-        if (this == null || args == null) return;
+        // The hidden tabs stay alive and get the same presses; only the tab on screen acts.
+        if (this == null || !gameObject.activeInHierarchy || args == null) return;
 
         ClickUIInfo clickUI = args as ClickUIInfo;
 
@@ -1050,7 +1051,7 @@ public class UINewWorldLogic : MonoBehaviour
 
     void ReceiveOnEnterDetailButton(object obj, EventArgs args)
     {
-        if (this == null || args == null) return;
+        if (this == null || !gameObject.activeInHierarchy || args == null) return;
 
         ClickUIInfo clickUI = args as ClickUIInfo;
 

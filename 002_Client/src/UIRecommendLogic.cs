@@ -134,7 +134,8 @@ public class UIRecommendLogic : MonoBehaviour
 
     private void ReceiveClickButton(object obj, System.EventArgs args)
     {
-        if (this == null || args == null) return;
+        // The hidden tabs stay alive and get the same presses; only the tab on screen acts.
+        if (this == null || !gameObject.activeInHierarchy || args == null) return;
         ClickUIInfo info = args as ClickUIInfo;
         if (info == null) return;
         if (mRecommendModel != null)
@@ -330,7 +331,7 @@ public class UIRecommendLogic : MonoBehaviour
     
     private void ReceiveOnEnterDetailButton(object obj, System.EventArgs args)
     {
-        if (this == null || args == null) return;
+        if (this == null || !gameObject.activeInHierarchy || args == null) return;
 
         ClickUIInfo info = args as ClickUIInfo;
         if (info == null) return;

@@ -144,6 +144,7 @@ namespace Client.Tests
         [Fact]
         public void GameTabActsAloneAndEntersACategoryOnItsFirstPage()
         {
+            Content("rmdvideo.json", Items("VIDEO", 1, 1));
             Content("video.json", "[{\"category\":\"a\"}]");
             Content("video/a.json", Items("VIDEO", 1, 1));
             Content("game.json", "[{\"category\":\"g\"},{\"category\":\"h\"}]");
@@ -154,7 +155,7 @@ namespace Client.Tests
             Engine.RunFrames(5);
             Pointer.Click(Find("Tabs/Game"));
             Engine.RunFrames(15);
-            // A press in the Game tab leaves the hidden Video tab's items alone.
+            // A press in the Game tab leaves the hidden Recommend and Video tabs' items alone.
             Pointer.Click(Find("GamePanel/Image_1/Bg/Btn"));
             Engine.RunFrames(110);
             Assert.False(System.IO.File.Exists(System.IO.Path.Combine(DataFolder, "downloads", "1.mp4")));
