@@ -166,7 +166,7 @@ public class Net {
 			www.Dispose();
 		}
 		SetCanRequest(param);
-		if(www != null && param.m_sync){
+		if(param.m_sync){
 			// Clearing m_result here is what lets GetSessionOver see that the session has
 			// finished.
 			param.m_result = null;
