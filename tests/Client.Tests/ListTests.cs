@@ -217,6 +217,25 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void NewWorldPrivateVideosTurnToTheirSecondPage()
+        {
+            // A private video's id is its file's length: 14 files, 12 a page.
+            string pano = System.IO.Path.Combine(DataFolder, "私人全景视频");
+            System.IO.Directory.CreateDirectory(pano);
+            for (int i = 1; i <= 14; i++) System.IO.File.WriteAllBytes(System.IO.Path.Combine(pano, i + ".mp4"), new byte[i]);
+            OpenMenu();
+            Pointer.Click(Find("Tabs/NewWorld"));
+            Engine.RunFrames(5);
+            Pointer.Click(Find("VideoPanel/Image_-1/Bg/Btn"));
+            Engine.RunFrames(20);
+            // The panel holds the tile template and the empty-list notice besides its tiles.
+            Assert.Equal(12, Find("PersonVideoPanel").transform.childCount - 2);
+            Pointer.Click(Find("PageCtrlPanel(Clone)/Next"));
+            Engine.RunFrames(20);
+            Assert.Equal(2, Find("PersonVideoPanel").transform.childCount - 2);
+        }
+
+        [Fact]
         public void EmptyContentShowsEmptyListsAndClosesLoading()
         {
             OpenMenu();
