@@ -110,6 +110,8 @@ namespace Client.Tests
             Start("3dPic");
             Material picture = Find("Pic3d/Picture").GetComponent<MeshRenderer>().material;
             Press("Page_0/VideoRawImage_0");
+            // The list hides 0.05 s after a choice.
+            Engine.RunFrames(5);
             Until(() => picture.mainTexture != null);
             Texture first = picture.mainTexture;
             Press("Pic3d/Menu");
