@@ -136,7 +136,7 @@ NewGuide
                 + "      BuyGlass\n        +Button onClick=@.#SwitchControll.BuyGlassBtnOnClick\n";
         }
 
-        /// <summary>The paged list of local media of one UIDataFactory type (002_Client/Resources/MediaList.view).</summary>
+        /// <summary>The paged list of local media of one UIDataFactory type (Client/Resources/MediaList.view).</summary>
         static string List(string type)
         {
             return File.ReadAllText(Path.Combine(Resources.Root, "MediaList.view")).Replace("mDataType=TypeNone", "mDataType=" + type);
