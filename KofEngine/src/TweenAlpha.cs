@@ -11,7 +11,7 @@ namespace KofEngine
 		/// </summary>
 		public Color StartColor = new Color(1f,1f,1f,0f);
 		public Color EndColor = Color.white;	
-		bool mStarEnable = false;	
+		bool mStartEnable = false;	
 		Material mMaterial;
 		
 		
@@ -25,7 +25,7 @@ namespace KofEngine
 		void Update ()
 		{
 			Color mColor = mMaterial.GetColor ("_Color");		
-			if (mStarEnable == true) {
+			if (mStartEnable == true) {
 				// Lerping by frame time eases towards the target rather than finishing in a fixed
 				// time. Fading out uses five times this rate, so it finishes sooner than fading
 				// in.
@@ -38,12 +38,12 @@ namespace KofEngine
 		
 		public void StartEnable(){
 		
-			mStarEnable = true;
+			mStartEnable = true;
 		}
 		
 		public void StartDisable(){
 			
-			mStarEnable = false;
+			mStartEnable = false;
 		}
 
 		void OnDestroy(){
