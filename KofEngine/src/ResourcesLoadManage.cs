@@ -12,14 +12,14 @@ namespace KofEngine
 				return null;
 			}
 			
-			ResourceRequest map = Resources.LoadAsync (path);
-			if (map.asset == null) {
+			ResourceRequest request = Resources.LoadAsync (path);
+			if (request.asset == null) {
 				KOFDebug.LogError(string.Format("Cannot find the Resources at path {0}" , path));
 			}
 			GameObject r = null;
-			if (map.asset != null) 
+			if (request.asset != null) 
 			{
-				r = Object.Instantiate(map.asset) as GameObject;
+				r = Object.Instantiate(request.asset) as GameObject;
 				
 				if(r == null)
 				{
