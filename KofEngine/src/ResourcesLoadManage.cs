@@ -7,7 +7,7 @@ namespace KofEngine
 		public static GameObject  LoadPrefab(string path , Transform parent , System.Action<GameObject> action = null)
 		{
 			if (string.IsNullOrEmpty (path)) {
-				KOFDebug.LogError(string.Format("The path is null"));
+				KOFDebug.LogError("The path is null");
 				
 				return null;
 			}
