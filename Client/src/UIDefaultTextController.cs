@@ -17,13 +17,13 @@ public class UIDefaultTextController : MonoBehaviour {
 
         //通知显示和隐藏
         NotificationCenter.Instance.AddEventHandler(EventEnums.ShowDefaultUI, ReceiveShowDefaultText);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.HideDefaultUI, ReceiveHideDeafultText);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.HideDefaultUI, ReceiveHideDefaultText);
     }
 
     void OnDestroy()
     {
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ShowDefaultUI, ReceiveShowDefaultText);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.HideDefaultUI, ReceiveHideDeafultText);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.HideDefaultUI, ReceiveHideDefaultText);
     }
 
     //显示默认ui
@@ -37,7 +37,7 @@ public class UIDefaultTextController : MonoBehaviour {
     }
 
     //隐藏默认UI
-    private void ReceiveHideDeafultText(object obj, System.EventArgs args)
+    private void ReceiveHideDefaultText(object obj, System.EventArgs args)
     {
         if(mText != null )
         {
