@@ -71,13 +71,13 @@ public class UIOpenTask
     /// <summary>
     /// 添加UI Task
     /// </summary>
-    public void AddOpenTask(UITask filePath)
+    public void AddOpenTask(UITask task)
     {
         // A task is accepted only when the queue is empty, so a second request before GetTask runs
         // is dropped silently.
         if (mOpenTask.Count == 0)
         {
-            mOpenTask.Enqueue(filePath);
+            mOpenTask.Enqueue(task);
         }
     }
 
