@@ -530,15 +530,15 @@ public class UIGameLogic : MonoBehaviour
         }
         //先清空  mCurrentPageTransform
         mCurrentPageTransform.Clear();
-		Category mCategroy = null;
+		Category mCategory = null;
         KOFHelperFunction.ClearChildObj(mGameClone.parent);
 		// The pager is told that a next page exists only when more categories remain beyond end.
 		// For example, with 7 categories and end 6 it is true, and with end 9 it is false.
 		ctrl_Game.PageWithLogic((mGameModel.GetAllGameCategoryCount() > end ) ? true:false);
         for(int i = start;i<end;i++)
         {
-            mCategroy = mGameModel.GetGameCategoryInfoInfoByIndex(i);
-            if(mCategroy ==null )
+            mCategory = mGameModel.GetGameCategoryInfoInfoByIndex(i);
+            if(mCategory ==null )
             {
                 continue;
             }
@@ -558,8 +558,8 @@ public class UIGameLogic : MonoBehaviour
             clone.position = ArcUiTransformMng.vPosition[(i%3 )* 4];
             // Clones are turned to face the opposite way so that they face the viewer on the arc.
             clone.transform.forward = -clone.transform.forward;
-			KOFHelperFunction.ChangeTextContent(clone,"Text",mCategroy.label+"("+mCategroy.sum+")");
-			StartCoroutine(KOFCacheTexture.Instance.LoadTexture(mCategroy.iconAccess,clone));
+			KOFHelperFunction.ChangeTextContent(clone,"Text",mCategory.label+"("+mCategory.sum+")");
+			StartCoroutine(KOFCacheTexture.Instance.LoadTexture(mCategory.iconAccess,clone));
 			KOFHelperFunction.ZapperActionListener(clone,"Bg/Btn","OnEnterCategory");
             clone.gameObject.SetActive(true);
             // Because i * 4 is always a multiple of 4, this condition holds for every i, so every
@@ -575,12 +575,12 @@ public class UIGameLogic : MonoBehaviour
                     DestroyImmediate(DetailInfoTran.gameObject);
                 }
             }
-            if(mCategroy.AllDonwnloadInfo!=null)
+            if(mCategory.AllDonwnloadInfo!=null)
             {
-                int childLength = mCategroy.AllDonwnloadInfo.Length;
+                int childLength = mCategory.AllDonwnloadInfo.Length;
                 for(int j =0;j < childLength ;j++)
                 {
-					DownloadInfo mTmpDownLoad = mCategroy.AllDonwnloadInfo[j];
+					DownloadInfo mTmpDownLoad = mCategory.AllDonwnloadInfo[j];
                     Transform childClone = (Transform)Instantiate(mGameClone);
                     KOFHelperFunction.UGUISetParent(childClone,mGameClone.parent);
                     childClone.name =string.Format("Image_{0}",i*CATEGORYCHILDNUMS + j+1);
