@@ -549,7 +549,7 @@ public class UIGameLogic : MonoBehaviour
 		    {
 			    continue ;
 		    }
-            Transform clone = (Transform)Instantiate(mGameClone);
+            Transform clone = Instantiate(mGameClone);
             KOFHelperFunction.UGUISetParent(clone,mGameClone.parent);
             clone.name =string.Format("Image_{0}",i*CATEGORYCHILDNUMS);
             // Each window holds 3 categories, and each category uses 4 consecutive arc positions:
@@ -581,7 +581,7 @@ public class UIGameLogic : MonoBehaviour
                 for(int j =0;j < childLength ;j++)
                 {
 					DownloadInfo mTmpDownLoad = mCategory.AllDonwnloadInfo[j];
-                    Transform childClone = (Transform)Instantiate(mGameClone);
+                    Transform childClone = Instantiate(mGameClone);
                     KOFHelperFunction.UGUISetParent(childClone,mGameClone.parent);
                     childClone.name =string.Format("Image_{0}",i*CATEGORYCHILDNUMS + j+1);
 
@@ -680,7 +680,7 @@ public class UIGameLogic : MonoBehaviour
                 {
                     continue;
                 }
-                Transform clone = (Transform)Instantiate(mChildClone);
+                Transform clone = Instantiate(mChildClone);
                 KOFHelperFunction.UGUISetParent(clone, mChildClone.parent);
                 clone.name = string.Format("Image_{0}", i);
                 //在标设置位置

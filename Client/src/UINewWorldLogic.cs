@@ -561,7 +561,7 @@ public class UINewWorldLogic : MonoBehaviour
         
                     
 			#region 实例化视频单显示的预设体
-			Transform clone = Instantiate (mDownloadVideoCLone) as Transform;
+			Transform clone = Instantiate (mDownloadVideoCLone);
 				
 				KOFHelperFunction.UGUISetParent (clone, mDownloadVideoCLone.parent);
 				
@@ -672,7 +672,7 @@ public class UINewWorldLogic : MonoBehaviour
 
             if (tt != null) continue;
 
-            Transform clone = Instantiate(mDownloadGameClone) as Transform;
+            Transform clone = Instantiate(mDownloadGameClone);
             KOFHelperFunction.UGUISetParent(clone, mDownloadGameClone.parent);
 
             clone.name = string.Format("Image_{0}", allKeys[i]);
@@ -748,7 +748,7 @@ public class UINewWorldLogic : MonoBehaviour
 
             if (tt != null) continue;
 
-            Transform clone = Instantiate(mLocalVideoClone) as Transform;
+            Transform clone = Instantiate(mLocalVideoClone);
             KOFHelperFunction.UGUISetParent(clone, mLocalVideoClone.parent);
 
             clone.name = string.Format("Image_{0}", allKeys[i]);
@@ -805,7 +805,7 @@ public class UINewWorldLogic : MonoBehaviour
 
             if (tt != null) continue;
 
-            Transform clone = Instantiate(mPersonVideoClone) as Transform;
+            Transform clone = Instantiate(mPersonVideoClone);
             KOFHelperFunction.UGUISetParent(clone, mPersonVideoClone.parent);
 
             clone.name = string.Format("Image_{0}", allKeys[i]);
