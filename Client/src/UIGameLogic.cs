@@ -555,7 +555,7 @@ public class UIGameLogic : MonoBehaviour
             // Each window holds 3 categories, and each category uses 4 consecutive arc positions:
             // its tile at (i % 3) * 4 and its children after it. For example, i = 4 puts the tile
             // at 4 and the children at 5, 6, 7.
-            clone.position = ArcUiTransformMng.vPosition[(i%3 )* 4];
+            clone.position = ArcUiTransformMng.vPosition[(i%3 )* CATEGORYCHILDNUMS];
             // Clones are turned to face the opposite way so that they face the viewer on the arc.
             clone.transform.forward = -clone.transform.forward;
 			KOFHelperFunction.ChangeTextContent(clone,"Text",mCategory.label+"("+mCategory.sum+")");
@@ -564,7 +564,7 @@ public class UIGameLogic : MonoBehaviour
             clone.gameObject.SetActive(true);
             // Because i * 4 is always a multiple of 4, this condition holds for every i, so every
             // category tile loses its details button.
-            if( ( (i *CATEGORYCHILDNUMS) % 4) == 0)
+            if( ( (i *CATEGORYCHILDNUMS) % CATEGORYCHILDNUMS) == 0)
             {
                 //游戏分类  第一个不用详情按钮
                 Transform DetailInfoTran = clone.FindChild("Bg/DetailBtn");
