@@ -110,11 +110,11 @@ public class NetWorkUILogic : MonoBehaviour {
     }
 
     void ChangeSingalStrength(string singalStrength, string path) {
-        int tStrenth = 0;
-        int.TryParse(singalStrength, out tStrenth);
+        int tStrength = 0;
+        int.TryParse(singalStrength, out tStrength);
         // Strength is read as 0–100, so each 20 points lights one bar. For example, 65 gives 3
         // bars, and text that fails to parse gives 0.
-        int tSingalStrength = tStrenth / 20;
+        int tSingalStrength = tStrength / 20;
         for (int i = 0; i < MAXSINGALSTEP; i++) {
             KOFHelperFunction.SetVisible(mCacheTransform, path + "/NetStrength/Image" + i, i < tSingalStrength);
         }
