@@ -287,17 +287,17 @@ public class NewWorldModel : MonoBehaviour
 			return;
 		}
 
-		NetModelManager.JasonData jison = new NetModelManager.JasonData ();
+		NetModelManager.JasonData jsonData = new NetModelManager.JasonData ();
 		// Entries are cloned on insert and existing ids are kept, so repeated callbacks do not
 		// replace earlier data.
-		NetModelManager.Instance.ParseDownlaodData (data, ref jison);
-		if (jison.AllDonwnloadInfo != null) {
-						DownloadInfo downnloadInfo = null;
-						for (int i = 0; i<jison.AllDonwnloadInfo.Length; i++) {
-								downnloadInfo = jison.AllDonwnloadInfo [i];
+		NetModelManager.Instance.ParseDownlaodData (data, ref jsonData);
+		if (jsonData.AllDonwnloadInfo != null) {
+						DownloadInfo downloadInfo = null;
+						for (int i = 0; i<jsonData.AllDonwnloadInfo.Length; i++) {
+								downloadInfo = jsonData.AllDonwnloadInfo [i];
 
-								if (!mAllDownloadVideo.ContainsKey (downnloadInfo.mId)) {
-										mAllDownloadVideo.Add (downnloadInfo.mId, downnloadInfo.Clone ());
+								if (!mAllDownloadVideo.ContainsKey (downloadInfo.mId)) {
+										mAllDownloadVideo.Add (downloadInfo.mId, downloadInfo.Clone ());
 								}
 						}
 
@@ -305,8 +305,8 @@ public class NewWorldModel : MonoBehaviour
 
 		// The download folder is derived from the same "tordezo" replacement; files found there are
 		// merged in and the whole list is then resorted.
-		string aa = KOFMain.LocalPath.Replace ("tordezo", "alrolia/download/comein");
-		SearchVideoFloder (aa);
+		string downloadPath = KOFMain.LocalPath.Replace ("tordezo", "alrolia/download/comein");
+		SearchVideoFloder (downloadPath);
 		// The count includes the private video entry added by SortVideo.
 		GetVideoData (mAllDownloadVideo.Count);
 	}
@@ -317,15 +317,15 @@ public class NewWorldModel : MonoBehaviour
 			return;
 		}
 			
-				NetModelManager.JasonData jison = new NetModelManager.JasonData ();
-				NetModelManager.Instance.ParseDownlaodData (data, ref jison);
-				if (jison.AllDonwnloadInfo != null) {
-						DownloadInfo downnloadInfo = null;
-						for (int i = 0; i<jison.AllDonwnloadInfo.Length; i++) {
-								downnloadInfo = jison.AllDonwnloadInfo [i];
+				NetModelManager.JasonData jsonData = new NetModelManager.JasonData ();
+				NetModelManager.Instance.ParseDownlaodData (data, ref jsonData);
+				if (jsonData.AllDonwnloadInfo != null) {
+						DownloadInfo downloadInfo = null;
+						for (int i = 0; i<jsonData.AllDonwnloadInfo.Length; i++) {
+								downloadInfo = jsonData.AllDonwnloadInfo [i];
 
-								if (!mAllDownloadGame.ContainsKey (downnloadInfo.mId)) {
-										mAllDownloadGame.Add (downnloadInfo.mId, downnloadInfo.Clone ());
+								if (!mAllDownloadGame.ContainsKey (downloadInfo.mId)) {
+										mAllDownloadGame.Add (downloadInfo.mId, downloadInfo.Clone ());
 								}
 						}
 				}
