@@ -30,11 +30,11 @@ public class PageCtrlPanelLogic : MonoBehaviour {
         // This is a direct cast, so an argument of any other type throws InvalidCastException
         // here.
         AppType appType = (AppType)e;
-        string abc = appType.type;
+        string module = appType.type;
         // Only the previous and next buttons get the module name. The first-page button keeps its
         // own.
-        btnPreviou.GetComponent<PageCtrlButton>().module = abc;
-        btnNext.GetComponent<PageCtrlButton>().module = abc;
+        btnPreviou.GetComponent<PageCtrlButton>().module = module;
+        btnNext.GetComponent<PageCtrlButton>().module = module;
     }
 
     void Start () {
