@@ -60,9 +60,9 @@ public class PLLockRotation : MonoBehaviour
 
         // OutSideSettingButton and LockSettingRotation share one handler, so both re-capture the
         // baseline.
-        NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString(), ReceivelockSettionRoataion);
-        NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.OutSideSettingButton.ToString(), ReceivelockSettionRoataion);
-        NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString(), ReceiveUnlockSettionRoataion);
+        NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString(), ReceiveLockSettingRotation);
+        NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.OutSideSettingButton.ToString(), ReceiveLockSettingRotation);
+        NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString(), ReceiveUnlockSettingRotation);
         NotificationCenter.Instance.AddEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.BtnHideSettingMenu.ToString(), ReceiveHideSettingMenu);
         NotificationCenter.Instance.AddEventHandler(EventEnums.WarningTimerFinished, ReceiveWarningFinished);
         NotificationCenter.Instance.AddEventHandler(EventEnums.ShowSettingBtn, ReceiveShowSettingBtn);
@@ -78,9 +78,9 @@ public class PLLockRotation : MonoBehaviour
 
     void OnDestroy()
     {
-        NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString(), ReceivelockSettionRoataion);
-        NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.OutSideSettingButton.ToString(), ReceivelockSettionRoataion);
-        NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString(), ReceiveUnlockSettionRoataion);
+        NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString(), ReceiveLockSettingRotation);
+        NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.OutSideSettingButton.ToString(), ReceiveLockSettingRotation);
+        NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString(), ReceiveUnlockSettingRotation);
         NotificationCenter.Instance.RemoveEventHandler(KOFBngZapperActionBottonListener.BngZappActionBottonEventType.BtnHideSettingMenu.ToString(), ReceiveHideSettingMenu);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.WarningTimerFinished, ReceiveWarningFinished);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ShowSettingBtn, ReceiveShowSettingBtn);
@@ -105,29 +105,29 @@ public class PLLockRotation : MonoBehaviour
         Quaternion q = Cardboard.SDK.HeadPose.Orientation;
         Vector3 euler = q.eulerAngles;
         Vector3 targetEuler = Vector3.zero;
-        bool canRotaion = false;
+        bool canRotation = false;
         // On a side, only a turn further past the locked yaw moves Target; turning back holds it
         // still.
         if (mCurrentSide == HeadRotationSide.LeftSide)
         {
             if (euler.y < mInitHeadY)
             {
-                canRotaion = true;
+                canRotation = true;
             }
         }
         else if(mCurrentSide == HeadRotationSide.RightSide)
         {
             if(euler.y > mInitHeadY)
             {
-                canRotaion = true;
+                canRotation = true;
             }
         }
         else
         {
-            canRotaion = true;
+            canRotation = true;
         }
 
-        if(canRotaion)
+        if(canRotation)
         {
             // Example: Target at 30, locked at head yaw 100, head now 110 gives 40. Euler yaw
             // wraps at 360, so a crossing between 359 and 0 makes a jump of about 360.
@@ -168,12 +168,12 @@ public class PLLockRotation : MonoBehaviour
                     mCurrentSide = HeadRotationSide.RightSide;
                     // Called every physics step while the gaze stays on a button, so the baseline
                     // is re-captured each step.
-                    ReceivelockSettionRoataion(null, null);
+                    ReceiveLockSettingRotation(null, null);
                 }
                 else if(hit.transform.name.CompareTo("LeftSide") == 0)
                 {
                     mCurrentSide = HeadRotationSide.LeftSide;
-                    ReceivelockSettionRoataion(null, null);
+                    ReceiveLockSettingRotation(null, null);
                 }
             }
         }
@@ -182,7 +182,7 @@ public class PLLockRotation : MonoBehaviour
             // A miss enables the back collider and stops rotation until the gaze hits a side
             // button again.
             mCurrentSide = HeadRotationSide.NoneSide;
-            ReceiveUnlockSettionRoataion(null, null);
+            ReceiveUnlockSettingRotation(null, null);
         }
     }
 
@@ -200,7 +200,7 @@ public class PLLockRotation : MonoBehaviour
     }
 
     //解锁头部
-    private void ReceiveUnlockSettionRoataion(object obj , System.EventArgs args)
+    private void ReceiveUnlockSettingRotation(object obj , System.EventArgs args)
     {
         // Handlers may fire after this object is destroyed; Unity's overloaded == then reports it
         // as null.
@@ -217,7 +217,7 @@ public class PLLockRotation : MonoBehaviour
     }
 
     //锁定头部
-    private void ReceivelockSettionRoataion(object obj , System.EventArgs args)
+    private void ReceiveLockSettingRotation(object obj , System.EventArgs args)
     {
         if(this == null || Cardboard.SDK == null)
         {
