@@ -201,51 +201,51 @@ namespace QuaroNo.Common
         /// <param name="isAppinfo"></param>
         public void DownloadApp(EventArgs teminfo, string receiveClassName, string receiveMethodName, bool isAppinfo)
         {
-            DownloadInfo tempid = null;
+            DownloadInfo downloadInfo = null;
             if(isAppinfo)
             {
                 // The cast gives null if the args are of another type, and the next line then
                 // throws.
                 ObjectParamArgs<AppInfo> info = teminfo as ObjectParamArgs<AppInfo>;
-                tempid = info.mParam.ConverToDownLoadInfo();
+                downloadInfo = info.mParam.ConverToDownLoadInfo();
             }
             else
             {
                 ObjectParamArgs<DownloadInfo> info = teminfo as ObjectParamArgs<DownloadInfo>;
-                tempid = info.mParam;
+                downloadInfo = info.mParam;
             }
 
             // Uses the stored download info for this id when one exists, so the status changes
             // below apply to the shared object.
-            if (UnitySingleton<AllAppinfoModel>.Instance.GetDownloadInfoByID(tempid.mId) != null)
+            if (UnitySingleton<AllAppinfoModel>.Instance.GetDownloadInfoByID(downloadInfo.mId) != null)
             {
-                tempid = UnitySingleton<AllAppinfoModel>.Instance.GetDownloadInfoByID(tempid.mId);
+                downloadInfo = UnitySingleton<AllAppinfoModel>.Instance.GetDownloadInfoByID(downloadInfo.mId);
             }
 
             // Each call after the first flips this id between running and paused; mStatus is 3
             // while running and 2 while paused.
-            if (mDownloadMngr.ContainsKey(tempid.mId))
+            if (mDownloadMngr.ContainsKey(downloadInfo.mId))
             {
                 
-                mDownloadMngr[tempid.mId] = !mDownloadMngr[tempid.mId];
+                mDownloadMngr[downloadInfo.mId] = !mDownloadMngr[downloadInfo.mId];
 
-                if (mDownloadMngr[tempid.mId])
+                if (mDownloadMngr[downloadInfo.mId])
                 {
-                    tempid.mStatus = 3;
-                    tordezoProject.SendMessage("ReceiveBtnStateChange", tempid.mId + ":暂停");
+                    downloadInfo.mStatus = 3;
+                    tordezoProject.SendMessage("ReceiveBtnStateChange", downloadInfo.mId + ":暂停");
                 }
                 else
                 {
-                    tempid.mStatus = 2;
-                    tordezoProject.SendMessage("ReceiveBtnStateChange", tempid.mId + ":继续");
+                    downloadInfo.mStatus = 2;
+                    tordezoProject.SendMessage("ReceiveBtnStateChange", downloadInfo.mId + ":继续");
                 }
             }
             else
             {
-                mDownloadMngr.Add(tempid.mId, true);
-                 tordezoProject.SendMessage("ReceiveBtnStateChange", tempid.mId + ":暂停");
+                mDownloadMngr.Add(downloadInfo.mId, true);
+                 tordezoProject.SendMessage("ReceiveBtnStateChange", downloadInfo.mId + ":暂停");
                // Only the first call for an id starts the simulation; later calls just toggle it.
-               UnitySingleton<KOFWindowManage>.Instance.StartCoroutine(SimulationDownload(tempid.mId));
+               UnitySingleton<KOFWindowManage>.Instance.StartCoroutine(SimulationDownload(downloadInfo.mId));
             }
         }
         /// <summary>
