@@ -110,9 +110,7 @@ public class NetProtoBase {
 	}
 
 	static string ToUrl(NetParam param) {
-		string url = string.Empty;
-		url = param.ToUrl ();
-		return url;
+		return param.ToUrl ();
 	}
 
 	static int LoadData(NetParam param) {
