@@ -21,7 +21,7 @@ public class SwitchModel_Wnd : MonoBehaviour
     void Start()
     {
         // An unset pref reads -1. Values -1 and 1 give double mode, and 0 gives single.
-        int hasGuide = PlayerPrefs.GetInt(PlayerPrefsMngr.GlassGuide, -1);
+        int hasGuide = PlayerPrefs.GetInt("GlassGuide", -1);
         if (hasGuide == -1 || hasGuide == 1)
         {
             DoubleModelBtnOnClick();
