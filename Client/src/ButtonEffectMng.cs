@@ -9,23 +9,23 @@ public class ButtonEffectMng : MonoBehaviour
     //模块类型标记
     public string moduleType;
 
-    private string receviType;
+    private string receivedType;
     void Awake()
     {
         // OnDestroy removes the handler again.
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveButtonIsShow, ReceviceIsSelectGoByType);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveButtonIsShow, ReceiveIsSelectGoByType);
     }
 
     void OnDestroy()
     {
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveButtonIsShow, ReceviceIsSelectGoByType);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveButtonIsShow, ReceiveIsSelectGoByType);
     }
 
-    private void ReceviceIsSelectGoByType(object sender,EventArgs e)
+    private void ReceiveIsSelectGoByType(object sender,EventArgs e)
     {
         // Assumes the event args is an AppType; any other argument type throws an invalid cast.
         AppType obj = (AppType)(object)e;
-        receviType = obj.type;
+        receivedType = obj.type;
     }
     /// <summary>
     /// 按钮状态判定
@@ -34,7 +34,7 @@ public class ButtonEffectMng : MonoBehaviour
     {
         // The Enter marker is hidden for the module that was last announced and shown for all
         // others.
-        if (moduleType== receviType)
+        if (moduleType== receivedType)
         {
             this.transform.FindChild("Background/Enter").gameObject.SetActive(false);
         }
