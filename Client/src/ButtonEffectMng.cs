@@ -24,7 +24,7 @@ public class ButtonEffectMng : MonoBehaviour
     private void ReceiveIsSelectGoByType(object sender,EventArgs e)
     {
         // Assumes the event args is an AppType; any other argument type throws an invalid cast.
-        AppType obj = (AppType)(object)e;
+        AppType obj = (AppType)e;
         receivedType = obj.type;
     }
     /// <summary>
