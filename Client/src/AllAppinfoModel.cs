@@ -116,7 +116,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// <summary>
     /// 所有的私人视频数据
     /// </summary>
-    private Dictionary<long, AppInfo> mAllPrivateideoDataAppinfo = new Dictionary<long, AppInfo>();
+    private Dictionary<long, AppInfo> mAllPrivateVideoDataAppinfo = new Dictionary<long, AppInfo>();
 
     /// <summary>
     /// 私人视频详情对应的5个推荐title
@@ -841,18 +841,18 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// </summary>
     public List<AppInfo> GetPrivateVideo(int start, int end, int page_index)
     {
-        if (mAllPrivateideoDataAppinfo == null)
+        if (mAllPrivateVideoDataAppinfo == null)
             return null;
 
         List<AppInfo> lstInfo = new List<AppInfo>();
         long[] keys = GetAllPrivateVideoAppinfoKeys();
 
-        for (int k = start; k < mAllPrivateideoDataAppinfo.Count && k < end; k++)
+        for (int k = start; k < mAllPrivateVideoDataAppinfo.Count && k < end; k++)
         {
-            if (!mAllPrivateideoDataAppinfo.ContainsKey(keys[k]))
+            if (!mAllPrivateVideoDataAppinfo.ContainsKey(keys[k]))
                 continue;
 
-            lstInfo.Add(mAllPrivateideoDataAppinfo[keys[k]]);
+            lstInfo.Add(mAllPrivateVideoDataAppinfo[keys[k]]);
         }
 
         return lstInfo;
@@ -902,12 +902,12 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         for (int i = 0; i < appinfo.Length; i++)
         {
-            if (!mAllPrivateideoDataAppinfo.ContainsKey(appinfo[i].id))
+            if (!mAllPrivateVideoDataAppinfo.ContainsKey(appinfo[i].id))
             {
                 if (!mAllAppInfo.ContainsKey(appinfo[i].id))
                     mAllAppInfo.Add(appinfo[i].id, appinfo[i].Clone());
 
-                mAllPrivateideoDataAppinfo.Add(appinfo[i].id, mAllAppInfo[appinfo[i].id]);
+                mAllPrivateVideoDataAppinfo.Add(appinfo[i].id, mAllAppInfo[appinfo[i].id]);
             }
         }
     }
@@ -965,8 +965,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
                 {
                     mAllAppInfo.Add(jasonData.AllAppInfo[k].id, jasonData.AllAppInfo[k].Clone());
                 }            
-                if (!mAllPrivateideoDataAppinfo.ContainsKey(jasonData.AllAppInfo[k].id))
-                    mAllPrivateideoDataAppinfo.Add(jasonData.AllAppInfo[k].id, mAllAppInfo[jasonData.AllAppInfo[k].id]);
+                if (!mAllPrivateVideoDataAppinfo.ContainsKey(jasonData.AllAppInfo[k].id))
+                    mAllPrivateVideoDataAppinfo.Add(jasonData.AllAppInfo[k].id, mAllAppInfo[jasonData.AllAppInfo[k].id]);
 
                 onePageInfo.Add(mAllAppInfo[jasonData.AllAppInfo[k].id]);
             }
@@ -1036,11 +1036,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// </summary>
     public AppInfo GetPrivateVideoAppinfoByID(long id)
     {
-        if (mAllPrivateideoDataAppinfo == null)
+        if (mAllPrivateVideoDataAppinfo == null)
             return null;
 
-        if (mAllPrivateideoDataAppinfo.ContainsKey(id))
-            return mAllPrivateideoDataAppinfo[id];
+        if (mAllPrivateVideoDataAppinfo.ContainsKey(id))
+            return mAllPrivateVideoDataAppinfo[id];
         return null;
     }
     /// <summary>
@@ -1048,11 +1048,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// </summary>
     public long[] GetAllPrivateVideoAppinfoKeys()
     {
-        if (mAllPrivateideoDataAppinfo == null)
+        if (mAllPrivateVideoDataAppinfo == null)
             return null;
 
-        long[] keys = new long[mAllPrivateideoDataAppinfo.Keys.Count];
-        mAllPrivateideoDataAppinfo.Keys.CopyTo(keys, 0);
+        long[] keys = new long[mAllPrivateVideoDataAppinfo.Keys.Count];
+        mAllPrivateVideoDataAppinfo.Keys.CopyTo(keys, 0);
 
         return keys;
     }
