@@ -266,8 +266,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         string subString = jasonObj["apps"].ToString();
 
-        bool haseMore;
-        bool.TryParse(jasonObj["hasMore"].ToString(), out haseMore);
+        bool hasMore;
+        bool.TryParse(jasonObj["hasMore"].ToString(), out hasMore);
         // mTotalPage is shared by every request in this class, so it holds whatever the most
         // recent request wrote.
         int.TryParse(jasonObj["total"].ToString(), out mTotalPage);
@@ -374,8 +374,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         string subString = jasonObj["apps"].ToString();
 
-        bool haseMore;
-        bool.TryParse(jasonObj["hasMore"].ToString(), out haseMore);
+        bool hasMore;
+        bool.TryParse(jasonObj["hasMore"].ToString(), out hasMore);
         int.TryParse(jasonObj["total"].ToString(), out mTotalPage);
 
         AppInfo[] appinfo = null;
@@ -451,11 +451,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (string.IsNullOrEmpty(data))
             yield break;
 
-        JsonObject jsonObjecc = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
+        JsonObject jsonObject = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
 
-        if (jsonObjecc.ContainsKey("categories"))
+        if (jsonObject.ContainsKey("categories"))
         {
-            data = jsonObjecc["categories"].ToString();
+            data = jsonObject["categories"].ToString();
             // The "0:" prefix is put in front of the categories JSON before parsing; the same
             // prefix is added in the other places that call ParseData and ParseCategoryData.
             data = "0:" + data;
@@ -650,10 +650,10 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (string.IsNullOrEmpty(data))
             yield break;
 
-        JsonObject jsonObjecc = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
-        if (jsonObjecc.ContainsKey("categories"))
+        JsonObject jsonObject = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
+        if (jsonObject.ContainsKey("categories"))
         {
-            data = jsonObjecc["categories"].ToString();
+            data = jsonObject["categories"].ToString();
             data = "0:" + data;
         }
         else
@@ -890,8 +890,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         string subString = jasonObj["apps"].ToString();
 
-        bool haseMore;
-        bool.TryParse(jasonObj["hasMore"].ToString(), out haseMore);
+        bool hasMore;
+        bool.TryParse(jasonObj["hasMore"].ToString(), out hasMore);
         int.TryParse(jasonObj["total"].ToString(), out mTotalPage);
         AppInfo[] appinfo = null;
 
