@@ -1552,23 +1552,23 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
             folder.Create();
         }
 
-        FileInfo[] dir1 = folder.GetFiles();
+        FileInfo[] files = folder.GetFiles();
 
-        if (dir1 == null)
+        if (files == null)
             return 0;
 
-        if (dir1.Length == 0)
+        if (files.Length == 0)
             return 0;
 
         //放入所有内部的名字
-        for (int i = 0; i < dir1.Length; i++)
+        for (int i = 0; i < files.Length; i++)
         {
             DownloadInfo download = new DownloadInfo();
-            download.mTitle = dir1[i].Name;
+            download.mTitle = files[i].Name;
             // The file length in bytes is used as the id, so two files of the same size share one
             // id and only the first one found is kept in mAllPersonalVideo and mAllDownloadInfo.
-            download.mId = dir1[i].Length;
-            download.mAddress = dir1[i].FullName;
+            download.mId = files[i].Length;
+            download.mAddress = files[i].FullName;
             download.mApkType = GlobalDefine.TYPE_VIDEO;
             download.mStatus = 5;
             download.mDeleted = true;
@@ -1580,7 +1580,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
             }
         }
 
-        return dir1.Length;
+        return files.Length;
     }
 
     /// <summary>
@@ -1595,30 +1595,30 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (string.IsNullOrEmpty(baoFengPath))
             return 0;
 
-        DirectoryInfo folder1 = new DirectoryInfo(baoFengPath);
+        DirectoryInfo folder = new DirectoryInfo(baoFengPath);
 
-        if (!folder1.Exists)
+        if (!folder.Exists)
         {
-            folder1.Create();
+            folder.Create();
         }
 
-        FileInfo[] dir2 = folder1.GetFiles();
+        FileInfo[] files = folder.GetFiles();
 
-        if (dir2 == null)
+        if (files == null)
             return 0;
 
-        if (dir2.Length == 0)
+        if (files.Length == 0)
             return 0;
 
         //放入所有内部的名字
-        for (int i = 0; i < dir2.Length; i++)
+        for (int i = 0; i < files.Length; i++)
         {
             DownloadInfo download = new DownloadInfo();
-            download.mTitle = dir2[i].Name;
+            download.mTitle = files[i].Name;
             // The id is the file length, as in SearchPersonVideoFloder, so files of equal size
             // collapse to one entry.
-            download.mId = dir2[i].Length;
-            download.mAddress = dir2[i].FullName;
+            download.mId = files[i].Length;
+            download.mAddress = files[i].FullName;
             download.mApkType = GlobalDefine.TYPE_VIDEO;
             download.mStatus = 5;
             download.mDeleted = true;
@@ -1630,7 +1630,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
             }
         }
 
-        return dir2.Length;
+        return files.Length;
     }
 
     /// <summary>
