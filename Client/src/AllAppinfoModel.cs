@@ -1105,14 +1105,14 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (this == null || transform == null)
             return;
 
-        ObjectParamArgs<ButtonState> aa = args as ObjectParamArgs<ButtonState>;
-        if (aa == null)
+        ObjectParamArgs<ButtonState> param = args as ObjectParamArgs<ButtonState>;
+        if (param == null)
             return;
 
-        if (mStateDic.ContainsKey(aa.mParam.mID))
-            mStateDic[aa.mParam.mID] = aa.mParam;
+        if (mStateDic.ContainsKey(param.mParam.mID))
+            mStateDic[param.mParam.mID] = param.mParam;
         else
-            mStateDic.Add(aa.mParam.mID, aa.mParam);
+            mStateDic.Add(param.mParam.mID, param.mParam);
 
        
         // Progress events only overwrite mStateDic; the byte counts are copied into DownloadInfo
@@ -1129,11 +1129,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (this == null || transform == null)
             return;
 
-        ObjectParamArgs<ButtonState> aa = args as ObjectParamArgs<ButtonState>;
-        if (aa == null)
+        ObjectParamArgs<ButtonState> param = args as ObjectParamArgs<ButtonState>;
+        if (param == null)
             return;
 
-        long id = aa.mParam.mID;
+        long id = param.mParam.mID;
 
         DownloadInfo info = GetDownloadInfoByID(id);
 
@@ -1172,17 +1172,17 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (this == null || transform == null)
             return;
 
-        ObjectParamArgs<ButtonState> aa = args as ObjectParamArgs<ButtonState>;
-        if (aa == null)
+        ObjectParamArgs<ButtonState> param = args as ObjectParamArgs<ButtonState>;
+        if (param == null)
             return;
 
-        long id = aa.mParam.mID;
+        long id = param.mParam.mID;
 
         Debug.Log("OnReceiveBtnStateChange : " + id);
 
         // Only a message with exactly one ':' is handled; the part after it is upper-cased and has
         // all spaces removed before matching, so "等待 wifi" matches "等待WIFI".
-        string[] infos = aa.mParam.mButtonState.Split(':');
+        string[] infos = param.mParam.mButtonState.Split(':');
         if (infos.Length == 2)
         {
             // 右下角按键状态设为正确状态
@@ -1255,11 +1255,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (mStateDic == null)
             return;
 
-        foreach (long infos in mStateDic.Keys)
+        foreach (long id in mStateDic.Keys)
         {
-            ButtonState aa = mStateDic[infos];
+            ButtonState state = mStateDic[id];
 
-            DownloadInfo info = GetDownloadInfoByID(aa.mID);
+            DownloadInfo info = GetDownloadInfoByID(state.mID);
             if (info == null)
                 continue;
 
@@ -1268,8 +1268,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
             // Byte counts are narrowed to int, so values above int.MaxValue (about 2 GB) do not
             // keep their value.
-            info.mCurrentBytes = (int)aa.mCurBytes;
-            info.mTotalBytes = (int)aa.mTotalBytes;
+            info.mCurrentBytes = (int)state.mCurBytes;
+            info.mTotalBytes = (int)state.mTotalBytes;
         }
     }
 
