@@ -244,7 +244,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page + "");
         pp.AddParam("rows", panorama_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -359,7 +359,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page + "");
         pp.AddParam("rows", game_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -442,7 +442,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         ProjNetParam pp = new ProjNetParam(host);
         pp.AddParam("appType", "VIDEO");
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -541,7 +541,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page.ToString());
         pp.AddParam("rows", panorama_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -641,7 +641,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         ProjNetParam pp = new ProjNetParam(host);
         pp.AddParam("appType", "GAME");
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -737,7 +737,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page.ToString());
         pp.AddParam("rows", game_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -875,7 +875,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page + "");
         pp.AddParam("rows", movie_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -925,7 +925,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page.ToString());
         pp.AddParam("rows", movie_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -999,7 +999,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         ProjNetParam pp = new ProjNetParam(host);
         pp.AddParam("count", 5);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
