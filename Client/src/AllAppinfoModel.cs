@@ -524,8 +524,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// <returns>需要展示的数据</returns>
     public List<AppInfo> RequestChildVideo(string category, int page)
     {
-        List<AppInfo> onePageInfo = GetVideoCategoryOnePageInfor(category, page);
-        return onePageInfo;
+        return GetVideoCategoryOnePageInfor(category, page);
     }
 
     /// <summary>
@@ -791,8 +790,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// <returns>需要展示的数据</returns>
     public List<AppInfo> RequestChildGame(string category, int page)
     {
-        List<AppInfo> onePageInfo = GetGameCategoryOnePageInfor(category, page);
-        return onePageInfo;
+        return GetGameCategoryOnePageInfor(category, page);
     }
 
     /// <summary>
