@@ -48,8 +48,7 @@ public class ConfigUtil
 
     public static string GetStringField(ConfigType type)
     {
-        string val = GetField(type);
-        return val;
+        return GetField(type);
     }
 
     public static bool GetBoolField(ConfigType type)
@@ -149,8 +148,7 @@ public class ConfigUtil
         if (File.Exists(GetUserPath()))
             return CFileUtil.LoadFile(GetUserPath());
         TextAsset dialog = (TextAsset)Resources.Load("Config/config");
-        string str = dialog.text;
-        return str;
+        return dialog.text;
     }
 
 }
