@@ -157,8 +157,7 @@ public class CFileUtil
 
     public static void WriteBinary(string path, byte[] info)
     {
-        string path_name = path;
-        var fs = new FileStream(path_name, FileMode.Create);
+        var fs = new FileStream(path, FileMode.Create);
 
         //定义写入器，将数据写入流中
         var bw = new BinaryWriter(fs);
