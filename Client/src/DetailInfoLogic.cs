@@ -296,7 +296,7 @@ public class DetailInfoLogic : MonoBehaviour
                 }
                 // Clones are appended beside the template each time, so receiving details twice
                 // duplicates the tags.
-                Transform clone = (Transform)Instantiate(mTagClone);
+                Transform clone = Instantiate(mTagClone);
                 KOFHelperFunction.UGUISetParent(clone, mTagClone.parent);
                 KOFHelperFunction.ChangeTextContent(clone, "Text", info.validTags[i].name);
                 KOFHelperFunction.SetVisible(clone, true);
@@ -308,7 +308,7 @@ public class DetailInfoLogic : MonoBehaviour
         {
             for (int i = 0; i < info.controls.Length; ++i)
             {
-                Transform clone = (Transform)Instantiate(mControlTag);
+                Transform clone = Instantiate(mControlTag);
                 KOFHelperFunction.UGUISetParent(clone, mControlTag.parent);
                 KOFHelperFunction.ChangeTextContent(clone, "Text", Localization.Get(info.controls[i]));
                 KOFHelperFunction.SetVisible(clone, true);
