@@ -85,7 +85,7 @@ namespace Client.UIScript
         /// <summary>
         /// 关闭所有子面板
         /// </summary>
-        public void HideAllUIPalen()
+        public void HideAllUIPanel()
         {
             if (UIPanelBuffer != null)
             {
