@@ -116,7 +116,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// <summary>
     /// 所有的私人视频数据
     /// </summary>
-    private Dictionary<long, AppInfo> mAllPrivateideoDataAppinfo = new Dictionary<long, AppInfo>();
+    private Dictionary<long, AppInfo> mAllPrivateVideoDataAppinfo = new Dictionary<long, AppInfo>();
 
     /// <summary>
     /// 私人视频详情对应的5个推荐title
@@ -244,7 +244,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page + "");
         pp.AddParam("rows", panorama_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -266,8 +266,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         string subString = jasonObj["apps"].ToString();
 
-        bool haseMore;
-        bool.TryParse(jasonObj["hasMore"].ToString(), out haseMore);
+        bool hasMore;
+        bool.TryParse(jasonObj["hasMore"].ToString(), out hasMore);
         // mTotalPage is shared by every request in this class, so it holds whatever the most
         // recent request wrote.
         int.TryParse(jasonObj["total"].ToString(), out mTotalPage);
@@ -359,7 +359,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page + "");
         pp.AddParam("rows", game_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -374,8 +374,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         string subString = jasonObj["apps"].ToString();
 
-        bool haseMore;
-        bool.TryParse(jasonObj["hasMore"].ToString(), out haseMore);
+        bool hasMore;
+        bool.TryParse(jasonObj["hasMore"].ToString(), out hasMore);
         int.TryParse(jasonObj["total"].ToString(), out mTotalPage);
 
         AppInfo[] appinfo = null;
@@ -442,7 +442,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         ProjNetParam pp = new ProjNetParam(host);
         pp.AddParam("appType", "VIDEO");
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -451,11 +451,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (string.IsNullOrEmpty(data))
             yield break;
 
-        JsonObject jsonObjecc = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
+        JsonObject jsonObject = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
 
-        if (jsonObjecc.ContainsKey("categories"))
+        if (jsonObject.ContainsKey("categories"))
         {
-            data = jsonObjecc["categories"].ToString();
+            data = jsonObject["categories"].ToString();
             // The "0:" prefix is put in front of the categories JSON before parsing; the same
             // prefix is added in the other places that call ParseData and ParseCategoryData.
             data = "0:" + data;
@@ -524,8 +524,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// <returns>需要展示的数据</returns>
     public List<AppInfo> RequestChildVideo(string category, int page)
     {
-        List<AppInfo> onePageInfo = GetVideoCategoryOnePageInfor(category, page);
-        return onePageInfo;
+        return GetVideoCategoryOnePageInfor(category, page);
     }
 
     /// <summary>
@@ -541,7 +540,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page.ToString());
         pp.AddParam("rows", panorama_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -641,7 +640,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         ProjNetParam pp = new ProjNetParam(host);
         pp.AddParam("appType", "GAME");
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -650,10 +649,10 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (string.IsNullOrEmpty(data))
             yield break;
 
-        JsonObject jsonObjecc = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
-        if (jsonObjecc.ContainsKey("categories"))
+        JsonObject jsonObject = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(data);
+        if (jsonObject.ContainsKey("categories"))
         {
-            data = jsonObjecc["categories"].ToString();
+            data = jsonObject["categories"].ToString();
             data = "0:" + data;
         }
         else
@@ -737,7 +736,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page.ToString());
         pp.AddParam("rows", game_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -791,8 +790,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// <returns>需要展示的数据</returns>
     public List<AppInfo> RequestChildGame(string category, int page)
     {
-        List<AppInfo> onePageInfo = GetGameCategoryOnePageInfor(category, page);
-        return onePageInfo;
+        return GetGameCategoryOnePageInfor(category, page);
     }
 
     /// <summary>
@@ -841,18 +839,18 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// </summary>
     public List<AppInfo> GetPrivateVideo(int start, int end, int page_index)
     {
-        if (mAllPrivateideoDataAppinfo == null)
+        if (mAllPrivateVideoDataAppinfo == null)
             return null;
 
         List<AppInfo> lstInfo = new List<AppInfo>();
         long[] keys = GetAllPrivateVideoAppinfoKeys();
 
-        for (int k = start; k < mAllPrivateideoDataAppinfo.Count && k < end; k++)
+        for (int k = start; k < mAllPrivateVideoDataAppinfo.Count && k < end; k++)
         {
-            if (!mAllPrivateideoDataAppinfo.ContainsKey(keys[k]))
+            if (!mAllPrivateVideoDataAppinfo.ContainsKey(keys[k]))
                 continue;
 
-            lstInfo.Add(mAllPrivateideoDataAppinfo[keys[k]]);
+            lstInfo.Add(mAllPrivateVideoDataAppinfo[keys[k]]);
         }
 
         return lstInfo;
@@ -875,7 +873,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page + "");
         pp.AddParam("rows", movie_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -890,8 +888,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         string subString = jasonObj["apps"].ToString();
 
-        bool haseMore;
-        bool.TryParse(jasonObj["hasMore"].ToString(), out haseMore);
+        bool hasMore;
+        bool.TryParse(jasonObj["hasMore"].ToString(), out hasMore);
         int.TryParse(jasonObj["total"].ToString(), out mTotalPage);
         AppInfo[] appinfo = null;
 
@@ -902,12 +900,12 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         for (int i = 0; i < appinfo.Length; i++)
         {
-            if (!mAllPrivateideoDataAppinfo.ContainsKey(appinfo[i].id))
+            if (!mAllPrivateVideoDataAppinfo.ContainsKey(appinfo[i].id))
             {
                 if (!mAllAppInfo.ContainsKey(appinfo[i].id))
                     mAllAppInfo.Add(appinfo[i].id, appinfo[i].Clone());
 
-                mAllPrivateideoDataAppinfo.Add(appinfo[i].id, mAllAppInfo[appinfo[i].id]);
+                mAllPrivateVideoDataAppinfo.Add(appinfo[i].id, mAllAppInfo[appinfo[i].id]);
             }
         }
     }
@@ -925,7 +923,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         pp.AddParam("page", page.ToString());
         pp.AddParam("rows", movie_request);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -965,8 +963,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
                 {
                     mAllAppInfo.Add(jasonData.AllAppInfo[k].id, jasonData.AllAppInfo[k].Clone());
                 }            
-                if (!mAllPrivateideoDataAppinfo.ContainsKey(jasonData.AllAppInfo[k].id))
-                    mAllPrivateideoDataAppinfo.Add(jasonData.AllAppInfo[k].id, mAllAppInfo[jasonData.AllAppInfo[k].id]);
+                if (!mAllPrivateVideoDataAppinfo.ContainsKey(jasonData.AllAppInfo[k].id))
+                    mAllPrivateVideoDataAppinfo.Add(jasonData.AllAppInfo[k].id, mAllAppInfo[jasonData.AllAppInfo[k].id]);
 
                 onePageInfo.Add(mAllAppInfo[jasonData.AllAppInfo[k].id]);
             }
@@ -999,7 +997,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         ProjNetParam pp = new ProjNetParam(host);
         pp.AddParam("count", 5);
 
-        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(((Component)UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene()).transform.FindChild("MsgRoot")));
+        StartCoroutine(UnitySingleton<KOFWindowManage>.Instance.OpenWindow<Loading_Wnd>(UnitySingleton<KOFSceneManage>.Instance.GetCurrentScene().transform.FindChild("MsgRoot")));
         yield return StartCoroutine(UnitySingleton<KOFNetManager>.Instance.SyncRequest(pp));
         UnitySingleton<KOFWindowManage>.Instance.CloseWindow<Loading_Wnd>();
 
@@ -1036,11 +1034,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// </summary>
     public AppInfo GetPrivateVideoAppinfoByID(long id)
     {
-        if (mAllPrivateideoDataAppinfo == null)
+        if (mAllPrivateVideoDataAppinfo == null)
             return null;
 
-        if (mAllPrivateideoDataAppinfo.ContainsKey(id))
-            return mAllPrivateideoDataAppinfo[id];
+        if (mAllPrivateVideoDataAppinfo.ContainsKey(id))
+            return mAllPrivateVideoDataAppinfo[id];
         return null;
     }
     /// <summary>
@@ -1048,11 +1046,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// </summary>
     public long[] GetAllPrivateVideoAppinfoKeys()
     {
-        if (mAllPrivateideoDataAppinfo == null)
+        if (mAllPrivateVideoDataAppinfo == null)
             return null;
 
-        long[] keys = new long[mAllPrivateideoDataAppinfo.Keys.Count];
-        mAllPrivateideoDataAppinfo.Keys.CopyTo(keys, 0);
+        long[] keys = new long[mAllPrivateVideoDataAppinfo.Keys.Count];
+        mAllPrivateVideoDataAppinfo.Keys.CopyTo(keys, 0);
 
         return keys;
     }
@@ -1105,14 +1103,14 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (this == null || transform == null)
             return;
 
-        ObjectParamArgs<ButtonState> aa = args as ObjectParamArgs<ButtonState>;
-        if (aa == null)
+        ObjectParamArgs<ButtonState> param = args as ObjectParamArgs<ButtonState>;
+        if (param == null)
             return;
 
-        if (mStateDic.ContainsKey(aa.mParam.mID))
-            mStateDic[aa.mParam.mID] = aa.mParam;
+        if (mStateDic.ContainsKey(param.mParam.mID))
+            mStateDic[param.mParam.mID] = param.mParam;
         else
-            mStateDic.Add(aa.mParam.mID, aa.mParam);
+            mStateDic.Add(param.mParam.mID, param.mParam);
 
        
         // Progress events only overwrite mStateDic; the byte counts are copied into DownloadInfo
@@ -1129,11 +1127,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (this == null || transform == null)
             return;
 
-        ObjectParamArgs<ButtonState> aa = args as ObjectParamArgs<ButtonState>;
-        if (aa == null)
+        ObjectParamArgs<ButtonState> param = args as ObjectParamArgs<ButtonState>;
+        if (param == null)
             return;
 
-        long id = aa.mParam.mID;
+        long id = param.mParam.mID;
 
         DownloadInfo info = GetDownloadInfoByID(id);
 
@@ -1172,17 +1170,17 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (this == null || transform == null)
             return;
 
-        ObjectParamArgs<ButtonState> aa = args as ObjectParamArgs<ButtonState>;
-        if (aa == null)
+        ObjectParamArgs<ButtonState> param = args as ObjectParamArgs<ButtonState>;
+        if (param == null)
             return;
 
-        long id = aa.mParam.mID;
+        long id = param.mParam.mID;
 
         Debug.Log("OnReceiveBtnStateChange : " + id);
 
         // Only a message with exactly one ':' is handled; the part after it is upper-cased and has
         // all spaces removed before matching, so "等待 wifi" matches "等待WIFI".
-        string[] infos = aa.mParam.mButtonState.Split(':');
+        string[] infos = param.mParam.mButtonState.Split(':');
         if (infos.Length == 2)
         {
             // 右下角按键状态设为正确状态
@@ -1255,11 +1253,11 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (mStateDic == null)
             return;
 
-        foreach (long infos in mStateDic.Keys)
+        foreach (long id in mStateDic.Keys)
         {
-            ButtonState aa = mStateDic[infos];
+            ButtonState state = mStateDic[id];
 
-            DownloadInfo info = GetDownloadInfoByID(aa.mID);
+            DownloadInfo info = GetDownloadInfoByID(state.mID);
             if (info == null)
                 continue;
 
@@ -1268,8 +1266,8 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
             // Byte counts are narrowed to int, so values above int.MaxValue (about 2 GB) do not
             // keep their value.
-            info.mCurrentBytes = (int)aa.mCurBytes;
-            info.mTotalBytes = (int)aa.mTotalBytes;
+            info.mCurrentBytes = (int)state.mCurBytes;
+            info.mTotalBytes = (int)state.mTotalBytes;
         }
     }
 
@@ -1552,23 +1550,23 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
             folder.Create();
         }
 
-        FileInfo[] dir1 = folder.GetFiles();
+        FileInfo[] files = folder.GetFiles();
 
-        if (dir1 == null)
+        if (files == null)
             return 0;
 
-        if (dir1.Length == 0)
+        if (files.Length == 0)
             return 0;
 
         //放入所有内部的名字
-        for (int i = 0; i < dir1.Length; i++)
+        for (int i = 0; i < files.Length; i++)
         {
             DownloadInfo download = new DownloadInfo();
-            download.mTitle = dir1[i].Name;
+            download.mTitle = files[i].Name;
             // The file length in bytes is used as the id, so two files of the same size share one
             // id and only the first one found is kept in mAllPersonalVideo and mAllDownloadInfo.
-            download.mId = dir1[i].Length;
-            download.mAddress = dir1[i].FullName;
+            download.mId = files[i].Length;
+            download.mAddress = files[i].FullName;
             download.mApkType = GlobalDefine.TYPE_VIDEO;
             download.mStatus = 5;
             download.mDeleted = true;
@@ -1580,7 +1578,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
             }
         }
 
-        return dir1.Length;
+        return files.Length;
     }
 
     /// <summary>
@@ -1595,30 +1593,30 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
         if (string.IsNullOrEmpty(baoFengPath))
             return 0;
 
-        DirectoryInfo folder1 = new DirectoryInfo(baoFengPath);
+        DirectoryInfo folder = new DirectoryInfo(baoFengPath);
 
-        if (!folder1.Exists)
+        if (!folder.Exists)
         {
-            folder1.Create();
+            folder.Create();
         }
 
-        FileInfo[] dir2 = folder1.GetFiles();
+        FileInfo[] files = folder.GetFiles();
 
-        if (dir2 == null)
+        if (files == null)
             return 0;
 
-        if (dir2.Length == 0)
+        if (files.Length == 0)
             return 0;
 
         //放入所有内部的名字
-        for (int i = 0; i < dir2.Length; i++)
+        for (int i = 0; i < files.Length; i++)
         {
             DownloadInfo download = new DownloadInfo();
-            download.mTitle = dir2[i].Name;
+            download.mTitle = files[i].Name;
             // The id is the file length, as in SearchPersonVideoFloder, so files of equal size
             // collapse to one entry.
-            download.mId = dir2[i].Length;
-            download.mAddress = dir2[i].FullName;
+            download.mId = files[i].Length;
+            download.mAddress = files[i].FullName;
             download.mApkType = GlobalDefine.TYPE_VIDEO;
             download.mStatus = 5;
             download.mDeleted = true;
@@ -1630,7 +1628,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
             }
         }
 
-        return dir2.Length;
+        return files.Length;
     }
 
     /// <summary>
