@@ -72,7 +72,7 @@ public class WarningController : MonoBehaviour {
 	/// <summary>
 	/// Goes straight to EndTime; no countdown is scheduled.
 	/// </summary>
-	private void StarTimer()
+	private void StartTimer()
 	{
 		EndTime ();
 	}
@@ -146,7 +146,7 @@ public class WarningController : MonoBehaviour {
 		if (this == null)
 						return;
 
-		StarTimer ();
+		StartTimer ();
 		// The timer events are sent before the marker file exists.
 		WriteGuideFile ();
 	}
@@ -155,14 +155,14 @@ public class WarningController : MonoBehaviour {
 		if (this == null)
 						return;
 
-		StarTimer ();
+		StartTimer ();
 	}
 
 	private void ReceiveAcrossEffectFinish(System.Object obj , EventArgs args){
 		if (this == null)
 						return;
 
-		StarTimer ();
+		StartTimer ();
 	}
 
 	private void ReceiveStartEffect(System.Object obj , EventArgs args){
