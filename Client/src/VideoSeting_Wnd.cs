@@ -56,12 +56,12 @@ public class VideoSeting_Wnd : KOFWindowBase
             this.transform.SetParent(vParent, false);
         }
 
-        Transform mTransfrom = this.transform.FindChild("Canvas/Box009");
+        Transform mTransform = this.transform.FindChild("Canvas/Box009");
         ReminderNet = transform.FindChild("Canvas/Panel");
-        this.mMeshRender = mTransfrom.GetComponent<MeshRenderer>();
-        if (mTransfrom != null)
+        this.mMeshRender = mTransform.GetComponent<MeshRenderer>();
+        if (mTransform != null)
         {
-            this.mMediaPlayerCtrl = mTransfrom.GetComponent<MediaPlayerCtrl>();
+            this.mMediaPlayerCtrl = mTransform.GetComponent<MediaPlayerCtrl>();
         }
 
         mReplayBtnClick = -1;
