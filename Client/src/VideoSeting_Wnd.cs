@@ -363,12 +363,12 @@ public class VideoSeting_Wnd : KOFWindowBase
 
         string body = dict["body"].ToString();
 
-        SimpleJson.JsonObject dict2 = (SimpleJson.JsonObject)SimpleJson.SimpleJson.DeserializeObject(body);
-        if (!dict2.ContainsKey("url"))
+        SimpleJson.JsonObject bodyDict = (SimpleJson.JsonObject)SimpleJson.SimpleJson.DeserializeObject(body);
+        if (!bodyDict.ContainsKey("url"))
         {
             return null;
         }
-        string str = dict2["url"].ToString();
+        string str = bodyDict["url"].ToString();
         return str;
     }
 
