@@ -368,8 +368,7 @@ public class VideoSeting_Wnd : KOFWindowBase
         {
             return null;
         }
-        string str = bodyDict["url"].ToString();
-        return str;
+        return bodyDict["url"].ToString();
     }
 
     /// <summary>
