@@ -191,38 +191,38 @@ public class UIVideoLogic: MonoBehaviour
             // the feed.
             bool isDetailInfo = mCurrentClickButton.root.name.Contains("DetailInfo");
             int indexOfClickButton = KOFHelperFunction.GetStringNumBySymble(uiInfo.mClickButton.name, '_');
-            DownloadInfo mDownLoandInfo = null;
+            DownloadInfo downloadInfo = null;
             if (mCurrentType == TableType.CategoryType)
             {
                 // For example, a button named Image_6 gives category 6/4=1 and video 6%4-1=1. A
                 // header slot such as Image_4 gives -1.
-                mDownLoandInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
+                downloadInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
             }
             else
             {
                 // In the child table the name number is the slot index on the current page.
-                mDownLoandInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
+                downloadInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
             }
-            if (mDownLoandInfo != null)
+            if (downloadInfo != null)
             {
                 // Status 5 is the value the download-finished handler writes. Only these entries
                 // are opened and played; every other status goes to the model's click request.
-                if (mDownLoandInfo.mStatus == 5)
+                if (downloadInfo.mStatus == 5)
                 {
                     if (KOFMain.LocalDataManagerPlugin != null)
                     {
-                        string filePath = KOFMain.LocalDataManagerPlugin.Call<string>("GetFilePath", mDownLoandInfo.mId);
-                        UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(filePath, mDownLoandInfo.mId, null));
-                        NotificationCenter.Instance.SendDownloadInfoToServer(mDownLoandInfo, "打开");
+                        string filePath = KOFMain.LocalDataManagerPlugin.Call<string>("GetFilePath", downloadInfo.mId);
+                        UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(filePath, downloadInfo.mId, null));
+                        NotificationCenter.Instance.SendDownloadInfoToServer(downloadInfo, "打开");
                         if (KOFMain.StoreDownloadPlugin != null)
                         {
                             if (isDetailInfo)
                             {
-                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", mDownLoandInfo.mId, "视频_detail");
+                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", downloadInfo.mId, "视频_detail");
                             }
                             else
                             {
-                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", mDownLoandInfo.mId, "视频_feed");
+                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", downloadInfo.mId, "视频_feed");
                             }
                         }
 
@@ -231,7 +231,7 @@ public class UIVideoLogic: MonoBehaviour
                 }
                 else
                 {
-                    mVideoModel.RequestClickButton(mDownLoandInfo, isDetailInfo);
+                    mVideoModel.RequestClickButton(downloadInfo, isDetailInfo);
                 }
             }
 
@@ -440,20 +440,20 @@ public class UIVideoLogic: MonoBehaviour
         {
             mCurrentClickButton = uiInfo.mClickButton;
             int indexOfClickButton = KOFHelperFunction.GetStringNumBySymble(uiInfo.mClickButton.name, '_');
-            DownloadInfo mDownLoandInfo = null;
+            DownloadInfo downloadInfo = null;
             if (mCurrentType == TableType.CategoryType)
             {
-                mDownLoandInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
+                downloadInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
             }
             else
             {
-                mDownLoandInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
+                downloadInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
             }
-            if (mDownLoandInfo != null)
+            if (downloadInfo != null)
             {
                 // The detail window reads these static fields. They must be set before OpenWindow.
-                DetailInfoLogic.mDownloadInfo = mDownLoandInfo;
-                DetailInfoLogic.RequestDetailInfoId = mDownLoandInfo.mId;
+                DetailInfoLogic.mDownloadInfo = downloadInfo;
+                DetailInfoLogic.RequestDetailInfoId = downloadInfo.mId;
                 DetailInfoLogic.mClickButtonTrans = uiInfo.mClickButton;
                 DetailInfoLogic.mUIVideoLogic = this;
             }
