@@ -250,10 +250,10 @@ public class UIVideoLogic: MonoBehaviour
             return;
         }
         // Category headers are named at multiples of 4, so dividing by 4 gives the category index.
-        int num = KOFHelperFunction.GetStringNumBySymble(info.mClickButton.name, '_') / CATEGORYCHILDNUMS;
+        int categoryIndex = KOFHelperFunction.GetStringNumBySymble(info.mClickButton.name, '_') / CATEGORYCHILDNUMS;
         if (mVideoModel != null)
         {
-            Category item = mVideoModel.GetVideoCategoryInfoInfoByIndex(num);
+            Category item = mVideoModel.GetVideoCategoryInfoInfoByIndex(categoryIndex);
             if (item != null)
             {
                 ctrl_ChildVideo.isCount = true;
