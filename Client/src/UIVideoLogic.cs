@@ -530,7 +530,7 @@ public class UIVideoLogic: MonoBehaviour
             KOFHelperFunction.ZapperActionListener(clone, "Bg/Btn", "OnEnterCategory");
             clone.gameObject.SetActive(true);
             // The header index is always a multiple of 4, so every header loses its detail button.
-            if ((i * CATEGORYCHILDNUMS) % 4 == 0)
+            if ((i * CATEGORYCHILDNUMS) % CATEGORYCHILDNUMS == 0)
             {
                 Transform DetailInfoTran = clone.FindChild("Bg/DetailBtn");
                 if (DetailInfoTran != null)
