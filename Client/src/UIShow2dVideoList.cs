@@ -163,7 +163,7 @@ public class UIShow2dVideoList : MonoBehaviour {
 		ClearAllPage();
 		for (int pageIndex = 0;pageIndex < totalPageNums;pageIndex ++)
 		{
-			GameObject cloneObj = Instantiate(clonePage.gameObject) as GameObject;
+			GameObject cloneObj = Instantiate(clonePage.gameObject);
 			// The local pose is copied from the template because SetParent keeps the world pose by
 			// default.
 			Vector3 clonePosition = clonePage.localPosition;
@@ -284,7 +284,7 @@ public class UIShow2dVideoList : MonoBehaviour {
 			return;	
 		}
 		
-		GameObject cloneObj = Instantiate(sourceObj.gameObject) as GameObject;
+		GameObject cloneObj = Instantiate(sourceObj.gameObject);
 		
 		Vector3 sourcePosition = sourceObj.localPosition;
 		Quaternion sourceRotation = sourceObj.localRotation;

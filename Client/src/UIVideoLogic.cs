@@ -519,7 +519,7 @@ public class UIVideoLogic: MonoBehaviour
             // coroutine runs twice.
             if (categoryTran != null)
             { continue; }
-            Transform clone = GameObject.Instantiate(mVideoClone) as Transform;
+            Transform clone = GameObject.Instantiate(mVideoClone);
             KOFHelperFunction.UGUISetParent(clone, mVideoClone.parent);
             clone.name = string.Format("Image_{0}", i * CATEGORYCHILDNUMS);
 			// The header goes to arc positions 0, 4 or 8. The turn makes clones face the viewer.
@@ -545,7 +545,7 @@ public class UIVideoLogic: MonoBehaviour
                 for (int idx = 0; idx < childLength; idx++)
                 {
                     DownloadInfo currentDownload = item.AllDonwnloadInfo[idx];
-                    clone = GameObject.Instantiate(mVideoClone) as Transform;
+                    clone = GameObject.Instantiate(mVideoClone);
                     KOFHelperFunction.UGUISetParent(clone, mVideoClone.parent);
                     clone.name = string.Format("Image_{0}", i * CATEGORYCHILDNUMS + idx + 1);
 
@@ -633,7 +633,7 @@ public class UIVideoLogic: MonoBehaviour
                 continue;
             }
 
-            Transform clone = GameObject.Instantiate(mChildClone) as Transform;
+            Transform clone = GameObject.Instantiate(mChildClone);
             KOFHelperFunction.UGUISetParent(clone, mChildClone.parent);
             clone.name = string.Format("Image_{0}", i);
             // Arc positions are indexed directly by slot, so a page holds no more items than
