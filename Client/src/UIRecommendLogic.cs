@@ -22,7 +22,7 @@ public class UIRecommendLogic : MonoBehaviour
     private TableType mCurrentTable = TableType.NoneType;
 
     private Transform mCacheTransform;
-    private Transform mRmVideoCLone;
+    private Transform mRmVideoClone;
     private Transform mRmGameClone;
     /// <summary>
     /// Last button clicked. State change events write their text to this button.
@@ -45,7 +45,7 @@ public class UIRecommendLogic : MonoBehaviour
         mCacheTransform = transform;
         // The Image_ children are templates for list items, and their parents are the containers
         // that get cleared and refilled.
-        mRmVideoCLone = mCacheTransform.FindChild("RMVideoPanel/Image_");
+        mRmVideoClone = mCacheTransform.FindChild("RMVideoPanel/Image_");
         mRmGameClone = mCacheTransform.FindChild("RMGamePanel/Image_");
 
         mRecommendModel = NetModelManager.Instance.GetOneModel<RecommendModel>();
@@ -392,7 +392,7 @@ public class UIRecommendLogic : MonoBehaviour
     {
         // The panel is cleared before paging, so the old items do not show while the new page
         // loads.
-        KOFHelperFunction.ClearChildObj(mRmVideoCLone.parent);
+        KOFHelperFunction.ClearChildObj(mRmVideoClone.parent);
         ctrl_Game.thisGameObject.SetActive(false);
         ctrl_Video.PageControl(0);
         ctrl_Video.thisGameObject.SetActive(true);
@@ -463,7 +463,7 @@ public class UIRecommendLogic : MonoBehaviour
         }
 
         DownloadInfo tmpDownloadInfo = null;
-        KOFHelperFunction.ClearChildObj(mRmVideoCLone.parent);
+        KOFHelperFunction.ClearChildObj(mRmVideoClone.parent);
         // Visits indices from start up to the smaller of end and the key count. With 30 keys,
         // start 24 and end 36, it builds items 24 to 29, and a start past the count builds
         // nothing.
@@ -474,14 +474,14 @@ public class UIRecommendLogic : MonoBehaviour
 
             // Skips ids that already have an item under the panel, so a key listed twice yields
             // only one item.
-            Transform tmpCheck = mRmVideoCLone.parent.FindChild(string.Format("Image_{0}", allKeys[i]));
+            Transform tmpCheck = mRmVideoClone.parent.FindChild(string.Format("Image_{0}", allKeys[i]));
             if (tmpCheck != null) continue;
 
             // The template stays in place as the source for every clone. Each clone is renamed
             // Image_<id>, and that name is the key the click, progress and finish handlers parse
             // or build paths from.
-            Transform tmpClone = Instantiate(mRmVideoCLone);
-            KOFHelperFunction.UGUISetParent(tmpClone, mRmVideoCLone.parent);
+            Transform tmpClone = Instantiate(mRmVideoClone);
+            KOFHelperFunction.UGUISetParent(tmpClone, mRmVideoClone.parent);
             tmpClone.name = string.Format("Image_{0}", allKeys[i]);
             // Positions repeat every 12 items, so index 13 takes slot 1 and index 24 takes slot 0.
             // Both branches of the conditional give i % 12, so vPosition needs at least 12
