@@ -376,19 +376,19 @@ public class UiSeting_Wnd : KOFWindowBase
 	/// Toggles every child of the row at path, skipping children already in the wanted state. The
 	/// Setting child is never toggled so the bar can always be gazed at again.
 	/// </summary>
-	void ActiveAllChildTrans(Transform trans,string path,bool mbool){
+	void ActiveAllChildTrans(Transform trans,string path,bool active){
 		if (trans != null) {
 			Transform parent=trans.Find(path);
 			if(parent != null){
 				for (int i = 0; i < parent.childCount; i++) {
 					Transform parentChild=parent.GetChild(i);
-					if(parentChild.gameObject.activeSelf!=mbool){
+					if(parentChild.gameObject.activeSelf!=active){
 						if(parentChild.name.Equals("Setting")){
 							continue;
 						}else if(parentChild.name.Equals("Return") && mCurrentUiSeting==CurrenUiSeting.FullSceneEnter) {
-							parentChild.gameObject.SetActive (mbool&&isShowReturn);
+							parentChild.gameObject.SetActive (active&&isShowReturn);
 						} else {
-							parentChild.gameObject.SetActive (mbool);
+							parentChild.gameObject.SetActive (active);
 						}
 					}
 				}
