@@ -78,7 +78,7 @@ public class UIWindowCtrl
     {
         // Lookup is by exact type in the history list, so a subclass does not match its base
         // window type.
-        UIBaseWindow window = ContainsWindow(intent.GetWindowType()) as UIBaseWindow;
+        UIBaseWindow window = ContainsWindow(intent.GetWindowType());
 
         // An open window of this type is resumed and raised again rather than created twice.
         if (window != null)
@@ -291,7 +291,7 @@ public class UIWindowCtrl
         {
             if (window.GetType().Equals(typeof(T)))
             {
-                return (UIBaseWindow)window;
+                return window;
             }
         }
         return null;
