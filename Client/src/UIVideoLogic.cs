@@ -191,38 +191,38 @@ public class UIVideoLogic: MonoBehaviour
             // the feed.
             bool isDetailInfo = mCurrentClickButton.root.name.Contains("DetailInfo");
             int indexOfClickButton = KOFHelperFunction.GetStringNumBySymble(uiInfo.mClickButton.name, '_');
-            DownloadInfo mDownLoandInfo = null;
+            DownloadInfo downloadInfo = null;
             if (mCurrentType == TableType.CategoryType)
             {
                 // For example, a button named Image_6 gives category 6/4=1 and video 6%4-1=1. A
                 // header slot such as Image_4 gives -1.
-                mDownLoandInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
+                downloadInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
             }
             else
             {
                 // In the child table the name number is the slot index on the current page.
-                mDownLoandInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
+                downloadInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
             }
-            if (mDownLoandInfo != null)
+            if (downloadInfo != null)
             {
                 // Status 5 is the value the download-finished handler writes. Only these entries
                 // are opened and played; every other status goes to the model's click request.
-                if (mDownLoandInfo.mStatus == 5)
+                if (downloadInfo.mStatus == 5)
                 {
                     if (KOFMain.LocalDataManagerPlugin != null)
                     {
-                        string filePath = KOFMain.LocalDataManagerPlugin.Call<string>("GetFilePath", mDownLoandInfo.mId);
-                        UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(filePath, mDownLoandInfo.mId, null));
-                        NotificationCenter.Instance.SendDownloadInfoToServer(mDownLoandInfo, "打开");
+                        string filePath = KOFMain.LocalDataManagerPlugin.Call<string>("GetFilePath", downloadInfo.mId);
+                        UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(filePath, downloadInfo.mId, null));
+                        NotificationCenter.Instance.SendDownloadInfoToServer(downloadInfo, "打开");
                         if (KOFMain.StoreDownloadPlugin != null)
                         {
                             if (isDetailInfo)
                             {
-                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", mDownLoandInfo.mId, "视频_detail");
+                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", downloadInfo.mId, "视频_detail");
                             }
                             else
                             {
-                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", mDownLoandInfo.mId, "视频_feed");
+                                KOFMain.StoreDownloadPlugin.Call("LauncherSaveOpenLog", downloadInfo.mId, "视频_feed");
                             }
                         }
 
@@ -231,7 +231,7 @@ public class UIVideoLogic: MonoBehaviour
                 }
                 else
                 {
-                    mVideoModel.RequestClickButton(mDownLoandInfo, isDetailInfo);
+                    mVideoModel.RequestClickButton(downloadInfo, isDetailInfo);
                 }
             }
 
@@ -250,10 +250,10 @@ public class UIVideoLogic: MonoBehaviour
             return;
         }
         // Category headers are named at multiples of 4, so dividing by 4 gives the category index.
-        int num = KOFHelperFunction.GetStringNumBySymble(info.mClickButton.name, '_') / CATEGORYCHILDNUMS;
+        int categoryIndex = KOFHelperFunction.GetStringNumBySymble(info.mClickButton.name, '_') / CATEGORYCHILDNUMS;
         if (mVideoModel != null)
         {
-            Category item = mVideoModel.GetVideoCategoryInfoInfoByIndex(num);
+            Category item = mVideoModel.GetVideoCategoryInfoInfoByIndex(categoryIndex);
             if (item != null)
             {
                 ctrl_ChildVideo.isCount = true;
@@ -440,20 +440,20 @@ public class UIVideoLogic: MonoBehaviour
         {
             mCurrentClickButton = uiInfo.mClickButton;
             int indexOfClickButton = KOFHelperFunction.GetStringNumBySymble(uiInfo.mClickButton.name, '_');
-            DownloadInfo mDownLoandInfo = null;
+            DownloadInfo downloadInfo = null;
             if (mCurrentType == TableType.CategoryType)
             {
-                mDownLoandInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
+                downloadInfo = mVideoModel.GetCategoryVideoDownloadInfo(indexOfClickButton / CATEGORYCHILDNUMS, indexOfClickButton % CATEGORYCHILDNUMS - 1);
             }
             else
             {
-                mDownLoandInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
+                downloadInfo = mVideoModel.GetCategoryOnePageInfor(mCurrentCategory.category, mCurrentPage, indexOfClickButton);
             }
-            if (mDownLoandInfo != null)
+            if (downloadInfo != null)
             {
                 // The detail window reads these static fields. They must be set before OpenWindow.
-                DetailInfoLogic.mDownloadInfo = mDownLoandInfo;
-                DetailInfoLogic.RequestDetailInfoId = mDownLoandInfo.mId;
+                DetailInfoLogic.mDownloadInfo = downloadInfo;
+                DetailInfoLogic.RequestDetailInfoId = downloadInfo.mId;
                 DetailInfoLogic.mClickButtonTrans = uiInfo.mClickButton;
                 DetailInfoLogic.mUIVideoLogic = this;
             }
@@ -519,7 +519,7 @@ public class UIVideoLogic: MonoBehaviour
             // coroutine runs twice.
             if (categoryTran != null)
             { continue; }
-            Transform clone = GameObject.Instantiate(mVideoClone) as Transform;
+            Transform clone = GameObject.Instantiate(mVideoClone);
             KOFHelperFunction.UGUISetParent(clone, mVideoClone.parent);
             clone.name = string.Format("Image_{0}", i * CATEGORYCHILDNUMS);
 			// The header goes to arc positions 0, 4 or 8. The turn makes clones face the viewer.
@@ -530,7 +530,7 @@ public class UIVideoLogic: MonoBehaviour
             KOFHelperFunction.ZapperActionListener(clone, "Bg/Btn", "OnEnterCategory");
             clone.gameObject.SetActive(true);
             // The header index is always a multiple of 4, so every header loses its detail button.
-            if ((i * CATEGORYCHILDNUMS) % 4 == 0)
+            if ((i * CATEGORYCHILDNUMS) % CATEGORYCHILDNUMS == 0)
             {
                 Transform DetailInfoTran = clone.FindChild("Bg/DetailBtn");
                 if (DetailInfoTran != null)
@@ -545,7 +545,7 @@ public class UIVideoLogic: MonoBehaviour
                 for (int idx = 0; idx < childLength; idx++)
                 {
                     DownloadInfo currentDownload = item.AllDonwnloadInfo[idx];
-                    clone = GameObject.Instantiate(mVideoClone) as Transform;
+                    clone = GameObject.Instantiate(mVideoClone);
                     KOFHelperFunction.UGUISetParent(clone, mVideoClone.parent);
                     clone.name = string.Format("Image_{0}", i * CATEGORYCHILDNUMS + idx + 1);
 
@@ -633,7 +633,7 @@ public class UIVideoLogic: MonoBehaviour
                 continue;
             }
 
-            Transform clone = GameObject.Instantiate(mChildClone) as Transform;
+            Transform clone = GameObject.Instantiate(mChildClone);
             KOFHelperFunction.UGUISetParent(clone, mChildClone.parent);
             clone.name = string.Format("Image_{0}", i);
             // Arc positions are indexed directly by slot, so a page holds no more items than
