@@ -55,7 +55,7 @@ public class KOFMain : MonoBehaviour
 
     private static AndroidJavaObject mLauncherNetWorkPlugin;
 
-    private static AndroidJavaObject mLauncherPowermanagePlubin;
+    private static AndroidJavaObject mLauncherPowermanagePlugin;
 
     private static AndroidJavaObject mMediaRouteProvider;
 
@@ -216,18 +216,18 @@ public class KOFMain : MonoBehaviour
     {
         get
         {
-            if (mLauncherPowermanagePlubin == null)
+            if (mLauncherPowermanagePlugin == null)
             {
                 try
                 {
-                    mLauncherPowermanagePlubin = new AndroidJavaObject("com.example.com.renmelia.kyo.PowerManage");
+                    mLauncherPowermanagePlugin = new AndroidJavaObject("com.example.com.renmelia.kyo.PowerManage");
                 }
                 catch (AndroidJavaException e)
                 {
                     KofEngine.KOFDebug.LogError(e.ToString());
                 }
             }
-            return mLauncherPowermanagePlubin;
+            return mLauncherPowermanagePlugin;
         }
     }
 
