@@ -275,15 +275,15 @@ public class KOFMain : MonoBehaviour
         if (myjavaObj != null)
         {
             //回调路线
-            string str = myjavaObj.CallStatic<string>("ExcuteTask");
-            if (!String.IsNullOrEmpty(str))
+            string sceneName = myjavaObj.CallStatic<string>("ExcuteTask");
+            if (!String.IsNullOrEmpty(sceneName))
             {
-                DefaultScene = str;
+                DefaultScene = sceneName;
             }
-            string str1 = myjavaObj.CallStatic<string>("ExcuteTask");
-            if(!String.IsNullOrEmpty(str1))
+            string filePath = myjavaObj.CallStatic<string>("ExcuteTask");
+            if(!String.IsNullOrEmpty(filePath))
             {
-                UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(str1));
+                UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(filePath));
             }
         }
         
