@@ -16,7 +16,7 @@ public class HallEffect : MonoBehaviour {
 	private Material mArrawMaterial = null;
 	private float mInitAlpha = 0;
 	private Color mCurrentColor;
-	private bool mStartDisparEffect = false;
+	private bool mStartAppearEffect = false;
 	private float mCurrentAlpha = 0;
 	private BoxCollider[] mBoxCollider = null;
 
@@ -25,15 +25,15 @@ public class HallEffect : MonoBehaviour {
 		mBoxCollider = GetComponentsInChildren<BoxCollider> ();
 
 		NotificationCenter.Instance.AddEventHandler (EventEnums.WarningTimerFinished, ReceiveWarningTimerFinished);
-		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceivelockSettionRoataion);
-		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettionRoataion);
+		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceiveLockSettingRotation);
+		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettingRotation);
 	}
 	
 	void OnDestroy()
 	{
 		NotificationCenter.Instance.RemoveEventHandler (EventEnums.WarningTimerFinished, ReceiveWarningTimerFinished);
-		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceivelockSettionRoataion);
-		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettionRoataion);
+		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceiveLockSettingRotation);
+		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettingRotation);
 	}
 
 	void Start()
@@ -88,7 +88,7 @@ public class HallEffect : MonoBehaviour {
 	void Update()
 	{
 		// do appear effect.
-		if(mStartDisparEffect)
+		if(mStartAppearEffect)
 		{
 			// With AlphaStep 0.2 and a fixed step of 0.02 s, alpha rises 0.004 per frame, about
 			// 250 frames to reach 1.
@@ -119,7 +119,7 @@ public class HallEffect : MonoBehaviour {
 
 	private void StartAppearEffect()
 	{
-		mStartDisparEffect = true;
+		mStartAppearEffect = true;
 	}
 
 	/// <summary>
@@ -128,7 +128,7 @@ public class HallEffect : MonoBehaviour {
 	/// </summary>
 	private void AppearEffectFinished()
 	{
-		mStartDisparEffect = false;
+		mStartAppearEffect = false;
 		mCurrentColor.a = mInitAlpha;
 		mCurrentAlpha = mInitAlpha;
 	}
@@ -176,7 +176,7 @@ public class HallEffect : MonoBehaviour {
 	/// Unlock disables the colliders and lock enables them, the reverse of what the handler names
 	/// suggest.
 	/// </summary>
-	private void ReceiveUnlockSettionRoataion(System.Object obj ,EventArgs args)
+	private void ReceiveUnlockSettingRotation(System.Object obj ,EventArgs args)
 	{
 		if(this == null)
 		{
@@ -185,7 +185,7 @@ public class HallEffect : MonoBehaviour {
 		EnableBoxcollider(false);
 	}
 
-	private void ReceivelockSettionRoataion(System.Object obj ,EventArgs args)
+	private void ReceiveLockSettingRotation(System.Object obj ,EventArgs args)
 	{
 		if(this == null)
 		{
