@@ -44,7 +44,7 @@ public class KOFUGUIAdapt : MonoBehaviour
 	/// Distance from the camera in world units. Zero means 0.6; every other value is its enum
 	/// number, so Three puts the canvas 3 units ahead.
 	/// </summary>
-	private float _Distacne 
+	private float _Distance 
 	{
 		get 
 		{
@@ -67,7 +67,7 @@ public class KOFUGUIAdapt : MonoBehaviour
 			return;
 		}
 
-		mCacheRectTransform.position = RenderCamera.transform.position + RenderCamera.transform.forward.normalized * _Distacne;
+		mCacheRectTransform.position = RenderCamera.transform.position + RenderCamera.transform.forward.normalized * _Distance;
 		mCacheRectTransform.rotation = RenderCamera.transform.rotation;
 
 		//根据canvas的父相机离屏显示计算缩放比，屏幕宽高/相机视口宽高
@@ -133,7 +133,7 @@ public class KOFUGUIAdapt : MonoBehaviour
 		注2：矩形到1米处，高度会变为2；圆形到1米处，直径会变为1，即覆盖半个屏幕
 		2 缩放比例 = 缩放后Canvas高度 / 缩放前Canvas高度，即:
 		缩放比例 = Canvas在相机相平面中的高度 / Canvas当前高度(因为在Unity中Canvas高度为1)*/
-		float tablecanvasScale = (2 * _Distacne * Mathf.Tan(RenderCamera.fieldOfView * Mathf.Deg2Rad* 0.5f)) / (Screen.height * RenderCamera.rect.height);
+		float tablecanvasScale = (2 * _Distance * Mathf.Tan(RenderCamera.fieldOfView * Mathf.Deg2Rad* 0.5f)) / (Screen.height * RenderCamera.rect.height);
 		
 		// Example: distance 1, FOV 60, viewport height 1080 gives 2*1*tan(30°)/1080 ≈ 0.001069,
 		// then times 1.3 ≈ 0.00139.
