@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class MediaAdapt : MonoBehaviour
 {
-    Transform mCacheTransfrom;
+    Transform mCacheTransform;
     Vector3 mOriginalScale;
-    Vector3 mOriginalPotion;
+    Vector3 mOriginalPosition;
 
 
 
@@ -16,14 +16,14 @@ public class MediaAdapt : MonoBehaviour
 
     void Start()
     {
-        mCacheTransfrom = transform;
-        mOriginalScale = mCacheTransfrom.localScale;
-        mOriginalPotion = mCacheTransfrom.position;
+        mCacheTransform = transform;
+        mOriginalScale = mCacheTransform.localScale;
+        mOriginalPosition = mCacheTransform.position;
     }
 
     public void ScaleTo19_9()
     {
-        if (mCacheTransfrom == null)
+        if (mCacheTransform == null)
         {
             return;
         }
@@ -32,20 +32,20 @@ public class MediaAdapt : MonoBehaviour
         float new_x = mOriginalScale.x * 19 / 21;
         float new_y = mOriginalScale.y * 19 / 21;
         Vector3 new_scale = new Vector3(new_x, new_y, mOriginalScale.z * 0.95f);
-        mCacheTransfrom.localScale = new_scale;
+        mCacheTransform.localScale = new_scale;
 
-        Vector3 new_postion = new Vector3(mOriginalPotion.x, mOriginalPotion.y, mOriginalPotion.z);
-        mCacheTransfrom.position = new_postion;
+        Vector3 new_position = new Vector3(mOriginalPosition.x, mOriginalPosition.y, mOriginalPosition.z);
+        mCacheTransform.position = new_position;
     }
     public void ScaleTo21_9()
     {
-        if (mCacheTransfrom == null)
+        if (mCacheTransform == null)
         {
             return;
         }
         //恢复缩放
-        mCacheTransfrom.localScale = mOriginalScale;
-        mCacheTransfrom.position = mOriginalPotion;
+        mCacheTransform.localScale = mOriginalScale;
+        mCacheTransform.position = mOriginalPosition;
         NotificationCenter.Instance.NotifyEvent(VideoSeting_Events.OpenWnd, null, true);
     }
 }
