@@ -5,12 +5,12 @@ using KOFSDK;
 public class MessageBox : MonoBehaviour {
 
 	private CanvasGroup mCanvasGroup = null;
-	private float StarAlpha = 0;
+	private float StartAlpha = 0;
 	private float EndAlpha = 1;
 
 	void Start () {
 		mCanvasGroup = GetComponent<CanvasGroup>();
-		mCanvasGroup.alpha = StarAlpha;
+		mCanvasGroup.alpha = StartAlpha;
 	}
 
 	void Update()
