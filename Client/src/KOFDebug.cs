@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class KOFDebug : MonoBehaviour {
     private Transform mCacheTransform;
 
-    private int mFpx = 60;
+    private int mFps = 60;
 
     // Use this for initialization
     private void Start() {
@@ -20,10 +20,10 @@ public class KOFDebug : MonoBehaviour {
     private void Update() {
         // Instantaneous rate from one frame only, truncated: a 0.016 s frame gives 62, a 0.0133 s
         // frame gives 75.
-        int fpx = (int)(1 / Time.deltaTime);
-        ChangeText(mCacheTransform, "TextFPS", string.Format("FPS: {0}", fpx));
+        int fps = (int)(1 / Time.deltaTime);
+        ChangeText(mCacheTransform, "TextFPS", string.Format("FPS: {0}", fps));
         // Both setters run every frame; each returns quietly when its component type is missing.
-        ChangeUGUIText(mCacheTransform, "TextFPS", string.Format("FPS: {0}", fpx));
+        ChangeUGUIText(mCacheTransform, "TextFPS", string.Format("FPS: {0}", fps));
     }
 
     private void ChangeText(Transform root, string path, string content) {
