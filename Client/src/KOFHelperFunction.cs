@@ -221,12 +221,12 @@ public static class KOFHelperFunction
 
         Vector3 pos = childRt.anchoredPosition3D;
         Vector3 scale = childRt.localScale;
-        Quaternion rotaion = childRt.localRotation;
+        Quaternion rotation = childRt.localRotation;
 
         child.SetParent(parent);
         childRt.anchoredPosition3D = pos;
         childRt.localScale = scale;
-        childRt.localRotation = rotaion;
+        childRt.localRotation = rotation;
     }
 
     public static Transform SetRawImage(Transform root, Texture2D tex)
