@@ -16,7 +16,7 @@ public class MoiveOnScreenManager : MonoBehaviour {
 	public SCREEN_MODEL CurrentModel = SCREEN_MODEL.SCREEN_NORMAL;
 	
 	private TransContainer mContainer;
-	private string mCureentModel;
+	private string mCurrentModel;
 	private MediaPlayerCtrl mMediaPlayer;
 	private Slider mSlider;
 
@@ -32,15 +32,15 @@ public class MoiveOnScreenManager : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		mContainer = new TransContainer (this.transform);
-		mCureentModel = "PlayModel_1";
-		mMediaPlayer = mContainer[mCureentModel]["Screen"].gameObject.GetComponent<MediaPlayerCtrl>();
-		mSlider = mContainer[mCureentModel]["Bottom/Panel/Slider"].gameObject.GetComponent<Slider>();
+		mCurrentModel = "PlayModel_1";
+		mMediaPlayer = mContainer[mCurrentModel]["Screen"].gameObject.GetComponent<MediaPlayerCtrl>();
+		mSlider = mContainer[mCurrentModel]["Bottom/Panel/Slider"].gameObject.GetComponent<Slider>();
 	}
 	
 	
 	// Use this for initialization
 	void Start () {
-		mContainer[mCureentModel].SetTab();
+		mContainer[mCurrentModel].SetTab();
 		mMediaPlayer.enabled = true; 
 		InvokeRepeating("WaitToHide", 1, 1);
 	}
@@ -60,13 +60,13 @@ public class MoiveOnScreenManager : MonoBehaviour {
 	void FixedUpdate(){
 
 		// Skips clock and progress updates while the top bar object is inactive.
-		if (!mContainer [mCureentModel] ["Head"].active) {
+		if (!mContainer [mCurrentModel] ["Head"].active) {
 			return;
 		}
 
 		///显示当前时间
 		DateTime date = DateTime.Now;
-		mContainer [mCureentModel] ["Head/Panel/Time"].text = String.Format ("{0}:{1}", date.Hour.ToString ("00"), date.Minute.ToString ("00"));
+		mContainer [mCurrentModel] ["Head/Panel/Time"].text = String.Format ("{0}:{1}", date.Hour.ToString ("00"), date.Minute.ToString ("00"));
 		///刷新进度条
 		curTime = mMediaPlayer.GetSeekPosition (); 
 		// Duration is read until the player knows it, then cached.
@@ -77,8 +77,8 @@ public class MoiveOnScreenManager : MonoBehaviour {
 
 
 
-		mContainer [mCureentModel] ["Bottom/Panel/CurrentTime"].text = KOFHelperFunction.FormatTime (curTime);
-		mContainer [mCureentModel] ["Bottom/Panel/TotalTime"].text = KOFHelperFunction.FormatTime (TotalTime);
+		mContainer [mCurrentModel] ["Bottom/Panel/CurrentTime"].text = KOFHelperFunction.FormatTime (curTime);
+		mContainer [mCurrentModel] ["Bottom/Panel/TotalTime"].text = KOFHelperFunction.FormatTime (TotalTime);
 		// Until the duration is known (0) the ratio is not a number.
 		mSlider.value = (float)((float)curTime/(float)TotalTime);
 	}
@@ -88,9 +88,9 @@ public class MoiveOnScreenManager : MonoBehaviour {
 	/// </summary>
 	public void OnWatchModelClick(){
 		if (mWatchModel) {
-			mContainer[mCureentModel]["Screen"]["ScreenModel_1"].SetTab();
+			mContainer[mCurrentModel]["Screen"]["ScreenModel_1"].SetTab();
 		}else {
-			mContainer[mCureentModel]["Screen"]["ScreenModel_2"].SetTab();
+			mContainer[mCurrentModel]["Screen"]["ScreenModel_2"].SetTab();
 		}
 
 		// Toggled after applying the tab, so the first click selects ScreenModel_1.
@@ -109,27 +109,27 @@ public class MoiveOnScreenManager : MonoBehaviour {
 		if (mMediaPlayer.GetCurrentState () == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING) {
 			isChanged = true;
 			mMediaPlayer.Pause();
-			mContainer[mCureentModel]["Bottom/Panel/PlayBtn"].buttonState = UITransform.ButtonImageState.BTN_DISABLE;
+			mContainer[mCurrentModel]["Bottom/Panel/PlayBtn"].buttonState = UITransform.ButtonImageState.BTN_DISABLE;
 		}else if (mMediaPlayer.GetCurrentState () == MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED){
 			isChanged = true;
 			mMediaPlayer.Play();
-			mContainer[mCureentModel]["Bottom/Panel/PlayBtn"].buttonState = UITransform.ButtonImageState.BTN_PRESS;
+			mContainer[mCurrentModel]["Bottom/Panel/PlayBtn"].buttonState = UITransform.ButtonImageState.BTN_PRESS;
 		}
 	}
 
 	public void OnScreenClick(){
 
 		// Each bar toggles on its own, so the two bars can end up in different states.
-		mContainer [mCureentModel] ["Bottom/Panel"].active = !mContainer [mCureentModel] ["Bottom/Panel"].active;
-		mContainer [mCureentModel] ["Head/Panel"].active = !mContainer [mCureentModel] ["Head/Panel"].active;
+		mContainer [mCurrentModel] ["Bottom/Panel"].active = !mContainer [mCurrentModel] ["Bottom/Panel"].active;
+		mContainer [mCurrentModel] ["Head/Panel"].active = !mContainer [mCurrentModel] ["Head/Panel"].active;
 	}
 
 	private void WaitToHide(){
 		if (this.times > 0) {
 			this.times--;
 		} else {
-			mContainer [mCureentModel] ["Bottom/Panel"].active = false;
-			mContainer [mCureentModel] ["Head/Panel"].active = false;
+			mContainer [mCurrentModel] ["Bottom/Panel"].active = false;
+			mContainer [mCurrentModel] ["Head/Panel"].active = false;
 		}
 		
 	}
