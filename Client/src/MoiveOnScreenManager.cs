@@ -80,7 +80,7 @@ public class MoiveOnScreenManager : MonoBehaviour {
 		mContainer [mCurrentModel] ["Bottom/Panel/CurrentTime"].text = KOFHelperFunction.FormatTime (curTime);
 		mContainer [mCurrentModel] ["Bottom/Panel/TotalTime"].text = KOFHelperFunction.FormatTime (TotalTime);
 		// Until the duration is known (0) the ratio is not a number.
-		mSlider.value = (float)((float)curTime/(float)TotalTime);
+		mSlider.value = (float)curTime/(float)TotalTime;
 	}
 
 	/// <summary>
