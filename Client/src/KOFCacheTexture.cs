@@ -41,7 +41,7 @@ public class KOFCacheTexture : Singleton<KOFCacheTexture>
             data.Tex = new Texture2D(960, 540);
             data.Tex.LoadImage(File.ReadAllBytes(file));
             KOFHelperFunction.SetRawImage(target, data.Tex);
-            CrateMemoryCache(url, data);
+            CreateMemoryCache(url, data);
             yield break;
         }
         if (url.StartsWith("http://") || url.StartsWith("https://"))
@@ -68,7 +68,7 @@ public class KOFCacheTexture : Singleton<KOFCacheTexture>
     /// <summary>
     /// 内存缓存
     /// </summary>
-    public void CrateMemoryCache(string url, TextureData data)
+    public void CreateMemoryCache(string url, TextureData data)
     {
         if (string.IsNullOrEmpty(url) || data == null)
         {

@@ -63,7 +63,7 @@ public class KofHttpHelper
 		        // The texture must be assigned to mData before caching, because both caches store
 		        // mData under IconUrl.
 		        KOFCacheTexture.Instance.CreateLocalCache(mData.IconUrl,mData);
-		        KOFCacheTexture.Instance.CrateMemoryCache(mData.IconUrl,mData);
+		        KOFCacheTexture.Instance.CreateMemoryCache(mData.IconUrl,mData);
 		       
 		        allByte = null;
 		   	});
