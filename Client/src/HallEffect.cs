@@ -13,7 +13,7 @@ public class HallEffect : MonoBehaviour {
 	private Transform mCacheTransform = null;
 	private Material mMaterial = null;
 	private Material mAdMaterial = null;
-	private Material mArrawMaterial = null;
+	private Material mArrowMaterial = null;
 	private float mInitAlpha = 0;
 	private Color mCurrentColor;
 	private bool mStartAppearEffect = false;
@@ -70,7 +70,7 @@ public class HallEffect : MonoBehaviour {
 			meshRender = trans.GetComponent<MeshRenderer>();
 			if(meshRender != null)
 			{
-				mArrawMaterial = meshRender.sharedMaterial;
+				mArrowMaterial = meshRender.sharedMaterial;
 			}
 		}
 		
@@ -96,7 +96,7 @@ public class HallEffect : MonoBehaviour {
 			{
 				SetMaterialColorProperty(mMaterial,"_Color",mCurrentColor);
 				SetMaterialColorProperty(mAdMaterial,"_Color",mCurrentColor);
-				SetMaterialColorProperty(mArrawMaterial,"_Color",mCurrentColor);
+				SetMaterialColorProperty(mArrowMaterial,"_Color",mCurrentColor);
 				// Alpha is written before it is advanced, so each frame shows the previous step's
 				// value.
 				mCurrentAlpha = mCurrentAlpha + AlphaStep * Time.fixedDeltaTime;
@@ -114,7 +114,7 @@ public class HallEffect : MonoBehaviour {
 		
 		SetMaterialColorProperty(mMaterial,"_Color",mCurrentColor);
 		SetMaterialColorProperty(mAdMaterial,"_Color",mCurrentColor);
-		SetMaterialColorProperty(mArrawMaterial,"_Color",mCurrentColor);
+		SetMaterialColorProperty(mArrowMaterial,"_Color",mCurrentColor);
 	}
 
 	private void StartAppearEffect()
