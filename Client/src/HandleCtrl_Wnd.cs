@@ -31,7 +31,7 @@ public class HandleCtrl_Wnd : WindowBase
     /// <summary>
     /// 单屏第三个按钮
     /// </summary>
-    private GameObject mSingeAndDoubleBtn;
+    private GameObject mSingleAndDoubleBtn;
 
     /// <summary>
     /// 光标按钮
@@ -321,7 +321,7 @@ public class HandleCtrl_Wnd : WindowBase
         // the references cached here are reused when showing.
         if (!show)
         {
-            mSingeAndDoubleBtn = GameObject.Find("SwithSingleAndDoubleButton");
+            mSingleAndDoubleBtn = GameObject.Find("SwithSingleAndDoubleButton");
             m2dCanvas = GameObject.Find("2dCanvas");
         }
         if (Cardboard.SDK == null)
@@ -342,9 +342,9 @@ public class HandleCtrl_Wnd : WindowBase
             // With trackRotation false the head stops following rotation while the menu is up.
             cardHead.trackRotation = show;
         }
-        if (mSingeAndDoubleBtn != null)
+        if (mSingleAndDoubleBtn != null)
         {
-            mSingeAndDoubleBtn.SetActive(show);
+            mSingleAndDoubleBtn.SetActive(show);
         }
         if (m2dCanvas != null)
         {
