@@ -13,10 +13,10 @@ public class HallEffect : MonoBehaviour {
 	private Transform mCacheTransform = null;
 	private Material mMaterial = null;
 	private Material mAdMaterial = null;
-	private Material mArrawMaterial = null;
+	private Material mArrowMaterial = null;
 	private float mInitAlpha = 0;
 	private Color mCurrentColor;
-	private bool mStartDisparEffect = false;
+	private bool mStartAppearEffect = false;
 	private float mCurrentAlpha = 0;
 	private BoxCollider[] mBoxCollider = null;
 
@@ -25,15 +25,15 @@ public class HallEffect : MonoBehaviour {
 		mBoxCollider = GetComponentsInChildren<BoxCollider> ();
 
 		NotificationCenter.Instance.AddEventHandler (EventEnums.WarningTimerFinished, ReceiveWarningTimerFinished);
-		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceivelockSettionRoataion);
-		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettionRoataion);
+		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceiveLockSettingRotation);
+		NotificationCenter.Instance.AddEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettingRotation);
 	}
 	
 	void OnDestroy()
 	{
 		NotificationCenter.Instance.RemoveEventHandler (EventEnums.WarningTimerFinished, ReceiveWarningTimerFinished);
-		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceivelockSettionRoataion);
-		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettionRoataion);
+		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.LockSettingRotation.ToString (), ReceiveLockSettingRotation);
+		NotificationCenter.Instance.RemoveEventHandler (KOFBngZapperActionBottonListener.BngZappActionBottonEventType.UnLockSettingRotaion.ToString (), ReceiveUnlockSettingRotation);
 	}
 
 	void Start()
@@ -70,7 +70,7 @@ public class HallEffect : MonoBehaviour {
 			meshRender = trans.GetComponent<MeshRenderer>();
 			if(meshRender != null)
 			{
-				mArrawMaterial = meshRender.sharedMaterial;
+				mArrowMaterial = meshRender.sharedMaterial;
 			}
 		}
 		
@@ -88,7 +88,7 @@ public class HallEffect : MonoBehaviour {
 	void Update()
 	{
 		// do appear effect.
-		if(mStartDisparEffect)
+		if(mStartAppearEffect)
 		{
 			// With AlphaStep 0.2 and a fixed step of 0.02 s, alpha rises 0.004 per frame, about
 			// 250 frames to reach 1.
@@ -96,7 +96,7 @@ public class HallEffect : MonoBehaviour {
 			{
 				SetMaterialColorProperty(mMaterial,"_Color",mCurrentColor);
 				SetMaterialColorProperty(mAdMaterial,"_Color",mCurrentColor);
-				SetMaterialColorProperty(mArrawMaterial,"_Color",mCurrentColor);
+				SetMaterialColorProperty(mArrowMaterial,"_Color",mCurrentColor);
 				// Alpha is written before it is advanced, so each frame shows the previous step's
 				// value.
 				mCurrentAlpha = mCurrentAlpha + AlphaStep * Time.fixedDeltaTime;
@@ -114,12 +114,12 @@ public class HallEffect : MonoBehaviour {
 		
 		SetMaterialColorProperty(mMaterial,"_Color",mCurrentColor);
 		SetMaterialColorProperty(mAdMaterial,"_Color",mCurrentColor);
-		SetMaterialColorProperty(mArrawMaterial,"_Color",mCurrentColor);
+		SetMaterialColorProperty(mArrowMaterial,"_Color",mCurrentColor);
 	}
 
 	private void StartAppearEffect()
 	{
-		mStartDisparEffect = true;
+		mStartAppearEffect = true;
 	}
 
 	/// <summary>
@@ -128,7 +128,7 @@ public class HallEffect : MonoBehaviour {
 	/// </summary>
 	private void AppearEffectFinished()
 	{
-		mStartDisparEffect = false;
+		mStartAppearEffect = false;
 		mCurrentColor.a = mInitAlpha;
 		mCurrentAlpha = mInitAlpha;
 	}
@@ -176,7 +176,7 @@ public class HallEffect : MonoBehaviour {
 	/// Unlock disables the colliders and lock enables them, the reverse of what the handler names
 	/// suggest.
 	/// </summary>
-	private void ReceiveUnlockSettionRoataion(System.Object obj ,EventArgs args)
+	private void ReceiveUnlockSettingRotation(System.Object obj ,EventArgs args)
 	{
 		if(this == null)
 		{
@@ -185,7 +185,7 @@ public class HallEffect : MonoBehaviour {
 		EnableBoxcollider(false);
 	}
 
-	private void ReceivelockSettionRoataion(System.Object obj ,EventArgs args)
+	private void ReceiveLockSettingRotation(System.Object obj ,EventArgs args)
 	{
 		if(this == null)
 		{

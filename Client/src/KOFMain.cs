@@ -55,7 +55,7 @@ public class KOFMain : MonoBehaviour
 
     private static AndroidJavaObject mLauncherNetWorkPlugin;
 
-    private static AndroidJavaObject mLauncherPowermanagePlubin;
+    private static AndroidJavaObject mLauncherPowermanagePlugin;
 
     private static AndroidJavaObject mMediaRouteProvider;
 
@@ -216,18 +216,18 @@ public class KOFMain : MonoBehaviour
     {
         get
         {
-            if (mLauncherPowermanagePlubin == null)
+            if (mLauncherPowermanagePlugin == null)
             {
                 try
                 {
-                    mLauncherPowermanagePlubin = new AndroidJavaObject("com.example.com.renmelia.kyo.PowerManage");
+                    mLauncherPowermanagePlugin = new AndroidJavaObject("com.example.com.renmelia.kyo.PowerManage");
                 }
                 catch (AndroidJavaException e)
                 {
                     KofEngine.KOFDebug.LogError(e.ToString());
                 }
             }
-            return mLauncherPowermanagePlubin;
+            return mLauncherPowermanagePlugin;
         }
     }
 
@@ -275,15 +275,15 @@ public class KOFMain : MonoBehaviour
         if (myjavaObj != null)
         {
             //回调路线
-            string str = myjavaObj.CallStatic<string>("ExcuteTask");
-            if (!String.IsNullOrEmpty(str))
+            string sceneName = myjavaObj.CallStatic<string>("ExcuteTask");
+            if (!String.IsNullOrEmpty(sceneName))
             {
-                DefaultScene = str;
+                DefaultScene = sceneName;
             }
-            string str1 = myjavaObj.CallStatic<string>("ExcuteTask");
-            if(!String.IsNullOrEmpty(str1))
+            string filePath = myjavaObj.CallStatic<string>("ExcuteTask");
+            if(!String.IsNullOrEmpty(filePath))
             {
-                UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(str1));
+                UIOpenTask.Instance.AddOpenTask(new UIOpenTask.UITask(filePath));
             }
         }
         
