@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class PLScrollPage : MonoBehaviour
 {
-    private Transform mCacheTransfrom;
+    private Transform mCacheTransform;
     private RectTransform mCacheRectTransform;
     private float InitX ;
     private float OnePageSize;
@@ -25,17 +25,17 @@ public class PLScrollPage : MonoBehaviour
 
     void Awake()
     {
-        mCacheTransfrom = transform;
-        mClonePage = mCacheTransfrom.FindChild("Page_");
-        mClonePoint = mCacheTransfrom.parent.FindChild("Points/Point_");
+        mCacheTransform = transform;
+        mClonePage = mCacheTransform.FindChild("Page_");
+        mClonePoint = mCacheTransform.parent.FindChild("Points/Point_");
 
-        mGridLayout = mCacheTransfrom.GetComponent<GridLayoutGroup>();
+        mGridLayout = mCacheTransform.GetComponent<GridLayoutGroup>();
         if(mGridLayout != null)
         {
             SpaceX = mGridLayout.spacing.x;
         }
 
-        mCacheRectTransform = mCacheTransfrom.GetComponent<RectTransform>();
+        mCacheRectTransform = mCacheTransform.GetComponent<RectTransform>();
         if(mCacheRectTransform != null)
         {
             InitX = mCacheRectTransform.anchoredPosition3D.x;
@@ -133,7 +133,7 @@ public class PLScrollPage : MonoBehaviour
         {
             return;
         }
-        KOFHelperFunction.SetVisible(mCacheTransfrom, string.Format("Page_{0}", mCurrentPage), false);
+        KOFHelperFunction.SetVisible(mCacheTransform, string.Format("Page_{0}", mCurrentPage), false);
         mCurrentPage = pageNum;
 
         Vector3 targetPos = Vector3.zero;
@@ -156,7 +156,7 @@ public class PLScrollPage : MonoBehaviour
             }
         }
 
-        KOFHelperFunction.SetVisible(mCacheTransfrom, string.Format("Page_{0}", mCurrentPage), true);
+        KOFHelperFunction.SetVisible(mCacheTransform, string.Format("Page_{0}", mCurrentPage), true);
     }
 
     #region 接受事件 Receive

@@ -14,7 +14,7 @@ public class UIGameLogic : MonoBehaviour
         NoneType = 2
     }
     private GameModel mGameModel = null;
-    private Transform mCacheTransfrom = null;
+    private Transform mCacheTransform = null;
     private Transform mGameClone = null;
     private Transform mChildClone = null;
 
@@ -45,9 +45,9 @@ public class UIGameLogic : MonoBehaviour
     void Awake()
     {
         ctrl_Parent = transform.FindChild("PageCtrlGameObject").gameObject;
-        mCacheTransfrom = transform;
-        mGameClone = mCacheTransfrom.FindChild("GamePanel/Image_");
-        mChildClone = mCacheTransfrom.FindChild("ChildPanel/Image_");
+        mCacheTransform = transform;
+        mGameClone = mCacheTransform.FindChild("GamePanel/Image_");
+        mChildClone = mCacheTransform.FindChild("ChildPanel/Image_");
 
         KOFHelperFunction.SetVisible(mGameClone, false);
         KOFHelperFunction.SetVisible(mChildClone, false);
@@ -401,8 +401,8 @@ public class UIGameLogic : MonoBehaviour
         }
         // The child panel is shown only after the model reports page data, and the pager's page is
         // built; a build still running for an earlier page stops first.
-        KOFHelperFunction.SetVisible(mCacheTransfrom,"GamePanel",false);
-        KOFHelperFunction.SetVisible(mCacheTransfrom,"ChildPanel",true);
+        KOFHelperFunction.SetVisible(mCacheTransform,"GamePanel",false);
+        KOFHelperFunction.SetVisible(mCacheTransform,"ChildPanel",true);
         if(mChildPageBuild!=null)
         {
             StopCoroutine(mChildPageBuild);
@@ -411,7 +411,7 @@ public class UIGameLogic : MonoBehaviour
         ctrl_Game.thisGameObject.SetActive(false);
         //第一页
         ctrl_ChildGame.thisGameObject.SetActive(true);
-        KOFHelperFunction.ChangeTextContent(mCacheTransfrom,"TitleText",mCurrentCategory.label);
+        KOFHelperFunction.ChangeTextContent(mCacheTransform,"TitleText",mCurrentCategory.label);
     }
 
     void ReceiveOnReturnButton(object obj, EventArgs args)
@@ -420,11 +420,11 @@ public class UIGameLogic : MonoBehaviour
         {
             return;
         }
-        KOFHelperFunction.SetVisible(mCacheTransfrom,"GamePanel",true);
-        KOFHelperFunction.SetVisible(mCacheTransfrom,"ChildPanel",false);
+        KOFHelperFunction.SetVisible(mCacheTransform,"GamePanel",true);
+        KOFHelperFunction.SetVisible(mCacheTransform,"ChildPanel",false);
         // Returning resets mCurrentTable to CategoryType, so progress and finish events then
         // update mCurrentPageTransform again.
-        KOFHelperFunction.ChangeTextContent(mCacheTransfrom,"TitleText","游戏");
+        KOFHelperFunction.ChangeTextContent(mCacheTransform,"TitleText","游戏");
         mCurrentTable = TableType.CategoryType;
         ctrl_ChildGame.thisGameObject.SetActive(false);
         ctrl_Game.thisGameObject.SetActive(true);
