@@ -25,7 +25,7 @@ public class UIBtnController : MonoBehaviour {
         
         NotificationCenter.Instance.AddEventHandler(EventEnums.ChangeScence, ReceiveChangeScence);
 
-        NotificationCenter.Instance.AddEventHandler(EventEnums.GoToChangeScnce, ReceviceGoToChange);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.GoToChangeScnce, ReceiveGoToChange);
 
 
     }
@@ -39,7 +39,7 @@ public class UIBtnController : MonoBehaviour {
 
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ChangeScence, ReceiveChangeScence);
  
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.GoToChangeScnce, ReceviceGoToChange);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.GoToChangeScnce, ReceiveGoToChange);
         
     }
 
@@ -122,7 +122,7 @@ public class UIBtnController : MonoBehaviour {
         }
 
     }
-    private void ReceviceGoToChange(object obj, System.EventArgs args)
+    private void ReceiveGoToChange(object obj, System.EventArgs args)
     {
         //检索Prefab
         OnBtnGoToChange();
