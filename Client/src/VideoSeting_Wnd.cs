@@ -88,7 +88,7 @@ public class VideoSeting_Wnd : KOFWindowBase
     {
         base.OnAddEventListener();
         NotificationCenter.Instance.AddEventHandler(EventEnums.MediaPlayerCtrlReady, new EventHandler(this.ReceiveMediaPlayReady));
-        NotificationCenter.Instance.AddEventHandler(VideoSeting_Events.Allow4GBtn, new EventHandler(this.OnReceviceAllow4G));
+        NotificationCenter.Instance.AddEventHandler(VideoSeting_Events.Allow4GBtn, new EventHandler(this.OnReceiveAllow4G));
         NotificationCenter.Instance.AddEventHandler(SRYYPlayCtrl_Wnd.SRYYPlayEvents.ReplayBtn, new EventHandler(this.ReceiveReplayBtnClick));
         NotificationCenter.Instance.AddEventHandler(SRYYPlayCtrl_Wnd.SRYYPlayEvents.SRYYWndReady, new EventHandler(this.ReceiveSRYYWndReady));
     }
@@ -96,7 +96,7 @@ public class VideoSeting_Wnd : KOFWindowBase
     {
         base.OnRemoveEventListener();
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.MediaPlayerCtrlReady, new EventHandler(this.ReceiveMediaPlayReady));
-        NotificationCenter.Instance.RemoveEventHandler(VideoSeting_Events.Allow4GBtn, new EventHandler(this.OnReceviceAllow4G));
+        NotificationCenter.Instance.RemoveEventHandler(VideoSeting_Events.Allow4GBtn, new EventHandler(this.OnReceiveAllow4G));
         NotificationCenter.Instance.RemoveEventHandler(SRYYPlayCtrl_Wnd.SRYYPlayEvents.ReplayBtn, new EventHandler(this.ReceiveReplayBtnClick));
         NotificationCenter.Instance.RemoveEventHandler(SRYYPlayCtrl_Wnd.SRYYPlayEvents.SRYYWndReady, new EventHandler(this.ReceiveSRYYWndReady));
     }
@@ -198,7 +198,7 @@ public class VideoSeting_Wnd : KOFWindowBase
         {
             mMediaPlayerCtrl.title = mUitask.Title ?? string.Empty;
             // The "_OnLine" suffix marks the title as streamed; CheckHistoryRecord skips such
-            // titles and OnReceviceAllow4G only acts on titles ending with it.
+            // titles and OnReceiveAllow4G only acts on titles ending with it.
             if (!mMediaPlayerCtrl.title.Contains("_OnLine"))
             {
                 mMediaPlayerCtrl.title += "_OnLine";
@@ -252,7 +252,7 @@ public class VideoSeting_Wnd : KOFWindowBase
 
     }
 
-    public void OnReceviceAllow4G(object obj, System.EventArgs args, ref bool isIntercept)
+    public void OnReceiveAllow4G(object obj, System.EventArgs args, ref bool isIntercept)
     {
         if (ReminderNet != null)
         {
