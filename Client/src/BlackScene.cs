@@ -21,7 +21,7 @@ public class BlackScene : KOFSceneBase
         if (mLight != null)
         {
             mLight.transform.localPosition = Vector3.zero;
-            mLight.ReculateShadow();
+            mLight.RecalculateShadow();
         }
 
         // Recenters the headset yaw after the rig moves, so the user faces the new forward

@@ -15,7 +15,7 @@ public class Lighting : MonoBehaviour
         mTime = time;
     }
 
-    public void ReculateShadow()
+    public void RecalculateShadow()
     {
         mShadowDirection = transform.forward;
     }

@@ -32,7 +32,7 @@ public class MainScene : KOFSceneBase
             mLight.transform.localEulerAngles = new Vector3(30.3154f, 0f, 0f);
             // Shadows are recalculated after the light is moved, so the new position and angle
             // take effect.
-            mLight.ReculateShadow();
+            mLight.RecalculateShadow();
         }
         if (Cardboard.SDK != null)
         {

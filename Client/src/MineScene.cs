@@ -27,7 +27,7 @@ public class MineScene : KOFSceneBase
         {
             mLight.transform.localPosition = new Vector3(0f, 97.3f, -62.6f);
             mLight.transform.localEulerAngles = new Vector3(70f, -129f, 0f);
-            mLight.ReculateShadow();
+            mLight.RecalculateShadow();
         }
         if (Cardboard.SDK != null)
         {

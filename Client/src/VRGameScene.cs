@@ -27,7 +27,7 @@ public class VRGameScene : KOFSceneBase
         {
             mLight.transform.localPosition = new Vector3(286.9f, 339.5f, 14.2f);
             mLight.transform.localEulerAngles = new Vector3(68.7f, -69.8f, 180f);
-            mLight.ReculateShadow();
+            mLight.RecalculateShadow();
         }
         if (Cardboard.SDK != null)
         {
