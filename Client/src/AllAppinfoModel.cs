@@ -1423,7 +1423,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         NetModelManager.JasonDataDownloadInfo mInfo = new NetModelManager.JasonDataDownloadInfo();
 
-        Singleton<NetModelManager>.Instance.ParseDownlaodData(jason, ref mInfo);
+        Singleton<NetModelManager>.Instance.ParseDownloadData(jason, ref mInfo);
 
         if (mInfo.AllDonwnloadInfo != null)
         {
@@ -1761,7 +1761,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
 
         NetModelManager.JasonDataDownloadInfo mInfo = new NetModelManager.JasonDataDownloadInfo();
 
-        Singleton<NetModelManager>.Instance.ParseDownlaodData(jason, ref mInfo);
+        Singleton<NetModelManager>.Instance.ParseDownloadData(jason, ref mInfo);
 
         if (mInfo.AllDonwnloadInfo != null)
         {

@@ -55,7 +55,7 @@ public class NetModelManager : Singleton<NetModelManager>
         Parse(data, ref info);
     }
 
-    public void ParseDownlaodData<T>(string data, ref T info) where T : JasonDataDownloadInfo
+    public void ParseDownloadData<T>(string data, ref T info) where T : JasonDataDownloadInfo
     {
         Parse(data, ref info);
     }

@@ -290,7 +290,7 @@ public class NewWorldModel : MonoBehaviour
 		NetModelManager.JasonData jsonData = new NetModelManager.JasonData ();
 		// Entries are cloned on insert and existing ids are kept, so repeated callbacks do not
 		// replace earlier data.
-		NetModelManager.Instance.ParseDownlaodData (data, ref jsonData);
+		NetModelManager.Instance.ParseDownloadData (data, ref jsonData);
 		if (jsonData.AllDonwnloadInfo != null) {
 						DownloadInfo downloadInfo = null;
 						for (int i = 0; i<jsonData.AllDonwnloadInfo.Length; i++) {
@@ -318,7 +318,7 @@ public class NewWorldModel : MonoBehaviour
 		}
 			
 				NetModelManager.JasonData jsonData = new NetModelManager.JasonData ();
-				NetModelManager.Instance.ParseDownlaodData (data, ref jsonData);
+				NetModelManager.Instance.ParseDownloadData (data, ref jsonData);
 				if (jsonData.AllDonwnloadInfo != null) {
 						DownloadInfo downloadInfo = null;
 						for (int i = 0; i<jsonData.AllDonwnloadInfo.Length; i++) {
