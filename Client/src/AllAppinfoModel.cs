@@ -710,7 +710,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
     /// <summary>
     /// 根据下标获得游戏分类
     /// </summary>
-    public Category GetGameCategoryInfoInfoByIndex(int index)
+    public Category GetGameCategoryInfoByIndex(int index)
     {
         if (mAllGameCategory == null || index < 0)
             return null;

@@ -227,7 +227,7 @@ public class GameModel : MonoBehaviour {
 	/// <summary>
 	/// 获取某一类的小游戏.
 	/// </summary>
-	public Category GetGameCategoryInfoInfoByIndex(int index)
+	public Category GetGameCategoryInfoByIndex(int index)
 	{
 		if (null == mAllGameCategory || index < 0)
 		{
@@ -247,7 +247,7 @@ public class GameModel : MonoBehaviour {
 	/// </summary>
 	public DownloadInfo GetCategoryGameDownloadInfo(int categoryIndex, int downloadInfoIndex)
 	{
-		Category info = GetGameCategoryInfoInfoByIndex(categoryIndex);
+		Category info = GetGameCategoryInfoByIndex(categoryIndex);
 		if (null == info)
 		{
 			return null;

@@ -246,7 +246,7 @@ public class UIGameLogic : MonoBehaviour
 
         if(mGameModel !=null)
         {
-            Category c = mGameModel.GetGameCategoryInfoInfoByIndex(nums);
+            Category c = mGameModel.GetGameCategoryInfoByIndex(nums);
             if(c!=null)
             {
                 ctrl_ChildGame.isCount = true;
@@ -537,7 +537,7 @@ public class UIGameLogic : MonoBehaviour
 		ctrl_Game.PageWithLogic((mGameModel.GetAllGameCategoryCount() > end ) ? true:false);
         for(int i = start;i<end;i++)
         {
-            mCategory = mGameModel.GetGameCategoryInfoInfoByIndex(i);
+            mCategory = mGameModel.GetGameCategoryInfoByIndex(i);
             if(mCategory ==null )
             {
                 continue;

@@ -253,7 +253,7 @@ public class UIVideoLogic: MonoBehaviour
         int categoryIndex = KOFHelperFunction.GetStringNumBySymble(info.mClickButton.name, '_') / CATEGORYCHILDNUMS;
         if (mVideoModel != null)
         {
-            Category item = mVideoModel.GetVideoCategoryInfoInfoByIndex(categoryIndex);
+            Category item = mVideoModel.GetVideoCategoryInfoByIndex(categoryIndex);
             if (item != null)
             {
                 ctrl_ChildVideo.isCount = true;
@@ -510,7 +510,7 @@ public class UIVideoLogic: MonoBehaviour
         ctrl_Video.PageWithLogic(mVideoModel.GetAllVideoCategoryCount() > (end)?true:false);
         for (int i = start; i < end; i++)
         {
-            item = mVideoModel.GetVideoCategoryInfoInfoByIndex(i);
+            item = mVideoModel.GetVideoCategoryInfoByIndex(i);
             if (item == null)
             { continue; }
 

@@ -219,7 +219,7 @@ public class VideoModel : MonoBehaviour
     /// <summary>
     /// 通过指定下标获取分类
     /// </summary>
-    public Category GetVideoCategoryInfoInfoByIndex(int index)
+    public Category GetVideoCategoryInfoByIndex(int index)
     {
         if (mAllVideoCategory == null || index < 0)
             return null;
@@ -235,7 +235,7 @@ public class VideoModel : MonoBehaviour
     /// </summary>
     public DownloadInfo GetCategoryVideoDownloadInfo(int categoryIndex, int downloadInfoIndex)
     {
-        Category category = GetVideoCategoryInfoInfoByIndex(categoryIndex);
+        Category category = GetVideoCategoryInfoByIndex(categoryIndex);
 
         if (category == null)
         {
