@@ -80,7 +80,7 @@ public class KOFCacheTexture : Singleton<KOFCacheTexture>
     /// <summary>
     /// 清除内存中的图片
     /// </summary>
-    public void ClearMemeryCache()
+    public void ClearMemoryCache()
     {
         mMemoryCache.Clear();
         Resources.UnloadUnusedAssets();

@@ -24,7 +24,7 @@ public class ProjectMgr : MonoBehaviour
 		//销毁所有窗口界面
 		KOFWindowManage.Instance.ClearWindow ();
 		//销毁内存中的图片
-		KOFCacheTexture.Instance.ClearMemeryCache ();
+		KOFCacheTexture.Instance.ClearMemoryCache ();
 	}
 
 	void Start()
