@@ -17,7 +17,7 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
     private Dictionary<Type, KOFWindowBase> mTypeWindows = new Dictionary<Type, KOFWindowBase>();
 
     /// <summary>
-    /// The window PopUIDiplay shows now; it outlives the windows, so the menu can restore it.
+    /// The window PopUIDisplay shows now; it outlives the windows, so the menu can restore it.
     /// </summary>
     private string mPopUIPath;
 
@@ -95,9 +95,9 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
     }
 
     /// <summary>
-    /// The path PopUIDiplay(path) showed last, or null.
+    /// The path PopUIDisplay(path) showed last, or null.
     /// </summary>
-    public string PopUIDiplay()
+    public string PopUIDisplay()
     {
         return mPopUIPath;
     }
@@ -105,7 +105,7 @@ public class KOFWindowManage : UnitySingleton<KOFWindowManage>
     /// <summary>
     /// Shows the window of path and hides the one shown before, and remembers path.
     /// </summary>
-    public void PopUIDiplay(string path)
+    public void PopUIDisplay(string path)
     {
         if (!string.IsNullOrEmpty(mPopUIPath) && mPopUIPath != path)
         {

@@ -35,7 +35,7 @@ public class UIMainLogic : MonoBehaviour
     {
        // The tab shown before this menu was rebuilt is restored; with no remembered path the
        // recommended tab opens.
-       string popUIPath = KOFWindowManage.Instance.PopUIDiplay();
+       string popUIPath = KOFWindowManage.Instance.PopUIDisplay();
        if (!string.IsNullOrEmpty(popUIPath))
        {
            // A remembered path matching none of the four tabs opens nothing and no toggle is
@@ -60,7 +60,7 @@ public class UIMainLogic : MonoBehaviour
     public void OpenNewWorld()
     {
        // The path is stored first so it can be restored on the next Start.
-       KOFWindowManage.Instance.PopUIDiplay(UIPathEnum.UINewWorld);
+       KOFWindowManage.Instance.PopUIDisplay(UIPathEnum.UINewWorld);
        SetTable(0);
        uiPathEnum = UIPathEnum.UINewWorld;
        // Listeners receive the tab path to decide which buttons to show.
@@ -72,7 +72,7 @@ public class UIMainLogic : MonoBehaviour
 
     public void OpenRecomend()
     {
-       KOFWindowManage.Instance.PopUIDiplay(UIPathEnum.UIRecommend);
+       KOFWindowManage.Instance.PopUIDisplay(UIPathEnum.UIRecommend);
        SetTable(1);
        uiPathEnum = UIPathEnum.UIRecommend;
        NotificationCenter.Instance.NotifyEvent(EventEnums.ReceiveButtonIsShow, new AppType(uiPathEnum));
@@ -82,7 +82,7 @@ public class UIMainLogic : MonoBehaviour
 
     public void OpenGame()
     {
-        KOFWindowManage.Instance.PopUIDiplay(UIPathEnum.UIGame);
+        KOFWindowManage.Instance.PopUIDisplay(UIPathEnum.UIGame);
         SetTable(2);
         uiPathEnum = UIPathEnum.UIGame;
         NotificationCenter.Instance.NotifyEvent(EventEnums.ReceiveButtonIsShow, new AppType(uiPathEnum));
@@ -92,7 +92,7 @@ public class UIMainLogic : MonoBehaviour
 
     public void OpenVideo()
     {
-        KOFWindowManage.Instance.PopUIDiplay(UIPathEnum.UIVideo);
+        KOFWindowManage.Instance.PopUIDisplay(UIPathEnum.UIVideo);
         SetTable(3);
         uiPathEnum = UIPathEnum.UIVideo;
         NotificationCenter.Instance.NotifyEvent(EventEnums.ReceiveButtonIsShow, new AppType(uiPathEnum));
