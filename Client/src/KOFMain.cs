@@ -212,7 +212,7 @@ public class KOFMain : MonoBehaviour
         }
     }
 
-    public static AndroidJavaObject LauncherPowermanagePlubin
+    public static AndroidJavaObject LauncherPowermanagePlugin
     {
         get
         {
@@ -302,9 +302,9 @@ public class KOFMain : MonoBehaviour
             // method ReceiveStoreDownloadProgress, so both must stay as they are.
             StoreDownloadPlugin.Call("RegistProgressNotification", name, "ReceiveStoreDownloadProgress");
         }
-        if(LauncherPowermanagePlubin != null)
+        if(LauncherPowermanagePlugin != null)
         {
-            LauncherPowermanagePlubin.Call("RegisterReceiver", MainActivity);
+            LauncherPowermanagePlugin.Call("RegisterReceiver", MainActivity);
         }
         try
         {
@@ -383,10 +383,10 @@ public class KOFMain : MonoBehaviour
         {
             LauncherNetWorkPlugin.Dispose();
         }
-        if (LauncherPowermanagePlubin != null)
+        if (LauncherPowermanagePlugin != null)
         {
-            LauncherPowermanagePlubin.Call("UnRegisterReceiver", MainActivity);
-            LauncherPowermanagePlubin.Dispose();
+            LauncherPowermanagePlugin.Call("UnRegisterReceiver", MainActivity);
+            LauncherPowermanagePlugin.Dispose();
         }
         if (MediaRouteProvider != null)
         {
