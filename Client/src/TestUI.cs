@@ -49,8 +49,8 @@ public class TestUI : MonoBehaviour
 
         NotificationCenter.Instance.AddEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.AddEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForUIRecommendLogic, SwithcVideoPageNext);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchGameForUIRecommendLogic, SwithcGamePageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForUIRecommendLogic, SwitchVideoPageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchGameForUIRecommendLogic, SwitchGamePageNext);
 
         NotificationCenter.Instance.AddEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
         Invoke("DelayRequest", 5.0f);
@@ -68,8 +68,8 @@ public class TestUI : MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
 
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIRecommendLogic, SwithcVideoPageNext);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchGameForUIRecommendLogic, SwithcGamePageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIRecommendLogic, SwitchVideoPageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchGameForUIRecommendLogic, SwitchGamePageNext);
 
     }
 
@@ -325,7 +325,7 @@ public class TestUI : MonoBehaviour
     /// <summary>
     /// flag true maps to PageControl(2), false to PageControl(1).
     /// </summary>
-    public void SwithcVideoPageNext(object obj, System.EventArgs args)
+    public void SwitchVideoPageNext(object obj, System.EventArgs args)
     {
         // A hard cast: args of another type throws InvalidCastException.
         PageCtrl pc = (PageCtrl)args;
@@ -338,7 +338,7 @@ public class TestUI : MonoBehaviour
             ctrl_Video.PageControl(1);
         }
     }
-    public void SwithcGamePageNext(object obj, System.EventArgs args)
+    public void SwitchGamePageNext(object obj, System.EventArgs args)
     {
         PageCtrl pc = (PageCtrl)args;
         if (pc.flag)

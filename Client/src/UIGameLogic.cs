@@ -65,8 +65,8 @@ public class UIGameLogic : MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(EventEnums.StoreDownloadProcess,ReceiveDownloadProcess);
         NotificationCenter.Instance.AddEventHandler(EventEnums.DownloadFinished,ReceiveDownloadFinished);
         NotificationCenter.Instance.AddEventHandler(EventEnums.OnEnterDetailBtn,ReceiveOnEnterDetailButton);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchGameForUIGame, SwithcGamePageNext);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildGameForUIGame, SwithcChildGamePageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchGameForUIGame, SwitchGamePageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildGameForUIGame, SwitchChildGamePageNext);
     }
 
     void OnDestroy()
@@ -80,8 +80,8 @@ public class UIGameLogic : MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchGameForUIGame, SwithcGamePageNext);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildGameForUIGame, SwithcChildGamePageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchGameForUIGame, SwitchGamePageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildGameForUIGame, SwitchChildGamePageNext);
     }
 
     #region interface
@@ -104,7 +104,7 @@ public class UIGameLogic : MonoBehaviour
     }
 
     //下一页
-    public void SwithcGamePageNext(object obj, EventArgs args)
+    public void SwitchGamePageNext(object obj, EventArgs args)
     {
         PageCtrl _args = (PageCtrl)args;
         if (_args.flag)
@@ -119,7 +119,7 @@ public class UIGameLogic : MonoBehaviour
     }
 
     //下一页
-    public void SwithcChildGamePageNext(object obj, EventArgs args)
+    public void SwitchChildGamePageNext(object obj, EventArgs args)
     {
         PageCtrl _args = (PageCtrl)args;
         if (_args.flag)

@@ -83,10 +83,10 @@ public class UINewWorldLogic : MonoBehaviour
 
         NotificationCenter.Instance.AddEventHandler(EventEnums.OnReturnButton, ReceiveOnReturnButton);
 
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForPage, SwithcVideoPageNext);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchGameForPage, SwithcGamePageNext);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchLocalVideoForPage, SwithcLocalVideoNext);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchPersonalVidoForPage, SwithPersonalVideoNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForPage, SwitchVideoPageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchGameForPage, SwitchGamePageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchLocalVideoForPage, SwitchLocalVideoNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchPersonalVidoForPage, SwitchPersonalVideoNext);
 
         #endregion
     }
@@ -115,10 +115,10 @@ public class UINewWorldLogic : MonoBehaviour
 
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnReturnButton, ReceiveOnReturnButton);
 
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForPage, SwithcVideoPageNext);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchGameForPage, SwithcGamePageNext);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchLocalVideoForPage, SwithcLocalVideoNext);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchPersonalVidoForPage, SwithPersonalVideoNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForPage, SwitchVideoPageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchGameForPage, SwitchGamePageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchLocalVideoForPage, SwitchLocalVideoNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchPersonalVidoForPage, SwitchPersonalVideoNext);
 
         #endregion
     }
@@ -290,7 +290,7 @@ public class UINewWorldLogic : MonoBehaviour
     }
 
     //视频翻页
-    public void SwithcVideoPageNext(object obj, EventArgs args)
+    public void SwitchVideoPageNext(object obj, EventArgs args)
     {
 
         PageCtrl tmp = (PageCtrl)args;
@@ -308,7 +308,7 @@ public class UINewWorldLogic : MonoBehaviour
     }
 
     //游戏翻页
-    public void SwithcGamePageNext(object obj, EventArgs args)
+    public void SwitchGamePageNext(object obj, EventArgs args)
     {
 
         PageCtrl tmp = (PageCtrl)args;
@@ -323,7 +323,7 @@ public class UINewWorldLogic : MonoBehaviour
         }
     }
     //本地视频翻页
-    public void SwithcLocalVideoNext(object obj, EventArgs args)
+    public void SwitchLocalVideoNext(object obj, EventArgs args)
     {
 
         PageCtrl tmp = (PageCtrl)args;
@@ -338,7 +338,7 @@ public class UINewWorldLogic : MonoBehaviour
         }
     }
     //私人视频翻页
-    public void SwithPersonalVideoNext(object obj, EventArgs args)
+    public void SwitchPersonalVideoNext(object obj, EventArgs args)
     {
 
         PageCtrl tmp = (PageCtrl)args;

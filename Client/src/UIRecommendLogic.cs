@@ -63,9 +63,9 @@ public class UIRecommendLogic : MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
 
         NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForUIRecommendLogic,
-            SwithcVideoPageNext);
+            SwitchVideoPageNext);
         NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchGameForUIRecommendLogic,
-            SwithcGamePageNext);
+            SwitchGamePageNext);
 
         NotificationCenter.Instance.AddEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
     }
@@ -108,9 +108,9 @@ public class UIRecommendLogic : MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
 
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIRecommendLogic,
-            SwithcVideoPageNext);
+            SwitchVideoPageNext);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchGameForUIRecommendLogic,
-            SwithcGamePageNext);
+            SwitchGamePageNext);
     }
 
     /// <summary>
@@ -363,7 +363,7 @@ public class UIRecommendLogic : MonoBehaviour
         }
     }
     
-    public void SwithcVideoPageNext(object obj, System.EventArgs args)
+    public void SwitchVideoPageNext(object obj, System.EventArgs args)
     {
         // A true flag selects mode 2 and false selects mode 1. The cast throws if the args are not
         // PageCtrl.
@@ -374,7 +374,7 @@ public class UIRecommendLogic : MonoBehaviour
             ctrl_Video.PageControl(1);
     }
 
-    public void SwithcGamePageNext(object obj, System.EventArgs args)
+    public void SwitchGamePageNext(object obj, System.EventArgs args)
     {
         PageCtrl tmp = (PageCtrl) args;
         if (tmp.flag)

@@ -76,8 +76,8 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.AddEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
         NotificationCenter.Instance.AddEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwithcGamePageNext);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwithcChildGamePageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwitchGamePageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwitchChildGamePageNext);
     }
 
     private void OnDestroy()
@@ -91,8 +91,8 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwithcGamePageNext);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwithcChildGamePageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwitchGamePageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwitchChildGamePageNext);
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ public class UIVideoLogic: MonoBehaviour
         ctrl_ChildVideo.thisGameObject.SetActive(false);
     }
 
-	public void SwithcGamePageNext(object obj, EventArgs args)
+	public void SwitchGamePageNext(object obj, EventArgs args)
 	{
 		// flag true means next page (PageControl 2) and false means previous page (PageControl 1).
 		PageCtrl pageCtrl = (PageCtrl)args;
@@ -132,7 +132,7 @@ public class UIVideoLogic: MonoBehaviour
 			ctrl_Video.PageControl (1);
 		}
 	}
-	public void SwithcChildGamePageNext(object obj, EventArgs args)
+	public void SwitchChildGamePageNext(object obj, EventArgs args)
 	{
 		PageCtrl pageCtrl = (PageCtrl)args;
 		if (pageCtrl.flag)
