@@ -1025,7 +1025,7 @@ public class AllAppinfoModel : UnitySingleton<AllAppinfoModel>
             mAllDetailRecommendAppinfo.Add(mAppinfo[i].id,mAppinfo[i].Clone());
             // Each recommended app is also recorded as a DownloadInfo so it can be found by
             // GetDownloadInfoByID.
-            SaveDownloadInfo(mAppinfo[i].ConverToDownLoadInfo());
+            SaveDownloadInfo(mAppinfo[i].ConvertToDownLoadInfo());
         }
     }
 

@@ -356,7 +356,7 @@ public class AppInfo
     /// <summary>
     /// The store's download record of this app: not downloaded yet (status 0).
     /// </summary>
-    public DownloadInfo ConverToDownLoadInfo()
+    public DownloadInfo ConvertToDownLoadInfo()
     {
         DownloadInfo info = new DownloadInfo();
         info.mId = id;

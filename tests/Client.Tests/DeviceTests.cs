@@ -108,7 +108,7 @@ namespace Client.Tests
             OpenHall();
             AllAppinfoModel model = UnitySingleton<AllAppinfoModel>.Instance;
             var app = new AppInfo { id = 41, name = "Sea", type = GlobalDefine.TYPE_VIDEO };
-            model.SaveDownloadInfo(app.ConverToDownLoadInfo());
+            model.SaveDownloadInfo(app.ConvertToDownLoadInfo());
             Engine.Frame();
             var args = new ObjectParamArgs<AppInfo>(app);
             INCYDevice client = Singleton<TORDEZODevice>.Instance.TORDEZOClient;
@@ -132,7 +132,7 @@ namespace Client.Tests
         public void ProgressForAnUnknownDownloadLeavesTheOthersCounted()
         {
             OpenHall();
-            DownloadInfo info = new AppInfo { id = 42, name = "Sky" }.ConverToDownLoadInfo();
+            DownloadInfo info = new AppInfo { id = 42, name = "Sky" }.ConvertToDownLoadInfo();
             info.mStatus = 2;
             UnitySingleton<AllAppinfoModel>.Instance.SaveDownloadInfo(info);
             Engine.Frame();

@@ -207,7 +207,7 @@ namespace QuaroNo.Common
                 // The cast gives null if the args are of another type, and the next line then
                 // throws.
                 ObjectParamArgs<AppInfo> info = teminfo as ObjectParamArgs<AppInfo>;
-                downloadInfo = info.mParam.ConverToDownLoadInfo();
+                downloadInfo = info.mParam.ConvertToDownLoadInfo();
             }
             else
             {
@@ -280,12 +280,12 @@ namespace QuaroNo.Common
         /// <param name="receiveMethodName"></param>
         public void DeleteApp(AppInfo appinfo, string receiveClassName, string receiveMethodName)
         {
-            DownloadInfo info = appinfo.ConverToDownLoadInfo();
+            DownloadInfo info = appinfo.ConvertToDownLoadInfo();
         }
 
         public DownloadInfo GetAppInfoState(AppInfo appinfo)
         {
-            DownloadInfo info = appinfo.ConverToDownLoadInfo();
+            DownloadInfo info = appinfo.ConvertToDownLoadInfo();
             // Side effect: saves the converted info to the model before returning it.
             UnitySingleton<AllAppinfoModel>.Instance.SaveDownloadInfo(info);
             return info;
@@ -299,7 +299,7 @@ namespace QuaroNo.Common
         /// <param name="receiveMethodName"></param>
         public void AllowDownloadForNoWifi(AppInfo appinfo, string receiveClassName, string receiveMethodName)
         {
-            DownloadInfo info = appinfo.ConverToDownLoadInfo();
+            DownloadInfo info = appinfo.ConvertToDownLoadInfo();
         }
 
         /// <summary>
