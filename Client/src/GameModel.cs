@@ -10,13 +10,13 @@ using SimpleJson;
 public class GameModel : MonoBehaviour {
 
 	public delegate void PageWithLogic(int pageAllCount);
-	public delegate void PageWinthLogicForChild(bool flag);
+	public delegate void PageWithLogicForChild(bool flag);
 	public PageWithLogic action;
 	/// <summary>
 	/// actionBool gets the HasMore flag after each category page reply that yields a new or already
 	/// cached page.
 	/// </summary>
-	public PageWinthLogicForChild actionBool;
+	public PageWithLogicForChild actionBool;
 	private int game_Start;
 	private int game_end;
 	/// <summary>

@@ -11,7 +11,7 @@ public class VideoModel : MonoBehaviour
 {
     public delegate void PageWithLogic(int pageAllCount);
 
-    public delegate void PageWinthLogicForChild(bool flag);
+    public delegate void PageWithLogicForChild(bool flag);
 
     //请求视频分类的信息
     public class RequestCategory
@@ -22,7 +22,7 @@ public class VideoModel : MonoBehaviour
 
     public PageWithLogic action;
 
-    public PageWinthLogicForChild actionBool;
+    public PageWithLogicForChild actionBool;
 
     //所有解析出来的分类
     private List<Category> mAllVideoCategory = new List<Category>();
