@@ -4,7 +4,7 @@ using System.Collections.Generic;
 [RequireComponent(typeof(Canvas))]
 public class KOFUGUIAdapt : MonoBehaviour
 {
-	public enum UIDistacne
+	public enum UIDistance
 	{
 		Zero = 0,
 		One = 1,
@@ -20,7 +20,7 @@ public class KOFUGUIAdapt : MonoBehaviour
 
 
 
-	public UIDistacne PlaneDistance = UIDistacne.One;
+	public UIDistance PlaneDistance = UIDistance.One;
 
 	public float DeviceAdjustScale = 1.3f;
 
@@ -29,15 +29,15 @@ public class KOFUGUIAdapt : MonoBehaviour
 	/// is reused by all canvases at that distance, even when their cameras or DeviceAdjustScale
 	/// differ.
 	/// </summary>
-	private static Dictionary<UIDistacne, float> mScales = new Dictionary<UIDistacne , float>();
+	private static Dictionary<UIDistance, float> mScales = new Dictionary<UIDistance , float>();
 	
 	private void InitScaleData ()
 	{
-		AddScale(UIDistacne.One,0.00251624f);
-		AddScale(UIDistacne.Two,0.005032479f);
-		AddScale(UIDistacne.Three,0.007548719f);
-		AddScale(UIDistacne.Four,0.01006496f);
-		AddScale(UIDistacne.Five,0.0125812f);
+		AddScale(UIDistance.One,0.00251624f);
+		AddScale(UIDistance.Two,0.005032479f);
+		AddScale(UIDistance.Three,0.007548719f);
+		AddScale(UIDistance.Four,0.01006496f);
+		AddScale(UIDistance.Five,0.0125812f);
 	}
 
 	/// <summary>
@@ -48,7 +48,7 @@ public class KOFUGUIAdapt : MonoBehaviour
 	{
 		get 
 		{
-			if (PlaneDistance == UIDistacne.Zero) 
+			if (PlaneDistance == UIDistance.Zero) 
 			{
 				return 0.6f;
 			}
@@ -83,7 +83,7 @@ public class KOFUGUIAdapt : MonoBehaviour
 		mCacheRectTransform.localScale = new Vector3 (scale,scale,scale);
 	}
 
-	void AddScale (UIDistacne planeDistance,float defaultValue)
+	void AddScale (UIDistance planeDistance,float defaultValue)
 	{
 		if (mScales == null) 
 		{
@@ -99,7 +99,7 @@ public class KOFUGUIAdapt : MonoBehaviour
 		}
 	}
 
-	float GetScale (UIDistacne planeDistance)
+	float GetScale (UIDistance planeDistance)
 	{
 		float scale = 0f;
 		if (mScales == null) 
