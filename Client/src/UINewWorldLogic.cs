@@ -20,7 +20,7 @@ public class UINewWorldLogic : MonoBehaviour
     private Transform mCacheTransform;
     private NewWorldModel mNewWorldModel;
 
-    private Transform mDownloadVideoCLone;
+    private Transform mDownloadVideoClone;
     private Transform mDownloadGameClone;
     private Transform mLocalVideoClone;
     private Transform mPersonVideoClone;
@@ -53,7 +53,7 @@ public class UINewWorldLogic : MonoBehaviour
         mCacheTransform = transform;
         mNewWorldModel = NetModelManager.Instance.GetOneModel<NewWorldModel>();
 
-        mDownloadVideoCLone = mCacheTransform.FindChild("VideoPanel/Image_");
+        mDownloadVideoClone = mCacheTransform.FindChild("VideoPanel/Image_");
         mDownloadGameClone = mCacheTransform.FindChild("GamePanel/Image_");
         mLocalVideoClone = mCacheTransform.FindChild("LocalVideoPanel/Image_");
         mPersonVideoClone = mCacheTransform.FindChild("PersonVideoPanel/Image_");
@@ -535,8 +535,8 @@ public class UINewWorldLogic : MonoBehaviour
 		DownloadInfo downloadInfo = null;
 
         // Clears the whole panel, the hidden template included only if ClearChildObj leaves it.
-        // Later clones are copied from mDownloadVideoCLone, so that template must remain.
-        KOFHelperFunction.ClearChildObj(mDownloadVideoCLone.parent);
+        // Later clones are copied from mDownloadVideoClone, so that template must remain.
+        KOFHelperFunction.ClearChildObj(mDownloadVideoClone.parent);
 		#endregion
 
 
@@ -553,7 +553,7 @@ public class UINewWorldLogic : MonoBehaviour
 				
 			// Skips an id that already has a clone under the panel. A duplicate key, or an
 			// overlapping run, adds no second tile.
-			Transform tt = mDownloadVideoCLone.parent.FindChild (string.Format ("Image_{0}", allKeys [i]));
+			Transform tt = mDownloadVideoClone.parent.FindChild (string.Format ("Image_{0}", allKeys [i]));
 
 			if (tt != null)
 				continue;
@@ -561,9 +561,9 @@ public class UINewWorldLogic : MonoBehaviour
         
                     
 			#region 实例化视频单显示的预设体
-			Transform clone = Instantiate (mDownloadVideoCLone);
+			Transform clone = Instantiate (mDownloadVideoClone);
 				
-				KOFHelperFunction.UGUISetParent (clone, mDownloadVideoCLone.parent);
+				KOFHelperFunction.UGUISetParent (clone, mDownloadVideoClone.parent);
 				
 				clone.name = string.Format ("Image_{0}", allKeys [i]);
 
