@@ -76,7 +76,7 @@ public class CrossController : MonoBehaviour
             {
                 // A saved position means the film is not loaded here; the replay UI gets the
                 // position and decides whether to resume or restart.
-                NotificationCenter.Instance.NotifyEvent(EventEnums.ShowReplayUI, new ReeturnVideoListArgs(PlayerPrefs.GetInt(task.Title), name, task.Title), false);
+                NotificationCenter.Instance.NotifyEvent(EventEnums.ShowReplayUI, new ReturnVideoListArgs(PlayerPrefs.GetInt(task.Title), name, task.Title), false);
             }
             if(KOFMain.BaiduPlugin != null)
             {
@@ -164,7 +164,7 @@ public class CrossController : MonoBehaviour
             }
             else
             {
-                NotificationCenter.Instance.NotifyEvent(EventEnums.ShowReplayUI, new ReeturnVideoListArgs(PlayerPrefs.GetInt(info.title), name, info.title), false);
+                NotificationCenter.Instance.NotifyEvent(EventEnums.ShowReplayUI, new ReturnVideoListArgs(PlayerPrefs.GetInt(info.title), name, info.title), false);
             }
 
             KOFHelperFunction.ChangeTextContent(vedio.mCurrentVedio, "TextTitle", info.title);

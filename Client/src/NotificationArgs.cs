@@ -224,13 +224,13 @@ public class BoolParamArgs : ObjectParamArgs<bool>
 /// <summary>
 /// 返回列表时的播放位置、视频路径与标题
 /// </summary>
-public class ReeturnVideoListArgs : EventArgs
+public class ReturnVideoListArgs : EventArgs
 {
     public int mPlayPostion;
     public string mVideoPath;
     public string mVideoTitle;
 
-    public ReeturnVideoListArgs(int playPostion, string videoPath, string videoTitle)
+    public ReturnVideoListArgs(int playPostion, string videoPath, string videoTitle)
     {
         mPlayPostion = playPostion;
         mVideoPath = videoPath;

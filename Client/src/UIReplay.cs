@@ -105,7 +105,7 @@ public class UIReplay : MonoBehaviour {
 			return;
 		}
 		
-		ReeturnVideoListArgs temp = args as ReeturnVideoListArgs;
+		ReturnVideoListArgs temp = args as ReturnVideoListArgs;
 		if (temp == null)
 		{
 			return;
