@@ -76,8 +76,8 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.AddEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.AddEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
         NotificationCenter.Instance.AddEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwitchGamePageNext);
-        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwitchChildGamePageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwitchVideoPageNext);
+        NotificationCenter.Instance.AddEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwitchChildVideoPageNext);
     }
 
     private void OnDestroy()
@@ -91,8 +91,8 @@ public class UIVideoLogic: MonoBehaviour
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.StoreDownloadProcess, ReceiveDownloadProcess);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.DownloadFinished, ReceiveDownloadFinished);
         NotificationCenter.Instance.RemoveEventHandler(EventEnums.OnEnterDetailBtn, ReceiveOnEnterDetailButton);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwitchGamePageNext);
-        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwitchChildGamePageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchVideoForUIVideo, SwitchVideoPageNext);
+        NotificationCenter.Instance.RemoveEventHandler(EventEnums.ReceiveSwitchChildVideoForUIVideo, SwitchChildVideoPageNext);
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ public class UIVideoLogic: MonoBehaviour
         ctrl_ChildVideo.thisGameObject.SetActive(false);
     }
 
-	public void SwitchGamePageNext(object obj, EventArgs args)
+	public void SwitchVideoPageNext(object obj, EventArgs args)
 	{
 		// flag true means next page (PageControl 2) and false means previous page (PageControl 1).
 		PageCtrl pageCtrl = (PageCtrl)args;
@@ -132,7 +132,7 @@ public class UIVideoLogic: MonoBehaviour
 			ctrl_Video.PageControl (1);
 		}
 	}
-	public void SwitchChildGamePageNext(object obj, EventArgs args)
+	public void SwitchChildVideoPageNext(object obj, EventArgs args)
 	{
 		PageCtrl pageCtrl = (PageCtrl)args;
 		if (pageCtrl.flag)
